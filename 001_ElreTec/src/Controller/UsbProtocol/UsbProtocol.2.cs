@@ -1,0 +1,26 @@
+/*
+ * Declares two internal enums. One says whether a command gets or sets a value. The other records
+ * the state of the last operation, where fail is zero and so is the default.
+ */
+using ElreTec.Controller;
+using ElreTec.Controller.UsbProtocol;
+using ElreTec.DebugTools;
+using ElreTec.Shared.Device;
+using ElreTec.Shared.Device.Commands;
+using ElreTec.Shared.Device.Constants;
+using ElreTec.Shared.Device.Parameters;
+using ElreTec.Shared.Threading;
+using UsbLibrary;
+
+namespace ElreTec.Controller.UsbProtocol {
+	enum Commands {
+		get,
+		set
+	}
+
+	enum LastOperation {
+		fail,
+		pending,
+		success
+	}
+}
