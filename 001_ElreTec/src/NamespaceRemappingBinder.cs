@@ -1,5 +1,6 @@
 using ElreTec.Controller;
 using ElreTec.Controller.Reporting;
+using ElreTec.DebugTools;
 using ElreTec.Shared;
 using ElreTec.Shared.Devices;
 using ElreTec.Shared.Measurements;

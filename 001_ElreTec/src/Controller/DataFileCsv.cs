@@ -22,7 +22,6 @@ using ElreTec.Model;
 using static ElreTec.Model.Common;
 using ElreTec.Interfaces;
 using ElreTec.Shared;
-using ElreTec.Locales;
 using System.Globalization;
 using System.Collections.Generic;
 using Microsoft.Win32;
@@ -1320,11 +1319,11 @@ namespace ElreTec.Controller
                 string path = Common.PathFromDevice(device, d);
                 lock (fileLock)
                 {
-                    var measurement = Library.GetDeviceMeasurements(device.UniqueId, device.Name);
+                    var measurement = Model.Library.GetDeviceMeasurements(device.UniqueId, device.Name);
                     bool result = LoadAllMeasurements(path, measurement, d, measStart, measEnd);
                     if (result)
                     {
-                        Library.AddDeviceMeasurements(requestId, measurement);
+                        Model.Library.AddDeviceMeasurements(requestId, measurement);
                     }
                 }
             }
@@ -1402,7 +1401,7 @@ namespace ElreTec.Controller
                 {
                     mc.SortAscending();
                 }
-                Library.AddDeviceMeasurements(requestId, devMeasAll);
+                Model.Library.AddDeviceMeasurements(requestId, devMeasAll);
             });
         }
 

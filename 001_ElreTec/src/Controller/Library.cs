@@ -111,7 +111,7 @@ namespace ElreTec.Controller
                 // measurement database is used only otherwise.
                 if (Common.NoiseWebService.IsLoggedIn())
                 {
-                    devs = Common.NoiseWebService.GetDevices(NoiseWebService.Login.SiteId);
+                    devs = Common.NoiseWebService.GetDevices(Model.NoiseWebService.Login.SiteId);
                 }
                 else
                 {

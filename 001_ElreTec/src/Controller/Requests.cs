@@ -1,9 +1,7 @@
 /*
  * Lists the request codes used by the controller, numbered from one.
  */
-using ElreTec.Controller.CloudWebService.Model.InlineResponse200Customers;
 using ElreTec.Controller.Database;
-using ElreTec.Controller.WebService;
 using ElreTec.DebugTools;
 using System.Data.SqlTypes;
 using System.Net.Mail;
@@ -12,32 +10,18 @@ using System.Windows.Forms;
 
 using MessageBox = System.Windows.Forms.MessageBox;
 using ElreTec.Controller.UsbProtocol;
-using Message = ElreTec.Controller.Messages.Message;
 
 
 using System.Windows;
 using Microsoft.Win32;
-using ElreTec.Controller.Integration.BasicFunctions;
 using ElreTec.Model;
-using ElreTec.Model.DataAcquirer;
 using ElreTec.Shared;
 using ElreTec.Controller.CloudWebService;
-using ElreTec.Controller.WebService.UsbProtocol;
-using ElreTec.Shared.Device;
-using ElreTec.Controller.Documentation;
 using ElreTec.Model.Reporting;
-using ElreTec.Controller.Export;
-using UsbLibrary;
 using ElreTec.Model.CloudV2;
-using ElreTec.Model.Devices;
-using ElreTec.Model.Persistence;
 using ElreTec.Properties;
 using ElreTec.Shared.Devices;
-using Requests = ElreTec.Controller.CloudWebService.Requests;
-using RestResponses = ElreTec.Controller.CloudWebService.Responses;
-using CloudProtPackage = ElreTec.Controller.CloudControlProtocol;
 using static System.Net.Mime.MediaTypeNames;
-using ElreTec.Decoders.V15dot3;
 
 namespace ElreTec.Controller {
 	/// <summary>

@@ -13,7 +13,7 @@ using System.ComponentModel;
 
 namespace ElreTec.Shared
 {
-    public class Measurements
+    namespace Measurements
     {
         /// <summary>
         /// Some values are set explicitly and the rest count on from the previous member. So

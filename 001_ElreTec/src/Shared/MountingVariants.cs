@@ -38,7 +38,7 @@ namespace ElreTec.Shared
             variant >= Structures.MountingVariant.AlnoTor400_0 && variant <= Structures.MountingVariant.AlnoTor470;
     }
 
-    public class Structures
+    namespace Structures
     {
         /// <summary>
         /// The values are explicit because Is400Series and HasW2E compare by range, and a member

@@ -5,7 +5,7 @@
  * before reading it.
  */
 using System.Windows.Forms;
-using ElreTec.Model.Common;
+using static ElreTec.Model.Common;
 
 namespace ElreTec.View {
     public partial class ConnectivityConfigInternet : UserControl {

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ElreTec.Model;
-using ElreTec.Model.Common;
+using static ElreTec.Model.Common;
 
 namespace ElreTec.View
 {

@@ -17,9 +17,7 @@ using System.Threading;
 
 using ElreTec.Model;
 using static ElreTec.Model.Common;
-using ElreTec.Model.MqttEncoder;
 using ElreTec.Controller;
-using ElreTec.Controller.ExternalLibrary;
 using ElreTec.Controller.UsbSockets;
 using ElreTec.DebugTools;
 using ElreTec.Model.CloudV2;

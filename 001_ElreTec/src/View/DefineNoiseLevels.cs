@@ -24,6 +24,7 @@ using ElreTec.Shared.Measurements;
 using ElreTec.Shared.Structures;
 using ElreTec.Controller.UsbSockets;
 using WirelessType = ElreTec.Shared.Structures.WirelessType;
+using Structures = ElreTec.Shared.Structures;
 
 namespace ElreTec.View
 {

@@ -8,7 +8,7 @@
 using ElreTec.Controller.UsbSockets;
 using ElreTec.DebugTools;
 using ElreTec.Model;
-using ElreTec.Model.Common;
+using static ElreTec.Model.Common;
 using ElreTec.Properties;
 using System;
 using System.ComponentModel;

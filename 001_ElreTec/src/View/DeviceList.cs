@@ -7,7 +7,6 @@
  */
 using Newtonsoft.Json;
 using ElreTec.Model;
-using ElreTec.PDF;
 using ElreTec.Shared;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using ElreTec.Controller.UsbSockets;
 using ElreTec.DebugTools;
 using ElreTec.Model;
-using ElreTec.PDF;
 using ElreTec.Shared;
 using ElreTec.Shared.Structures;
 using System;

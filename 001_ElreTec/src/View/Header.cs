@@ -9,7 +9,6 @@
  */
 using ElreTec.Controller.UsbSockets;
 using ElreTec.DebugTools;
-using ElreTec.FolderPaths;
 using ElreTec.Model;
 using ElreTec.Shared;
 using ElreTec.Shared.Structures;

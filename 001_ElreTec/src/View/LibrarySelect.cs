@@ -22,7 +22,7 @@ using ElreTec.Controller;
 using ElreTec.Controller.Reporting;
 using ElreTec.DebugTools;
 using ElreTec.Model;
-using ElreTec.Model.Common;
+using static ElreTec.Model.Common;
 
 namespace ElreTec.View {
     public partial class LibrarySelect : UserControl {

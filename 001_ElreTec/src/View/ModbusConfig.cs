@@ -10,8 +10,7 @@ using System;
 using System.Windows.Forms;
 using ElreTec.DebugTools;
 using ElreTec.Model;
-using ElreTec.Model.Common;
-using ElreTec.Model.General;
+using static ElreTec.Model.Common;
 using ElreTec.Shared.Structures;
 
 namespace ElreTec.View

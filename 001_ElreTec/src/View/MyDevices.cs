@@ -225,7 +225,7 @@ namespace ElreTec.View
                             // copy because removal may change KnownDevices.
                             if (Common.NoiseWebService.IsLoggedIn())
                             {
-                                Common.NoiseWebService.DeleteMeasLocationName(NoiseWebService.Login.SiteId, name);
+                                Common.NoiseWebService.DeleteMeasLocationName(Model.NoiseWebService.Login.SiteId, name);
                             }
                             else
                             {

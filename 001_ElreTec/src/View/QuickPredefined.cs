@@ -23,8 +23,6 @@ using static ElreTec.Model.LevelMeter;
 using ElreTec.Controller;
 using ElreTec.Shared;
 using ElreTec.Shared.Structures;
-using static ElreTec.View.RemoteModels;
-using static ElreTec.View.SearchDevices;
 
 namespace ElreTec.View
 {

@@ -230,7 +230,7 @@ namespace ElreTec.View
         private void _menuWireless_OnGoBack()
         {
             Animations.SlideToRightAndHide(_menuWireless);
-            Animations.SlideFromLeft(_menuMultiple);
+            Animations.SlideFromLeft(_menuMultiple, 0);
 
            
             // When Common.GoBackToFloorPlan is true, the code jumps to FloorPlan and leaves the
@@ -255,7 +255,7 @@ namespace ElreTec.View
             Common.UserSelectedDevice(device);
             _menuWireless.Device = device;
             Animations.SlideToLeftAndHide(_menuMultiple);
-            Animations.SlideFromRight(_menuWireless);
+            Animations.SlideFromRight(_menuWireless, 0);
             _menuWireless.SelectDefault();
 
         }

@@ -50,9 +50,9 @@ namespace ElreTec.Controller.Database
 
             foreach (var id in uniqueids)
             {
-                if (Library.LibraryDevicesLegacy.Exists(x => x.UniqueId == id))
+                if (Model.Library.LibraryDevicesLegacy.Exists(x => x.UniqueId == id))
                 {
-                    devices.AddRange(Library.LibraryDevicesLegacy.Where(x => x.UniqueId == id));
+                    devices.AddRange(Model.Library.LibraryDevicesLegacy.Where(x => x.UniqueId == id));
                 }
             }
             ImportDevices(devices, progressReporter);

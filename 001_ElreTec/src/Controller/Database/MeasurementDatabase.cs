@@ -71,7 +71,7 @@ namespace ElreTec.Controller.Database
         {
             // Each UniqueId must parse as an int: CreateTables runs outside the try, so a
             // non-numeric id throws out of the method and leaves later devices unchecked.
-            var list = Library.LibraryDevices;
+            var list = Model.Library.LibraryDevices;
 
             foreach (var dev in list)
             {
@@ -476,7 +476,7 @@ namespace ElreTec.Controller.Database
         {
             // INSERT OR REPLACE is keyed by Id: an existing Id gets its Name replaced, and a new
             // Id adds a row. A separate connection is opened and closed for this.
-            // Library.DeviceAdded runs only after the insert succeeds, because any failure jumps
+            // Model.Library.DeviceAdded runs only after the insert succeeds, because any failure jumps
             // to the catch.
             try
             {
@@ -488,7 +488,7 @@ namespace ElreTec.Controller.Database
                 command.Parameters.AddWithValue("@Name", name);
                 command.ExecuteNonQuery();
                 db.CloseConnection();
-                Library.DeviceAdded();
+                Model.Library.DeviceAdded();
             }
             catch (Exception ex)
             {
@@ -512,7 +512,7 @@ namespace ElreTec.Controller.Database
                 command.ExecuteNonQuery();
                 db.CloseConnection();
                 DropAllTables(id);
-                Library.DeviceRemoved();
+                Model.Library.DeviceRemoved();
             }
             catch (Exception ex)
             {
@@ -634,7 +634,7 @@ namespace ElreTec.Controller.Database
 
             // Unlike the other overload, LCpeak is not in the fast list here, so it is read only
             // from the slow LCpeakMax column. The four weighted levels still fall back to the slow
-            // table per day. Results go to Library.AddDeviceMeasurements under requestId instead
+            // table per day. Results go to Model.Library.AddDeviceMeasurements under requestId instead
             // of being returned, and _measurements is not touched.
             var fastTypes = types.Where(x => x == Measurement.fastdBA || x == Measurement.slowdBA || x == Measurement.fastdBC || x == Measurement.slowdBC || x == Measurement.laeq1s || x == Measurement.lceq1s).ToList();
             var slowTypes = types.Where(x => x == Measurement.leq1min || x == Measurement.leq10min || x == Measurement.leq15min || x == Measurement.leq60min || x == Measurement.lceq1min || x == Measurement.lceq10min || x == Measurement.lceq15min || x == Measurement.lceq60min || x == Measurement.LCpeak || x == Measurement.peaksAbove105 || x == Measurement.peaksAbove110 || x == Measurement.peaksAbove115 || x == Measurement.peaksAbove120 || x == Measurement.fastdBA || x == Measurement.slowdBA || x == Measurement.fastdBC || x == Measurement.slowdBC).ToList();
@@ -659,7 +659,7 @@ namespace ElreTec.Controller.Database
             {
                 measurement.SortAscending();
             }
-            Library.AddDeviceMeasurements(requestId, meas);
+            Model.Library.AddDeviceMeasurements(requestId, meas);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using System.Data.SQLite;
 using ElreTec.Controller.Database;
 using ElreTec.Model;
 using ElreTec.Model.CloudV2;
-using ElreTec.Shared.Device;
 using ElreTec.Shared.Devices;
 
 using System.Drawing.Printing;

@@ -14,11 +14,10 @@ using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Linq;
 using ElreTec.Controller.Gradients;
-using ElreTec.Model.Library;
+using static ElreTec.Model.Library;
 using ElreTec.Shared;
 using ElreTec.Shared.Devices;
 using ElreTec.Shared.Measurements;
-using ElreTec.Shared.Common;
 
 namespace ElreTec.Controller.Reporting
 {

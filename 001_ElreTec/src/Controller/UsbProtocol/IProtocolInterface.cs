@@ -2,8 +2,6 @@
  * Contract for a USB protocol layer. It sends command frames, registers sockets, can be reset, and
  * exposes a lock object for transmit synchronisation.
  */
-using ElreTec.Shared.Device.Commands;
-using ElreTec.Shared.Device.Parameters;
 
 namespace ElreTec.Controller.UsbProtocol {
 	public interface IProtocolInterface {

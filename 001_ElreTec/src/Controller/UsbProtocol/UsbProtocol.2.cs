@@ -5,11 +5,6 @@
 using ElreTec.Controller;
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.DebugTools;
-using ElreTec.Shared.Device;
-using ElreTec.Shared.Device.Commands;
-using ElreTec.Shared.Device.Constants;
-using ElreTec.Shared.Device.Parameters;
-using ElreTec.Shared.Threading;
 using UsbLibrary;
 
 namespace ElreTec.Controller.UsbProtocol {

@@ -10,7 +10,6 @@
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.DebugTools;
 using ElreTec.Model;
-using ElreTec.Presenter;
 using ElreTec.Shared.Structures;
 using ElreTec.View;
 using System;

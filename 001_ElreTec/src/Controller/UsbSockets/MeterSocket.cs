@@ -14,7 +14,7 @@ namespace ElreTec.Controller.UsbSockets
     using ElreTec.Controller.UsbProtocol;
     using System.Threading;
     using System.Linq;
-    using ElreTec.Model.Common;
+    using static ElreTec.Model.Common;
     using ElreTec.DebugTools;
     using ElreTec.Shared.Structures;
     using static System.Net.Mime.MediaTypeNames;

@@ -10,7 +10,7 @@ using System;
 using System.Threading;
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.Model;
-using ElreTec.Model.Common;
+using static ElreTec.Model.Common;
 using ElreTec.DebugTools;
 
 namespace ElreTec.Controller.UsbSockets

@@ -8,7 +8,7 @@
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.DebugTools;
 using ElreTec.Model;
-using ElreTec.Model.Common;
+using static ElreTec.Model.Common;
 using System;
 using System.Linq;
 using System.Text;

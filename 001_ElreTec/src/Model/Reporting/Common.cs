@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using ElreTec.Controller;
 using ElreTec.DebugTools;
-using ElreTec.Model.Library;
+using static ElreTec.Model.Library;
 
 namespace ElreTec.Model.Reporting
 {
