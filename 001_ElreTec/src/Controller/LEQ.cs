@@ -16,7 +16,7 @@ namespace ElreTec.Controller
         public double Mean { get { return _mean; } set { _mean = value; } }
         public double Peak { get { return _peak; } set { _peak = value; } }
 
-        public void NewLAEQ(double LAeq1s, bool calculateNow)
+        public void NewLAEQ(double LAeq1s, bool calculateNow = false)
         {
             _leqTmp += Math.Pow(10, LAeq1s / 10);
             _sampleCount++;
