@@ -3,8 +3,12 @@
  * rest. It has no frame of its own; the header's buttons close, maximize and minimize it, and
  * dragging the header moves it. Every menu choice, from the side menu or from a page, comes to
  * OnMenuClicked, which shows the page for it or does what it asks. Size and place are kept in the
- * settings.
+ * settings. The window also holds the USB link to a meter: it opens it once shown, tells LevelMeter
+ * when the meter comes and goes, has the meter's model read on each arrival, hands the sockets to
+ * the header and the pages, and closes the link on exit.
  */
+using ElreTec.Controller.UsbProtocol;
+using ElreTec.Controller.UsbSockets;
 using ElreTec.Model;
 using ElreTec.Properties;
 using ElreTec.View;
@@ -24,7 +28,15 @@ namespace ElreTec
         private Point _dragOffset;
         private Control _currentPage;
 
+        /// <summary>
+        /// The USB ids the meter is looked for under.
+        /// </summary>
+        internal const int MeterVendorId = 0x1209, MeterProductId = 0x0001;
+        private readonly USBProtocol _usb = new USBProtocol(MeterVendorId, MeterProductId);
+        private readonly Sockets _sockets;
+
         private readonly MyDevices _myDevices = new MyDevices();
+        private readonly Tester _tester = new Tester();
 
         public MainWindow()
         {
@@ -47,6 +59,17 @@ namespace ElreTec
             ResumeLayout();
 
             AddPage(_myDevices);
+            AddPage(_tester);
+
+            _sockets = new Sockets(_usb);
+            _header.meterSocket(_sockets.SocketMeter);
+            _header.fileSocket(_sockets.SocketFile);
+            _tester.MeterSocket(_sockets.SocketMeter);
+            _tester.TestSocket(_sockets.SocketTest);
+            _tester.FileSocket(_sockets.SocketFile);
+            _usb.evUsbStatus += Usb_evUsbStatus;
+            LevelMeter.OnMountingVariant += v => { if (IsHandleCreated) BeginInvoke(new Action(() => _sidemenu.SetMountingVariant(v))); };
+            Shown += (s, e) => _usb.OpenUsbConnection();
 
             _header.OnButtonEvent += Header_OnButtonEvent;
             _header.OnMoveEvent += Header_OnMoveEvent;
@@ -61,6 +84,29 @@ namespace ElreTec
         public Control CurrentPage
         {
             get { return _currentPage; }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            _usb.RegisterHandle(Handle);
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            _usb.MessageParser(m);
+            base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// The connection state goes out first, because the header clears the device info on
+        /// it; the model is then read on a worker thread.
+        /// </summary>
+        private void Usb_evUsbStatus(bool isConnected)
+        {
+            LevelMeter.SetConnectionState(isConnected);
+            if (isConnected)
+                _sockets.RefreshModel();
         }
 
         private void AddPage(Control page)
@@ -93,6 +139,9 @@ namespace ElreTec
                 {
                     case Sidemenu.MenuItems.MyDevices:
                         ShowPage(_myDevices);
+                        break;
+                    case Sidemenu.MenuItems.ProdTester:
+                        ShowPage(_tester);
                         break;
                     case Sidemenu.MenuItems.Dummy:
                         ShowPage(null);
@@ -177,6 +226,7 @@ namespace ElreTec
                 Settings.Default.LastWindowSize = Size;
             }
             Settings.Default.Save();
+            _usb.Close();
         }
     }
 }

@@ -1,8 +1,9 @@
 /*
  * Stand-in for the Windows HID library (UsbLibrary) that USBProtocol talks to, written from
  * USBProtocol's calls alone. The real library reaches meters through the Windows HID API, which
- * does not exist here; this one lists no device unless the simulated meter is switched on
- * (environment variable ELRETEC_SIMULATED_METER), so the program also runs with no meter.
+ * does not exist here; this one lists no device unless the simulated meter (SimulatedMeter.cs) is
+ * switched on with the environment variable ELRETEC_SIMULATED_METER, so the program also runs with
+ * no meter. The simulated meter is listed under any vendor and product id.
  */
 using System;
 using System.Collections.Generic;
@@ -29,7 +30,10 @@ namespace UsbLibrary
         /// </summary>
         public static List<string> GetAllDevices(int vid, int pid)
         {
-            return new List<string>();
+            var devices = new List<string>();
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("ELRETEC_SIMULATED_METER")))
+                devices.Add(SimulatedMeter.DevicePath);
+            return devices;
         }
     }
 
@@ -67,6 +71,25 @@ namespace UsbLibrary
 
         public void OpenSpecifiedDevice(string devicePath)
         {
+            if (devicePath == SimulatedMeter.DevicePath)
+                Arrived(new SimulatedMeter(this));
+        }
+
+        internal void Arrived(SpecifiedDevice device)
+        {
+            SpecifiedDevice = device;
+            OnSpecifiedDeviceArrived?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void Removed()
+        {
+            SpecifiedDevice = null;
+            OnSpecifiedDeviceRemoved?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void Received(byte[] report)
+        {
+            OnDataRecieved?.Invoke(this, new DataRecievedEventArgs(report));
         }
     }
 }

@@ -11,7 +11,6 @@
 using UsbLibrary;
 using ElreTec.Controller.UsbSockets;
 using ElreTec.Controller.WirelessProtocol;
-using ElreTec.Controller.WirelessProtocol.Responses;
 using ElreTec.DebugTools;
 using ElreTec.Model;
 using ElreTec.Shared;

@@ -63,6 +63,8 @@ namespace ElreTec.Controller.Database
             WirelessDevices.OnDeviceConnectionChange += WirelessDevices_OnDeviceConnectionChange;
             LevelMeter.OnRealTimeDataBasic += LevelMeter_OnRealTimeDataBasic;
             LevelMeter.OnConnectionChange += LevelMeter_OnConnectionChange;
+            // The meter's id, which names its tables, is known only once its version has been read.
+            LevelMeter.OnFirmwareVersion += (version, id, longId) => LevelMeter_OnConnectionChange(true);
             LevelMeter.OnLEQDataBasic += LevelMeter_OnLEQDataBasic;
         }
 

@@ -117,7 +117,7 @@ namespace ElreTec.Controller.UsbSockets
                 try
                 {
                     DebugLog.Log("Refreshing device model...");
-                    CommandProgress.HandleError("Getting device information");
+                    CommandProgress.DescribeAction("Getting device information");
                     CommandProgress.HandleProgress(UsbSockets.Sockets.TestSocket);
                     Thread.Sleep(50);
                     SocketMeter.RequestVariant();
