@@ -2,9 +2,10 @@
  * The main window: the header strip on top, the side menu at the left and the current page in the
  * rest. It has no frame of its own; the header's buttons close, maximize and minimize it, and
  * dragging the header moves it. Every menu choice, from the side menu or from a page, comes to
- * OnMenuClicked, which shows the page for it or does what it asks. Size and place are kept in the
- * settings.
+ * OnMenuClicked, which shows the page for it or does what it asks. The side menu's broker
+ * client is made here and disconnected on exit. Size and place are kept in the settings.
  */
+using ElreTec.Controller.Mqtt;
 using ElreTec.Model;
 using ElreTec.Properties;
 using ElreTec.View;
@@ -25,6 +26,7 @@ namespace ElreTec
         private Control _currentPage;
 
         private readonly MyDevices _myDevices = new MyDevices();
+        private readonly Se3Mqtt _mqtt = new Se3Mqtt();
 
         public MainWindow()
         {
@@ -39,6 +41,7 @@ namespace ElreTec
 
             _header.Dock = DockStyle.Top;
             _sidemenu.Dock = DockStyle.Left;
+            _sidemenu.CloudProvider = _mqtt;
             _content.Dock = DockStyle.Fill;
             _content.BackColor = Color.White;
             Controls.Add(_content);
@@ -171,6 +174,7 @@ namespace ElreTec
 
         private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
+            _mqtt.Disconnect();
             if (WindowState == FormWindowState.Normal)
             {
                 Settings.Default.LastLocation = Location;

@@ -38,8 +38,7 @@ namespace ElreTec.Model
         public delegate void UnitVersionReceived(int id, Common.FwVersion versionF401, Common.SimpleFwVersion versionL151, int rssi);
         public delegate void AdvertisedDeviceReceived(AdvertisedDevice device);
         /// <summary>
-        /// connected carries the shared flag after the change, and types is the live list of link
-        /// types.
+        /// connected is true while any link is up, and types is the live list of link types.
         /// </summary>
         public delegate void WirelessConnectionChange(bool connected,List<WirelessType> types);
         public delegate void AnalogConfigReceived(int id, AnalogConfig config);
@@ -58,8 +57,7 @@ namespace ElreTec.Model
         #endregion
         #region general variables
         /// <summary>
-        /// One flag shared by F868MhzConnected and MqttConnected; each setter overwrites it with
-        /// its own value before it updates the type list.
+        /// True while any link type is in the list; each setter updates it after the list.
         /// </summary>
         private static bool _receiverConnected = false;
         public static bool AnyWirelessConnected
@@ -70,7 +68,7 @@ namespace ElreTec.Model
             }
         }
         /// <summary>
-        /// True only when the shared flag is set and the 868 MHz type is in the list.
+        /// True when the 868 MHz type is in the list.
         /// </summary>
         public static bool F868MhzConnected
         {
@@ -84,18 +82,18 @@ namespace ElreTec.Model
             // again.
             set
             {
-                _receiverConnected = value;
                 lock (_wlTypesLock)
                 {
-                    if (_receiverConnected)
+                    if (value)
                     {
                         if (!_types.Contains(WirelessType.f868MHz))
                             _types.Add(WirelessType.f868MHz);
                     }
                     else
                         _types.RemoveAll(x => x == WirelessType.f868MHz);
+                    _receiverConnected = _types.Count > 0;
                     if (ReceiverConnectionChange != null)
-                        ReceiverConnectionChange(value, _types);
+                        ReceiverConnectionChange(_receiverConnected, _types);
                 }
             }
         }
@@ -111,18 +109,18 @@ namespace ElreTec.Model
             }
             set
             {
-                _receiverConnected = value;
                 lock (_wlTypesLock)
                 {
-                    if (_receiverConnected)
+                    if (value)
                     {
                         if (!_types.Contains(WirelessType.Mqtt))
                             _types.Add(WirelessType.Mqtt);
                     }
                     else
                         _types.RemoveAll(x => x == WirelessType.Mqtt);
+                    _receiverConnected = _types.Count > 0;
                     if (ReceiverConnectionChange != null)
-                        ReceiverConnectionChange(value, _types);
+                        ReceiverConnectionChange(_receiverConnected, _types);
                 }
             }
         }
@@ -321,7 +319,8 @@ namespace ElreTec.Model
         }
         /// <summary>
         /// Stored reading in the V1 layout. It marks the unit online like a live reading but raises
-        /// OnCachedMeasurementReceived instead of OnMeasurementReceived.
+        /// OnCachedMeasurementReceived instead of OnMeasurementReceived. The Cached methods wait
+        /// for their thread, so a replay is stored inside the caller's database transaction.
         /// </summary>
         public static void CachedMeasurement(int id, byte[] raw, int rssi)
         {
@@ -341,10 +340,11 @@ namespace ElreTec.Model
             });
             thrd.IsBackground = true;
             thrd.Start();
+            thrd.Join();
         }
         /// <summary>
-        /// Ignores a null payload and parses with InitFromBytesV3, the same layout that
-        /// CachedMeasurementV3 uses.
+        /// Ignores a null payload and parses with InitFromBytes, the layout of a live ns_v2
+        /// reading.
         /// </summary>
         public static void CachedMeasurementV2(int id, byte[] raw, int rssi)
         {
@@ -353,7 +353,7 @@ namespace ElreTec.Model
             Thread thrd = new Thread(() =>
             {
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
-                meas.InitFromBytesV3(raw);
+                meas.InitFromBytes(raw);
 
                 if (!_onlineDevices.Contains(id))
                 {
@@ -366,6 +366,7 @@ namespace ElreTec.Model
             });
             thrd.IsBackground = true;
             thrd.Start();
+            thrd.Join();
         }
         public static void CachedMeasurementV3(int id, byte[] raw, int rssi)
         {
@@ -387,6 +388,7 @@ namespace ElreTec.Model
             });
             thrd.IsBackground = true;
             thrd.Start();
+            thrd.Join();
         }
         /// <summary>
         /// Cached reading in the V4 layout; null payloads are ignored.
@@ -411,6 +413,7 @@ namespace ElreTec.Model
             });
             thrd.IsBackground = true;
             thrd.Start();
+            thrd.Join();
         }
         /// <summary>
         /// Cached reading in the V5 layout; null payloads are ignored.
@@ -435,6 +438,7 @@ namespace ElreTec.Model
             });
             thrd.IsBackground = true;
             thrd.Start();
+            thrd.Join();
         }
 
         #endregion

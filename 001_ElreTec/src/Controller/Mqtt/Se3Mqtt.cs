@@ -192,6 +192,7 @@ namespace ElreTec.Controller.Mqtt
             {
                 Console.WriteLine("MQTT: " + ex.Message);
                 WirelessDevices.MqttConnected = false;
+                return false;
             }
             return true;
         }

@@ -1,0 +1,263 @@
+/*
+ * Wireless meters over MQTT: Se3Mqtt connects to the program's own broker (Broker, TLS on 8883),
+ * and readings that another client publishes the way a meter does reach WirelessDevices, the
+ * known-device list and the measurement database. The broker also listens on the fixed plain port
+ * 1883, which the publishing client uses; every test stops the broker before it ends.
+ */
+using ElreTec.Controller.Mqtt;
+using ElreTec.Model;
+using ElreTec.Shared;
+using MQTTnet;
+using MQTTnet.Client;
+using MQTTnet.Extensions.ManagedClient;
+using MQTTnet.Protocol;
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ElreTec.Tests
+{
+    public class MqttTests
+    {
+        private static readonly DateTime Minute = new DateTime(2024, 5, 6, 7, 8, 0, DateTimeKind.Utc);
+
+        public MqttTests()
+        {
+            TestEnvironment.Setup();
+            Common.MeasurementDatabase.CreateDeviceTable();
+            DropClosedWindows();
+        }
+
+        /// <summary>
+        /// The program has one window for its whole run, but windows that earlier tests closed
+        /// stay subscribed to the static events, and their Invoke would throw into Se3Mqtt.
+        /// </summary>
+        private static void DropClosedWindows()
+        {
+            foreach (var type in new[] { typeof(Common), typeof(WirelessDevices), typeof(Library) })
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                {
+                    var handlers = (Delegate)field.GetValue(null);
+                    foreach (var h in handlers?.GetInvocationList() ?? new Delegate[0])
+                        if (h.Target is Control c && c.IsDisposed)
+                            handlers = Delegate.Remove(handlers, h);
+                    field.SetValue(null, handlers);
+                }
+        }
+
+        private static Se3Mqtt ConnectToOwnBroker(string site)
+        {
+            var mqtt = new Se3Mqtt();
+            Assert.True(mqtt.Connect(site, Common.Broker.Url, Common.Broker.User, Common.Broker.Pass, Common.Broker.Port));
+            Assert.True(TestEnvironment.WaitFor(() => WirelessDevices.MqttConnected));
+            return mqtt;
+        }
+
+        /// <summary>
+        /// Disconnects and waits until the broker has let go of its plain port.
+        /// </summary>
+        private static void Stop(Se3Mqtt mqtt, IManagedMqttClient meter)
+        {
+            meter.StopAsync(true);
+            mqtt.Disconnect();
+            Assert.True(TestEnvironment.WaitFor(() =>
+            {
+                try { using (new TcpClient("localhost", 1883)) return false; }
+                catch (SocketException) { return true; }
+            }));
+        }
+
+        /// <summary>
+        /// A client on the plain port that records every `res` the program sends to a meter.
+        /// </summary>
+        private static IManagedMqttClient Meter(string site, List<string> resTopics)
+        {
+            var client = new MqttFactory().CreateManagedMqttClient();
+            client.ApplicationMessageReceivedAsync += e => { lock (resTopics) resTopics.Add(e.ApplicationMessage.Topic); return System.Threading.Tasks.Task.CompletedTask; };
+            client.SubscribeAsync("se3/" + site + "/+/res", MqttQualityOfServiceLevel.AtMostOnce);
+            client.StartAsync(new ManagedMqttClientOptionsBuilder().WithAutoReconnectDelay(TimeSpan.FromSeconds(1))
+                .WithClientOptions(new MqttClientOptionsBuilder().WithClientId(Guid.NewGuid().ToString()).WithTcpServer("localhost", 1883).Build()).Build());
+            return client;
+        }
+
+        private static void Publish(IManagedMqttClient client, string topic, byte[] payload)
+        {
+            client.EnqueueAsync(new MqttApplicationMessage { Topic = topic, Payload = payload });
+        }
+
+        /// <summary>
+        /// Publishes from an unknown meter until the program answers with its `res`, so both
+        /// clients' subscriptions are in place.
+        /// </summary>
+        private static IManagedMqttClient ReadyMeter(string site)
+        {
+            var res = new List<string>();
+            var meter = Meter(site, res);
+            Assert.True(TestEnvironment.WaitFor(() =>
+            {
+                Publish(meter, "se3/" + site + "/9/ns", new byte[4]);
+                TestEnvironment.Pump(100);
+                lock (res) return res.Count > 0;
+            }));
+            return meter;
+        }
+
+        /// <summary>
+        /// An ns_v2 payload as Common.Wireless.cs lays it out: time, four counters, 13 levels.
+        /// </summary>
+        private static byte[] NsV2(DateTime utc, float first)
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            w.Write((uint)(utc - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds);
+            w.Write(new byte[] { 1, 2, 3, 4 });
+            for (int i = 0; i < 13; i++)
+                w.Write(first + i);
+            return m.ToArray();
+        }
+
+        private static List<double> StoredLAFmax(int id)
+        {
+            var values = new List<double>();
+            using (var c = new SQLiteConnection("Data Source=" + Path.Combine(Common.DataDir, "measurements.db")))
+            {
+                c.Open();
+                var cmd = c.CreateCommand();
+                cmd.CommandText = "SELECT LAFmax FROM Device_" + id + "_Slow ORDER BY Date";
+                try
+                {
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read())
+                            values.Add(r.GetDouble(0));
+                }
+                catch (SQLiteException)
+                {
+                    // no table yet
+                }
+            }
+            return values;
+        }
+
+        [Fact]
+        public void ConnectRoutesSubscribedTopicsOnlyAndDisconnectDropsOnlyTheMqttLink()
+        {
+            WirelessDevices.F868MhzConnected = true;
+            var mqtt = ConnectToOwnBroker("t1");
+            var res = new List<string>();
+            var meter = Meter("t1", res);
+            try
+            {
+                // Se3Mqtt answers the first message of a meter with its refresh rate.
+                Assert.True(TestEnvironment.WaitFor(() =>
+                {
+                    Publish(meter, "se3/t1/78/nothing", new byte[4]);
+                    Publish(meter, "se3/t1/77/ns", new byte[4]);
+                    TestEnvironment.Pump(100);
+                    lock (res) return res.Contains("se3/t1/77/res");
+                }));
+                TestEnvironment.Pump(300);
+                lock (res) Assert.DoesNotContain("se3/t1/78/res", res);
+            }
+            finally
+            {
+                Stop(mqtt, meter);
+            }
+            Assert.True(TestEnvironment.WaitFor(() => !WirelessDevices.MqttConnected));
+            Assert.True(WirelessDevices.F868MhzConnected);
+            WirelessDevices.F868MhzConnected = false;
+            Assert.False(WirelessDevices.AnyWirelessConnected);
+        }
+
+        [Fact]
+        public void NsV2OfAKnownMeterIsRaisedAndStoredAndAnUnknownMeterIsIgnored()
+        {
+            Common.AddKnownDevice(new KnownDevice { Name = "Yard", UniqueId = "501" });
+            var got = new List<Tuple<int, Common.MeasurementFromWirelessV2>>();
+            WirelessDevices.MeasurementReceived onMeas = (id, meas, rssi) => { lock (got) got.Add(Tuple.Create(id, meas)); };
+            WirelessDevices.OnMeasurementReceived += onMeas;
+            var mqtt = ConnectToOwnBroker("t2");
+            var meter = ReadyMeter("t2");
+            try
+            {
+                Publish(meter, "se3/t2/502/ns_v2", NsV2(Minute, 40));
+                Publish(meter, "se3/t2/501/ns_v2", NsV2(Minute, 60));
+                Assert.True(TestEnvironment.WaitFor(() => StoredLAFmax(501).Count == 1));
+                TestEnvironment.Pump(300);
+
+                var meas = got.Single().Item2;
+                Assert.Equal(501, got.Single().Item1);
+                Assert.Equal(Minute.ToLocalTime(), meas.MeasurementTime);
+                Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { meas.LCpeakAbove105, meas.LCpeakAbove110, meas.LCpeakAbove115, meas.LCpeakAbove120 });
+                Assert.Equal(60f, meas.LAFmax);
+                Assert.Equal(72f, meas.LCeq60min);
+                Assert.Equal(60.0, StoredLAFmax(501).Single());
+                Assert.Empty(StoredLAFmax(502));
+                Assert.Equal(Shared.Structures.WirelessType.Mqtt, Common.DeviceFromUniqueId("501").WirelessDeviceType);
+            }
+            finally
+            {
+                WirelessDevices.OnMeasurementReceived -= onMeas;
+                Stop(mqtt, meter);
+            }
+        }
+
+        [Fact]
+        public void ACacheMessageIsReplayedIntoTheDatabase()
+        {
+            Common.AddKnownDevice(new KnownDevice { Name = "Hall", UniqueId = "511" });
+            var mqtt = ConnectToOwnBroker("t3");
+            var meter = ReadyMeter("t3");
+            try
+            {
+                var cache = new MemoryStream();
+                foreach (var payload in new[] { NsV2(Minute, 50), NsV2(Minute.AddMinutes(1), 51) })
+                {
+                    byte[] topic = Encoding.ASCII.GetBytes("se3/t3/511/ns_v2");
+                    cache.WriteByte((byte)topic.Length);
+                    cache.Write(topic, 0, topic.Length);
+                    cache.Write(new byte[] { 0, 0, 0, (byte)payload.Length }, 0, 4);
+                    cache.Write(payload, 0, payload.Length);
+                }
+                Publish(meter, "se3/t3/511/cache", cache.ToArray());
+
+                Assert.True(TestEnvironment.WaitFor(() => StoredLAFmax(511).Count == 2));
+                Assert.Equal(new[] { 50.0, 51.0 }, StoredLAFmax(511));
+            }
+            finally
+            {
+                Stop(mqtt, meter);
+            }
+        }
+
+        [Fact]
+        public void ADeviceMessageRenamesTheKnownMeterAndSetsItsVersions()
+        {
+            Common.AddKnownDevice(new KnownDevice { Name = "New meter", UniqueId = "521" });
+            var mqtt = ConnectToOwnBroker("t4");
+            var meter = ReadyMeter("t4");
+            try
+            {
+                // gateway 1.2.3, meter 4.5.6, three id words, one spare byte, then the name
+                var payload = new byte[] { 1, 2, 3, 4, 5, 6 }.Concat(new byte[13]).Concat(Encoding.ASCII.GetBytes("Canteen")).ToArray();
+                Publish(meter, "se3/t4/521/device", payload);
+
+                Assert.True(TestEnvironment.WaitFor(() => Common.DeviceFromUniqueId("521").Name == "Canteen"));
+                var dev = Common.DeviceFromUniqueId("521");
+                Assert.Equal(new byte[] { 4, 1 }, dev.FwVersions.Select(v => v.Major).ToArray());
+                Common.LoadKnownDevices();
+                Assert.Equal("Canteen", Common.DeviceFromUniqueId("521").Name);
+            }
+            finally
+            {
+                Stop(mqtt, meter);
+            }
+        }
+    }
+}
