@@ -429,16 +429,20 @@ namespace MQTTnet.Extensions.ManagedClient
             reader.Start();
 
             Subscribe(connection);
-            DateTime lastSent = DateTime.UtcNow;
+            // A ping every keep-alive period, also while publishing: the reader needs the answer
+            // when the broker sends nothing else.
+            DateTime lastPing = DateTime.UtcNow;
             while (true)
             {
-                int wait = (int)Math.Max(0, (keepAlive - (DateTime.UtcNow - lastSent)).TotalMilliseconds);
+                int wait = (int)Math.Max(0, (keepAlive - (DateTime.UtcNow - lastPing)).TotalMilliseconds);
                 MqttApplicationMessage message;
-                if (_outgoing.TryTake(out message, wait, linkDown.Token))
+                if (wait > 0 && _outgoing.TryTake(out message, wait, linkDown.Token))
                     connection.Write(PacketType.Publish, 0, MqttConnection.PublishBody(message));
                 else
+                {
                     connection.Write(PacketType.PingReq, 0, new byte[0]);
-                lastSent = DateTime.UtcNow;
+                    lastPing = DateTime.UtcNow;
+                }
             }
         }
 

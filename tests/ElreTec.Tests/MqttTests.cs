@@ -209,7 +209,7 @@ namespace ElreTec.Tests
         }
 
         [Fact]
-        public void ACacheMessageIsReplayedIntoTheDatabase()
+        public void ACacheMessageWithTwoRecordsIsReplayedIntoTheDatabase()
         {
             Common.AddKnownDevice(new KnownDevice { Name = "Hall", UniqueId = "511" });
             var mqtt = ConnectToOwnBroker("t3");
@@ -226,6 +226,9 @@ namespace ElreTec.Tests
                     cache.Write(payload, 0, payload.Length);
                 }
                 Publish(meter, "se3/t3/511/cache", cache.ToArray());
+
+                // Both records are written inside the replay's transaction, so both are there once
+                // it commits.
 
                 Assert.True(TestEnvironment.WaitFor(() => StoredLAFmax(511).Count == 2));
                 Assert.Equal(new[] { 50.0, 51.0 }, StoredLAFmax(511));
