@@ -5,8 +5,10 @@
  * OnMenuClicked, which shows the page for it or does what it asks. Size and place are kept in the
  * settings. The window also holds the USB link to a meter: it opens it once shown, tells LevelMeter
  * when the meter comes and goes, has the meter's model read on each arrival, hands the sockets to
- * the header and the pages, and closes the link on exit.
+ * the header and the pages, and closes the link on exit. The side menu's broker client is made
+ * here and disconnected on exit.
  */
+using ElreTec.Controller.Mqtt;
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.Controller.UsbSockets;
 using ElreTec.Model;
@@ -37,6 +39,7 @@ namespace ElreTec
 
         private readonly MyDevices _myDevices = new MyDevices();
         private readonly Tester _tester = new Tester();
+        private readonly Se3Mqtt _mqtt = new Se3Mqtt();
 
         public MainWindow()
         {
@@ -51,6 +54,7 @@ namespace ElreTec
 
             _header.Dock = DockStyle.Top;
             _sidemenu.Dock = DockStyle.Left;
+            _sidemenu.CloudProvider = _mqtt;
             _content.Dock = DockStyle.Fill;
             _content.BackColor = Color.White;
             Controls.Add(_content);
@@ -220,6 +224,7 @@ namespace ElreTec
 
         private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
+            _mqtt.Disconnect();
             if (WindowState == FormWindowState.Normal)
             {
                 Settings.Default.LastLocation = Location;
