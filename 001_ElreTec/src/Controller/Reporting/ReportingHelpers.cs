@@ -13,7 +13,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Linq;
-using ElreTec.Controller.Gradients;
+using static ElreTec.Controller.Reporting.Gradients;
 using static ElreTec.Model.Library;
 using ElreTec.Shared;
 using ElreTec.Shared.Devices;
@@ -50,7 +50,7 @@ namespace ElreTec.Controller.Reporting
         }
 
         //draw
-        public static int AddText(Graphics g, PointF point, string text, Font font, Color color, StringAlignment alignment, Rotation rot)
+        public static int AddText(Graphics g, PointF point, string text, Font font, Color color, StringAlignment alignment, Rotation rot = Rotation.Rot0)
         {
             // The point is an anchor. With Rot0, Center centres the measured box on it, Far puts
             // the box's right edge there and Near its left edge, and all three centre the box
