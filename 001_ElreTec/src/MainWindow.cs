@@ -25,6 +25,7 @@ namespace ElreTec
         private Control _currentPage;
 
         private readonly MyDevices _myDevices = new MyDevices();
+        private readonly LibrarySelect _librarySelect = new LibrarySelect();
 
         public MainWindow()
         {
@@ -47,6 +48,9 @@ namespace ElreTec
             ResumeLayout();
 
             AddPage(_myDevices);
+            AddPage(_librarySelect);
+            // The library chart draws only while its page is shown.
+            _librarySelect.VisibleChanged += (s, e) => _librarySelect.IsActive = _librarySelect.Visible;
 
             _header.OnButtonEvent += Header_OnButtonEvent;
             _header.OnMoveEvent += Header_OnMoveEvent;
@@ -93,6 +97,9 @@ namespace ElreTec
                 {
                     case Sidemenu.MenuItems.MyDevices:
                         ShowPage(_myDevices);
+                        break;
+                    case Sidemenu.MenuItems.FileOpenLib:
+                        ShowPage(_librarySelect);
                         break;
                     case Sidemenu.MenuItems.Dummy:
                         ShowPage(null);

@@ -181,8 +181,9 @@ namespace ElreTec.Shared
             /// When this collection is empty, it takes copies of the other collection's whole
             /// arrays. Otherwise it gets an insertion position from FindNearestIndexAboveValue for
             /// the other's first timestamp, using the fill count when that returns -1. It then
-            /// inserts the other's whole arrays at that position, or appends them when the position
-            /// equals the array length. In both cases Count grows by the other collection's Count.
+            /// inserts the other's filled slots (its first Count values) at that position, or
+            /// appends them when the position equals the array length. In both cases Count grows by
+            /// the other collection's Count.
             /// </summary>
             public void AddRange(MeasurementCollection newpoints)
             {
@@ -211,13 +212,13 @@ namespace ElreTec.Shared
                             ind = _index;
                         if (ind == _xValues.Length)
                         {
-                            bufx.AddRange(newpoints.Xvalues);
-                            bufy.AddRange(newpoints.Yvalues);
+                            bufx.AddRange(newpoints.Xvalues.Take(newpoints.Count));
+                            bufy.AddRange(newpoints.Yvalues.Take(newpoints.Count));
                         }
                         else
                         {
-                            bufx.InsertRange(ind, newpoints.Xvalues);
-                            bufy.InsertRange(ind, newpoints.Yvalues);
+                            bufx.InsertRange(ind, newpoints.Xvalues.Take(newpoints.Count));
+                            bufy.InsertRange(ind, newpoints.Yvalues.Take(newpoints.Count));
                         }
 
                         _xValues = bufx.ToArray();

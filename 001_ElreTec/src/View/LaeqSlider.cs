@@ -30,6 +30,7 @@ namespace ElreTec.View
         {
             BackColor = Color.White;
             Size = new Size(640, 70);
+            Dock = DockStyle.Top;
             _track.Dock = DockStyle.Top;
             _track.TickStyle = TickStyle.BottomRight;
             _track.LargeChange = 1;

@@ -9,6 +9,7 @@
  */
 using ElreTec.DebugTools;
 using ElreTec.Model;
+using ElreTec.Shared;
 using ElreTec.Shared.Measurements;
 using System;
 using System.Collections.Generic;
@@ -650,9 +651,9 @@ namespace ElreTec.View
                 document.SetPageSize(PageSize.A4.Rotate());
                 document.Open();
 
-                var chartImage = iTextSharp.text.Image.GetInstance(realTimeData1.GetImage(), System.Drawing.Imaging.ImageFormat.Bmp);
+                var chartImage = iTextSharp.text.Image.GetInstance(Controller.Reporting.PdfCreator.ImageBytes(realTimeData1.GetImage()));
                 var targetRect = new iTextSharp.text.Rectangle(document.PageSize.Width * 0.9f, document.PageSize.Height * 0.9f);
-                chartImage.ScaleToFit(targetRect);
+                chartImage.ScaleToFit(targetRect.Width, targetRect.Height);
                 document.Add(chartImage);
                 document.Close();
             }

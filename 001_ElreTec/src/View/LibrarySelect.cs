@@ -249,7 +249,7 @@ namespace ElreTec.View {
                 return;
             }
 
-            _currentMeasurement = Common.MeasurementFromInterval(laeqMinutes);
+            _currentMeasurement = Model.Common.MeasurementFromInterval(laeqMinutes);
             _currentView = typeOfView;
             foreach (SelectedMeasurements selMeasurement in _selectedMeasurements) {
                 selMeasurement.Measurement = _currentMeasurement;
@@ -272,8 +272,8 @@ namespace ElreTec.View {
                 if (selected) {
                     CommandProgress.DescribeAction("Adding device...");
                     CommandProgress.HandleProgress(10);
-                    if (_selectedMeasurements.Exists(x => x.Device == dev)) {
-                        SelectedMeasurements sm = _selectedMeasurements.Find(x => x.Device == dev);
+                    if (_selectedMeasurements.Exists(x => x.Device.UniqueId == dev.UniqueId)) {
+                        SelectedMeasurements sm = _selectedMeasurements.Find(x => x.Device.UniqueId == dev.UniqueId);
                         if (NoiseWebService.IsLoggedIn()) {
                             // The service looks dates up by MeasPointId and the database by
                             // UniqueId. .Result blocks this worker thread until the service
@@ -314,8 +314,8 @@ namespace ElreTec.View {
             } else {
                 // remove unselected device
                 if (_selectedMeasurements != null && _selectedMeasurements.Count > 0) {
-                    if (_selectedMeasurements.Exists(x => x.Device == dev)) {
-                        SelectedMeasurements existing = _selectedMeasurements.Find(x => x.Device == dev);
+                    if (_selectedMeasurements.Exists(x => x.Device.UniqueId == dev.UniqueId)) {
+                        SelectedMeasurements existing = _selectedMeasurements.Find(x => x.Device.UniqueId == dev.UniqueId);
                         _selectedMeasurements.Remove(existing);
                     }
                 }
@@ -433,7 +433,7 @@ namespace ElreTec.View {
                 periodicReport.StartTime = periodicReport.StartTime.Add(periodicReport.MeasurementsFrom);
                 periodicReport.EndTime = _selectedMeasurements.SelectMany(x => x.Dates).Max().Date;
                 periodicReport.EndTime = periodicReport.EndTime.Add(periodicReport.MeasurementsTo);
-                periodicReport.Path = Common.CommonProgramDir;
+                periodicReport.Path = Model.Common.CommonProgramDir;
                 // The format string uses '_' as a literal separator, which is then replaced by
                 // ':', so the title always shows colons whatever the culture's time separator.
                 periodicReport.Title = "Alnotor report " + DateTime.Now.ToString("yyyy-MM-dd HH_mm_ss").Replace('_', ':');
@@ -476,7 +476,7 @@ namespace ElreTec.View {
                             if (NoiseWebService.IsLoggedIn()) {
                                 dmsNew = NoiseWebService.LoadMeasurements(periodicReport.Devices, periodicReport.StartTime,
                                     currEndTime, periodicReport.MeasurementsFrom, periodicReport.MeasurementsTo,
-                                    measurements, NoiseWebService.Login.Token, false);
+                                    measurements, Model.NoiseWebService.Login.Token, false);
                             } else {
                                 dmsNew = MeasurementDatabase.LoadMeasurements(periodicReport.Devices, periodicReport.StartTime,
                                     currEndTime, periodicReport.MeasurementsFrom, periodicReport.MeasurementsTo,

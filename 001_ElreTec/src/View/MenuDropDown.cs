@@ -359,10 +359,10 @@ namespace ElreTec.View
                 if (left)
                     x = Math.Max(x, ix + icon.Width + 6);
             }
-            Color c = Enabled ? (Highlight && _open ? ButtonSelectedColor : ForeColor) : Color.Gray;
+            Color c = Enabled ? (Highlight && _open ? ButtonSelectedColor : ButtonUnselectedColor) : Color.Gray;
             TextRenderer.DrawText(g, _title, _buttonFont, new Rectangle(x, 0, w - x, _header.Height), c,
                 TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
-            using (var pen = new Pen(ForeColor))
+            using (var pen = new Pen(ButtonUnselectedColor))
             {
                 if (ButtonFrame || (BorderWhenExpanded && _open))
                     g.DrawRectangle(pen, 0, 0, w - 1, _header.Height - 1);

@@ -46,6 +46,7 @@ namespace ElreTec.View
             DoubleBuffered = true;
             BackColor = Color.White;
             Size = new Size(390, 120);
+            Dock = DockStyle.Top;
             _timer.Tick += (s, e) => { if (_changed) RefreshContent(); };
             _timer.Start();
         }

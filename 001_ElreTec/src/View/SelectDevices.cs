@@ -278,9 +278,8 @@ namespace ElreTec.View
                         }
                         else
                         {
-                            // Remove drops the first entry of _selectedDevices that equals this
-                            // box's record.
-                            _selectedDevices.Remove((KnownLibraryDevice)thischeck.Tag);
+                            // Matched by UniqueId: after a reload the box holds a new record object.
+                            _selectedDevices.RemoveAll(x => x.UniqueId == ((KnownLibraryDevice)thischeck.Tag).UniqueId);
                         }
 
                         

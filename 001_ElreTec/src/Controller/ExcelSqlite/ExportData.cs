@@ -26,9 +26,8 @@ namespace ElreTec.Controller.ExcelSqlite
 		public void Export(String path)
 		{
 
-			MeasurementDatabase measurementDatabase = new MeasurementDatabase();
 			KnownLibraryDevice device = Model.Common.SelectedRange.Device;
-			measurementDatabase.ExportTableToCSV(device.UniqueId, path);
+			Model.Common.MeasurementDatabase.ExportTableToCSV(device.UniqueId, path);
 		}
 	}
 	

@@ -1,6 +1,6 @@
 /*
  * Renders decibel-over-time charts onto one reusable bitmap, which every method draws on and
- * returns. Each path builds a 0–140 dB Model.Charts.Grid between the start and end times and draws
+ * returns. Each path builds a 0–140 dB Grid between the start and end times and draws
  * it at full size. It then has a LineSeries plot the readings into a bitmap the size of the plot
  * rectangle, makes that bitmap's white transparent and pastes it at the rectangle's corner. Create
  * starts a chart, OverlayData paints a curve on top of it and UnderlayData slips a curve beneath
@@ -9,7 +9,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Helpers = ElreTec.Shared.Measurements.Helpers;
+using Helpers = ElreTec.Controller.Helpers;
 using DeviceMeasurements = ElreTec.Shared.Measurements.DeviceMeasurements;
 using Measurement = ElreTec.Shared.Measurements.Measurement;
 using MeasurementCollection = ElreTec.Shared.Measurements.MeasurementCollection;
@@ -60,7 +60,7 @@ namespace ElreTec.Controller.Reporting
 
 			// The 0–140 range must match the 140 dB ceiling that LineSeries scales to, or the
 			// lines would not sit on the grid.
-			var grid = new Model.Charts.Grid(start, end,
+			var grid = new Grid(start, end,
 								 0, 140,
 								 "Time", "dB(SPL)",
 								 0, 0,
@@ -113,7 +113,7 @@ namespace ElreTec.Controller.Reporting
 			int width = _image.Width;
 			int height = _image.Height;
 
-			var grid = new Model.Charts.Grid(start, end, 0, 140, "Time", yaxisTitle, 0, 0, _lower, _upper);
+			var grid = new Grid(start, end, 0, 140, "Time", yaxisTitle, 0, 0, _lower, _upper);
 
 			int offset = 10;
 			Rectangle rect = new Rectangle(50, offset,

@@ -56,8 +56,7 @@ namespace ElreTec.Controller.Reporting
                 // The logo is converted again on every page. ScaleToFit keeps its aspect ratio
                 // within 75% of the content width and 50 points of height, and it is placed 10
                 // points in from the left and 30 below the content bottom.
-                iTextSharp.text.Image im = iTextSharp.text.Image.GetInstance(_logo, System.Drawing.Imaging.ImageFormat.Bmp);
-                im.ScaleToFitHeight = true;
+                iTextSharp.text.Image im = iTextSharp.text.Image.GetInstance(PdfCreator.ImageBytes(_logo));
                 im.ScaleToFit(0.75f * (document.Right - document.Left), 50);
                 im.SetAbsolutePosition(document.Left + 10, document.Bottom - 30);
                 cb.AddImage(im);

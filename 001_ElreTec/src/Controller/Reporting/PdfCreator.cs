@@ -172,11 +172,11 @@ namespace ElreTec.Controller.Reporting
                 report.EndTime,
                 ChartBackImage));
 
-            Image imgAvgMax = Image.GetInstance(bitmapAvgMax, ImageFormat.Bmp);
+            Image imgAvgMax = Image.GetInstance(ImageBytes(bitmapAvgMax));
             // ScaleToFit keeps the aspect ratio. With A4 (595 x 842 points), iText's default
             // 36-point margins and the extra 80 at the top, the box is 523 x 690, so the 800 x 500
             // chart ends up about 523 x 327.
-            imgAvgMax.ScaleToFit(GetContentRect(doc));
+            imgAvgMax.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
             AddSection(doc, "Device averages [" + section.Measurements.First().TypeDescription() + "]", imgAvgMax);
             // The summary table comes straight after the chart. The report's upper limit is the
@@ -400,10 +400,10 @@ namespace ElreTec.Controller.Reporting
                             bmp = lineChart.UnderlayData("AvgE", arE, periodStart, periodAfterEnd, Color.Blue, 2, Color.FromArgb(50, 0, 0, 100));
                             bmp = lineChart.UnderlayData("AvgN", arN, periodStart, periodAfterEnd, Color.Blue, 2, Color.FromArgb(50, 0, 0, 100));
 
-                            Image img = Image.GetInstance(bmp, ImageFormat.Bmp);
+                            Image img = Image.GetInstance(ImageBytes(bmp));
                             // Scaled to the same content box as the other charts, so a 800 x 400
                             // bitmap becomes about 523 x 262 points on A4.
-                            img.ScaleToFit(GetContentRect(doc));
+                            img.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
                             // A one-column table with three rows. The chart comes first, then
                             // statisticsCell, which has no content and only draws a light top
@@ -415,22 +415,22 @@ namespace ElreTec.Controller.Reporting
                             // column; the peak windows were already computed above.
                             PdfPCell emptyCell = new PdfPCell(DeviceHighestAverageAndTotal(averageD, averageE, averageN, day,
                                 section.LimitsDetailed.WD_DayStart.TimeOfDay, section.LimitsDetailed.WD_EveningStart.TimeOfDay, section.LimitsDetailed.WD_NightStart.TimeOfDay))
-                            { Colspan = 1, BorderWidth = 0, PaddingTop = 10, PaddingBottom = 10, BorderWidthTop = 1, BorderColorTop = BaseColor.LIGHT_GRAY };
+                            { Colspan = 1, BorderWidth = 0, PaddingTop = 10, PaddingBottom = 10, BorderWidthTop = 1, BorderColorTop = BaseColor.LightGray };
 
                             if (startOfDaysPeriod.DayOfWeek == DayOfWeek.Saturday)
                             {
                                 emptyCell = new PdfPCell(DeviceHighestAverageAndTotal(averageD, averageE, averageN, day,
                                 section.LimitsDetailed.Sat_DayStart.TimeOfDay, section.LimitsDetailed.Sat_EveningStart.TimeOfDay, section.LimitsDetailed.Sat_NightStart.TimeOfDay))
-                                { Colspan = 1, BorderWidth = 0, PaddingTop = 10, PaddingBottom = 10, BorderWidthTop = 1, BorderColorTop = BaseColor.LIGHT_GRAY };
+                                { Colspan = 1, BorderWidth = 0, PaddingTop = 10, PaddingBottom = 10, BorderWidthTop = 1, BorderColorTop = BaseColor.LightGray };
                             }
                             else if (startOfDaysPeriod.DayOfWeek == DayOfWeek.Sunday)
                             {
                                 emptyCell = new PdfPCell(DeviceHighestAverageAndTotal(averageD, averageE, averageN, day,
                                 section.LimitsDetailed.Sun_DayStart.TimeOfDay, section.LimitsDetailed.Sun_EveningStart.TimeOfDay, section.LimitsDetailed.Sun_NightStart.TimeOfDay))
-                                { Colspan = 1, BorderWidth = 0, PaddingTop = 10, PaddingBottom = 10, BorderWidthTop = 1, BorderColorTop = BaseColor.LIGHT_GRAY };
+                                { Colspan = 1, BorderWidth = 0, PaddingTop = 10, PaddingBottom = 10, BorderWidthTop = 1, BorderColorTop = BaseColor.LightGray };
                             }
 
-                            PdfPCell statisticsCell = new PdfPCell() { BorderWidth = 0, BorderWidthTop = 1, BorderColorTop = BaseColor.LIGHT_GRAY };
+                            PdfPCell statisticsCell = new PdfPCell() { BorderWidth = 0, BorderWidthTop = 1, BorderColorTop = BaseColor.LightGray };
 
                             t.AddCell(chartCell);
                             t.AddCell(statisticsCell);
@@ -507,8 +507,8 @@ namespace ElreTec.Controller.Reporting
                             "Averages", values,
                             ChartBackImage));
 
-                        Image deviceImg = Image.GetInstance(deviceBitmap, ImageFormat.Bmp);
-                        deviceImg.ScaleToFit(GetContentRect(doc));
+                        Image deviceImg = Image.GetInstance(ImageBytes(deviceBitmap));
+                        deviceImg.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
                         // The heading range is the date of the series' first and last sample,
                         // taken by position in m, not the report's start and end.
@@ -620,8 +620,8 @@ namespace ElreTec.Controller.Reporting
                 // disposed below.
                 bitmap = newgraph.OverlayData(bitmap, "Dose", max, chartStart, chartEnd, Color.Black, 2, Color.Empty);
 
-                Image img = Image.GetInstance(bitmap, ImageFormat.Bmp);
-                img.ScaleToFit(GetContentRect(doc));
+                Image img = Image.GetInstance(ImageBytes(bitmap));
+                img.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
                 AddSection(doc, device.Name + ": Dosimeter Data from " + DateTime.FromOADate(m.Xvalues[0]).ToString("yyyy-MM-dd") + " to " + DateTime.FromOADate(m.Xvalues[m.Count - 1]).ToString("yyyy-MM-dd"), img);
 
@@ -643,8 +643,8 @@ namespace ElreTec.Controller.Reporting
 
             Bitmap bitmap = columnChart.Create(report.Devices, measurements, Measurement.leq60min, report.StartTime, report.EndTime);
 
-            Image img = Image.GetInstance(bitmap, ImageFormat.Bmp);
-            img.ScaleToFit(GetContentRect(doc));
+            Image img = Image.GetInstance(ImageBytes(bitmap));
+            img.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
             AddSection(doc, "Hours", img);
             bitmap.Dispose();
@@ -673,8 +673,8 @@ namespace ElreTec.Controller.Reporting
             // The range passed is trimmed to midnight on both ends, matching the whole-day values.
             Bitmap bitmap = columnChart.Create(report.Devices, correctedMeasurements, Measurement.leq24h, report.StartTime.Date, report.EndTime.Date, true);
 
-            Image img = Image.GetInstance(bitmap, ImageFormat.Bmp);
-            img.ScaleToFit(GetContentRect(doc));
+            Image img = Image.GetInstance(ImageBytes(bitmap));
+            img.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
             AddSection(doc, "Days", img);
             bitmap.Dispose();
@@ -694,11 +694,23 @@ namespace ElreTec.Controller.Reporting
 
             Bitmap bitmap = lineChart.Create(report.Devices, measurements, section.Measurements.First(), report.StartTime, report.EndTime);
 
-            Image img = Image.GetInstance(bitmap, ImageFormat.Bmp);
-            img.ScaleToFit(GetContentRect(doc));
+            Image img = Image.GetInstance(ImageBytes(bitmap));
+            img.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
 
             AddSection(doc, "Chart [" + section.Measurements.First().TypeDescription() + "]", img);
             bitmap.Dispose();
+        }
+
+        /// <summary>
+        /// A chart bitmap as PNG bytes, the form iText reads images in.
+        /// </summary>
+        internal static byte[] ImageBytes(System.Drawing.Image image)
+        {
+            using (var ms = new MemoryStream())
+            {
+                image.Save(ms, ImageFormat.Png);
+                return ms.ToArray();
+            }
         }
 
         private Rectangle GetContentRect(Document doc)
@@ -717,8 +729,8 @@ namespace ElreTec.Controller.Reporting
         {
             PdfPTable t = new PdfPTable(1);
 
-            LineSeparator lineBold = new LineSeparator(2f, 100f, BaseColor.BLACK, Element.ALIGN_LEFT, 0);
-            LineSeparator lineLight = new LineSeparator(2f, 100f, BaseColor.GRAY, Element.ALIGN_LEFT, 0);
+            LineSeparator lineBold = new LineSeparator(2f, 100f, BaseColor.Black, Element.ALIGN_LEFT, 0);
+            LineSeparator lineLight = new LineSeparator(2f, 100f, BaseColor.Gray, Element.ALIGN_LEFT, 0);
 
             t.WidthPercentage = 100;
             PdfPCell cell1 = new PdfPCell(new Paragraph(new Chunk(subtitle, new Font(_titleFont, 16))))
@@ -726,7 +738,7 @@ namespace ElreTec.Controller.Reporting
                 BorderWidth = 0,
                 BorderWidthTop = 2,
                 BorderWidthBottom = 2,
-                BorderColorBottom = BaseColor.GRAY,
+                BorderColorBottom = BaseColor.Gray,
                 PaddingTop = 15,
                 PaddingBottom = 15
             };
@@ -757,8 +769,8 @@ namespace ElreTec.Controller.Reporting
         {
             PdfPTable t = new PdfPTable(1);
 
-            LineSeparator lineBold = new LineSeparator(2f, 100f, BaseColor.BLACK, Element.ALIGN_LEFT, 0);
-            LineSeparator lineLight = new LineSeparator(2f, 100f, BaseColor.GRAY, Element.ALIGN_LEFT, 0);
+            LineSeparator lineBold = new LineSeparator(2f, 100f, BaseColor.Black, Element.ALIGN_LEFT, 0);
+            LineSeparator lineLight = new LineSeparator(2f, 100f, BaseColor.Gray, Element.ALIGN_LEFT, 0);
 
             t.WidthPercentage = 100;
             PdfPCell cell1 = new PdfPCell(new Paragraph(new Chunk(subtitle, new Font(_titleFont, 16))))
@@ -766,7 +778,7 @@ namespace ElreTec.Controller.Reporting
                 BorderWidth = 0,
                 BorderWidthTop = 2,
                 BorderWidthBottom = 2,
-                BorderColorBottom = BaseColor.GRAY,
+                BorderColorBottom = BaseColor.Gray,
                 PaddingTop = 15,
                 PaddingBottom = 15
             };
@@ -1016,7 +1028,7 @@ namespace ElreTec.Controller.Reporting
                 PaddingTop = 10,
                 PaddingBottom = 10,
                 BorderWidthTop = 1,
-                BorderColorTop = BaseColor.LIGHT_GRAY
+                BorderColorTop = BaseColor.LightGray
             };
 
             // LAeq PieChart
@@ -1027,7 +1039,7 @@ namespace ElreTec.Controller.Reporting
 
             // The bool argument scales the image to the cell width. Rowspan 2 lets the pie sit
             // beside both the line chart and the statistics.
-            PdfPCell cell1 = new PdfPCell(Image.GetInstance(pieB, ImageFormat.Bmp), true)
+            PdfPCell cell1 = new PdfPCell(Image.GetInstance(ImageBytes(pieB)), true)
             {
                 Rowspan = 2,
                 BorderWidth = 0
@@ -1038,7 +1050,7 @@ namespace ElreTec.Controller.Reporting
             // Advances the shared colorIndex, so the next device's line chart gets the value this
             // call leaves.
             Bitmap lcB = lc.Create(deviceName, "dB(SPL)", m, start, end, ref colorIndex);
-            PdfPCell cell2 = new PdfPCell(Image.GetInstance(lcB, ImageFormat.Bmp), true) { BorderWidth = 0 };
+            PdfPCell cell2 = new PdfPCell(Image.GetInstance(ImageBytes(lcB)), true) { BorderWidth = 0 };
             lcB.Dispose();
             pieB.Dispose();
 
@@ -1096,7 +1108,7 @@ namespace ElreTec.Controller.Reporting
                 PaddingTop = 10,
                 PaddingBottom = 10,
                 HorizontalAlignment = (int)Element.ALIGN_CENTER,
-                BackgroundColor = BaseColor.LIGHT_GRAY
+                BackgroundColor = BaseColor.LightGray
             };
 
             // Col1

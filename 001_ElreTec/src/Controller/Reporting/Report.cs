@@ -84,7 +84,7 @@ namespace ElreTec.Controller.Reporting
             // window until set.
             MeasurementsFrom = DateTime.Now.TimeOfDay;
             MeasurementsTo = DateTime.Now.TimeOfDay;
-            Path = Common.CommonProgramDir;
+            Path = Model.Common.CommonProgramDir;
             Filename = "DefaultReport.pdf";
             Emails = new List<string>();    
         }
