@@ -11,6 +11,8 @@ using ElreTec.View;
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace ElreTec
@@ -100,6 +102,20 @@ namespace ElreTec
                         break;
                     case Sidemenu.MenuItems.FileOpenLib:
                         ShowPage(_librarySelect);
+                        break;
+                    case Sidemenu.MenuItems.Reporting:
+                        // The periodic reports the monitor sends: the one picked is made and sent now.
+                        var reports = Controller.Reporting.Common.Reports;
+                        var pick = new SEdialogWithList { Title = "Periodic reports", Message = "Create and send this report now:", ListSource = reports.Select(r => r.Title).ToList() };
+                        if (pick.ShowDialog(this) == DialogResult.OK && pick.SelectedItem != null)
+                        {
+                            var report = reports.First(r => r.Title == pick.SelectedItem);
+                            Task.Run(() =>
+                            {
+                                try { new Controller.Reporting.ReportMonitor().SendReport(report); }
+                                catch (Exception ex) { ProgressIndicator.HandleError(ex.Message); }
+                            });
+                        }
                         break;
                     case Sidemenu.MenuItems.Dummy:
                         ShowPage(null);

@@ -1,5 +1,6 @@
 /*
- * Starts the program: the data folders and the measurement database first, then the main window.
+ * Starts the program: the data folders and the measurement database first, the periodic reports
+ * and their monitor, then the main window.
  * MainForm is set only once the main window is built, because the popups that the views create
  * while it is built read it as their MDI parent, and it must still be null then.
  */
@@ -21,6 +22,9 @@ namespace ElreTec
 
             Common.MeasurementDatabase.CreateDeviceTable();
             Common.MeasurementDatabase.UpdateDatabase();
+            // Old report definitions become periodic reports; the monitor then sends them when due.
+            Controller.Reporting.Common.LoadReports();
+            new Controller.Reporting.ReportMonitor().StartMonitor();
 
             var mainWindow = new MainWindow();
             MainForm = mainWindow;

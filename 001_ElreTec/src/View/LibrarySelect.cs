@@ -437,9 +437,9 @@ namespace ElreTec.View {
                 // The format string uses '_' as a literal separator, which is then replaced by
                 // ':', so the title always shows colons whatever the culture's time separator.
                 periodicReport.Title = "Alnotor report " + DateTime.Now.ToString("yyyy-MM-dd HH_mm_ss").Replace('_', ':');
-                // Colons from the culture's default date-time text are replaced with '-' because
-                // Windows file names cannot contain ':'.
-                periodicReport.Filename = "Alnotor report " + DateTime.Now.ToString().Replace(':', '-') + ".pdf";
+                // A fixed date format with '-' between the time parts: file names can hold
+                // neither ':' (Windows) nor the '/' of a culture's date.
+                periodicReport.Filename = "Alnotor report " + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".pdf";
                 periodicReport.Id = Guid.NewGuid();
                 periodicReport.LowerLimit = 60F;
                 periodicReport.UpperLimit = 80F;

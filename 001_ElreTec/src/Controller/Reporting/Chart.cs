@@ -53,8 +53,11 @@ namespace ElreTec.Controller.Reporting
                     ReportingHelpers.AddText(g, new PointF(_plot.Left - 5, y), v.ToString(), labels, Color.Black, StringAlignment.Far);
                 }
                 g.DrawRectangle(Pens.Gray, _plot);
-                foreach (var text in _xTexts)
-                    ReportingHelpers.AddText(g, new PointF(X(text.Key), _plot.Bottom + 12), text.Value, labels, Color.Black, StringAlignment.Center);
+                // Slot names wrap within their slot.
+                float slotWidth = (float)(_plot.Width / AxisX.Maximum);
+                using (var format = new StringFormat { Alignment = StringAlignment.Center })
+                    foreach (var text in _xTexts)
+                        g.DrawString(text.Value, labels, Brushes.Black, new RectangleF(X(text.Key) - slotWidth / 2, _plot.Bottom + 4, slotWidth, 30), format);
                 ReportingHelpers.AddText(g, new PointF(_plot.Right, _plot.Bottom + 35), AxisX.Title ?? "", titles, Color.Black, StringAlignment.Far);
                 ReportingHelpers.AddText(g, new PointF(10, _plot.Height / 2), AxisY.Title ?? "", titles, Color.Black, StringAlignment.Center, ReportingHelpers.Rotation.Rot270);
                 if (!string.IsNullOrEmpty(title))

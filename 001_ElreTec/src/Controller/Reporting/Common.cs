@@ -27,6 +27,8 @@ namespace ElreTec.Controller.Reporting
                     if (!Reports.Exists(x => x.Id == report.Id))
                         Reports.Add(ConvertToNew(report));
                 }
+                if (!TrySaveReports())
+                    return;
                 File.Delete(Model.Common.ReportsFile);
             }
             catch (Exception ex)
@@ -56,8 +58,8 @@ namespace ElreTec.Controller.Reporting
                 }
             }
             report.Emails = r.EmailRecipients;
-            report.EndTime = r.MeasurementsFrom;
-            report.StartTime = r.MeasurementsTo;
+            report.StartTime = r.MeasurementsFrom;
+            report.EndTime = r.MeasurementsTo;
             report.MeasurementsFrom = r.MeasurementsFrom.TimeOfDay;
             report.MeasurementsTo = r.MeasurementsTo.TimeOfDay;
             report.GenerateInterval = (PeriodicReport.Interval)r.GenerateInterval;

@@ -182,63 +182,74 @@ namespace ElreTec.Controller.Reporting
         {
             DebugLog.Log("Sending report: " + report.Title);
             var dates = GetStartAndEndDate(report);
+            // The stored days choose the period on every run, so they are put back afterwards.
+            var storedStart = report.StartTime;
+            var storedEnd = report.EndTime;
             report.StartTime = dates[0];
             report.EndTime = dates[1];
-            report.Filename = Helpers.LegalFilename(
-                report.Title + " " +
-                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".pdf");
-
-            var monitor = new ReportMonitor();
-
-            var pdfCreator = new PdfCreator();
-            pdfCreator.ChartBackImage = Resources._1000x464_graf_back;
-            var measurements = report.Sections.SelectMany(x => x.Measurements).Distinct().ToList();
-            var loader = new MeasurementsLoader();
-            var end = report.EndTime.AddDays(1);
-            var data = new List<DeviceMeasurements>();
-
-            if (fakeMeasurements)
+            try
             {
-                data = loader.LoadFake(
-                report.Devices,
-                report.StartTime,
-                end,
-                report.MeasurementsFrom,
-                report.MeasurementsTo,
-                measurements
-                );
-            }
-            else if (Model.Common.NoiseWebService.IsLoggedIn())
-            {
-                data = Model.Common.NoiseWebService.LoadMeasurements(
+                report.Filename = Helpers.LegalFilename(
+                    report.Title + " " +
+                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".pdf");
+
+                var monitor = new ReportMonitor();
+
+                var pdfCreator = new PdfCreator();
+                pdfCreator.ChartBackImage = Resources._1000x464_graf_back;
+                var measurements = report.Sections.SelectMany(x => x.Measurements).Distinct().ToList();
+                var loader = new MeasurementsLoader();
+                var end = report.EndTime.AddDays(1);
+                var data = new List<DeviceMeasurements>();
+
+                if (fakeMeasurements)
+                {
+                    data = loader.LoadFake(
                     report.Devices,
                     report.StartTime,
                     end,
                     report.MeasurementsFrom,
                     report.MeasurementsTo,
-                    measurements,
-                    Model.NoiseWebService.Login.Token,
-                    true
+                    measurements
                     );
-            }
-            else
-            {
-                data = Model.Common.MeasurementDatabase.LoadMeasurements(
+                }
+                else if (Model.Common.NoiseWebService.IsLoggedIn())
+                {
+                    data = Model.Common.NoiseWebService.LoadMeasurements(
                         report.Devices,
                         report.StartTime,
                         end,
                         report.MeasurementsFrom,
                         report.MeasurementsTo,
-                        measurements
-                    );
+                        measurements,
+                        Model.NoiseWebService.Login.Token,
+                        true
+                        );
+                }
+                else
+                {
+                    data = Model.Common.MeasurementDatabase.LoadMeasurements(
+                            report.Devices,
+                            report.StartTime,
+                            end,
+                            report.MeasurementsFrom,
+                            report.MeasurementsTo,
+                            measurements
+                        );
+                }
+                var title = "Noise Report";
+                pdfCreator.GenerateReport(report, null, data, title, fakeMeasurements);
+
+                if (openInReader)
+                    System.Diagnostics.Process.Start(report.FullPath);
+
+                monitor.SendMessage("Noise report from AlnoTor Software", report);
             }
-            var title = "Noise Report";
-            pdfCreator.GenerateReport(report, null, data, title, fakeMeasurements);
-
-            if (openInReader)
-                System.Diagnostics.Process.Start(report.FullPath);
-
-            monitor.SendMessage("Noise report from AlnoTor Software", report);
+            finally
+            {
+                report.StartTime = storedStart;
+                report.EndTime = storedEnd;
+            }
         }
 
         public void SendMessage(string messageTitle, PeriodicReport report)
@@ -253,6 +264,11 @@ namespace ElreTec.Controller.Reporting
                 {
                     email.To.Add(mail);
                 }
+            }
+            if (email.To.Count == 0)
+            {
+                DebugLog.Log("No recipients for report " + report.Title);
+                return;
             }
 
             MailAddress fromAddress = new MailAddress(emailInfo.Sender, "AlnoTor Noise Reporter");

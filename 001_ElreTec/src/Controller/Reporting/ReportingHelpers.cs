@@ -127,7 +127,7 @@ namespace ElreTec.Controller.Reporting
             int halfSpace = 5;
             List<KnownLibraryDevice> de = new List<KnownLibraryDevice>(devices);
 
-            Bitmap bitmap = new Bitmap(100, 100, PixelFormat.Format16bppRgb555);
+            Bitmap bitmap = new Bitmap(100, 100);
             bitmap.SetResolution(600, 600);
             Graphics g = Graphics.FromImage(bitmap);
             g.SmoothingMode = SmoothingMode.HighQuality;

@@ -1,0 +1,232 @@
+/*
+ * PDF reports: the library's report button writes a PDF of the selection, and periodic reports
+ * are made from the database when due and mailed to an SMTP server the test runs (a small
+ * listener on a free port that takes any message). The PDF's text is read back with iTextSharp.
+ */
+using ElreTec.Controller.Reporting;
+using ElreTec.Model;
+using ElreTec.Shared.Measurements;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Common = ElreTec.Model.Common;
+using Xunit;
+
+namespace ElreTec.Tests
+{
+    public class ReportTests
+    {
+        private static bool _monitorStarted;
+
+        public ReportTests()
+        {
+            TestEnvironment.Setup();
+            LibraryTests.Store();
+            LibraryTests.ForgetClosedWindows();
+        }
+
+        /// <summary>
+        /// Takes SMTP sessions on a free port and keeps what each message said.
+        /// </summary>
+        private class SmtpSink : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            public readonly List<string> Messages = new List<string>();
+            public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
+
+            public SmtpSink()
+            {
+                _listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                            Serve(_listener.AcceptTcpClient());
+                    }
+                    catch (SocketException) { }
+                }) { IsBackground = true }.Start();
+            }
+
+            private void Serve(TcpClient client)
+            {
+                using (client)
+                using (var stream = client.GetStream())
+                using (var reader = new StreamReader(stream, Encoding.ASCII))
+                using (var writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    writer.WriteLine("220 localhost ESMTP");
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        var command = line.ToUpperInvariant();
+                        if (command.StartsWith("DATA"))
+                        {
+                            writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
+                            var data = new StringBuilder();
+                            while ((line = reader.ReadLine()) != null && line != ".")
+                                data.AppendLine(line);
+                            lock (Messages)
+                                Messages.Add(data.ToString());
+                            writer.WriteLine("250 OK");
+                        }
+                        else if (command.StartsWith("QUIT"))
+                        {
+                            writer.WriteLine("221 Bye");
+                            return;
+                        }
+                        else
+                            writer.WriteLine("250 OK");
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The text of a PDF's pages: the strings its content streams show.
+        /// </summary>
+        private static string PdfText(iTextSharp.text.pdf.PdfReader pdf)
+        {
+            var text = new StringBuilder();
+            for (int page = 1; page <= pdf.NumberOfPages; page++)
+            {
+                var content = Encoding.GetEncoding(1252).GetString(pdf.GetPageContent(page));
+                foreach (Match m in Regex.Matches(content, @"\(((?:\\.|[^\\)])*)\)"))
+                    text.Append(m.Groups[1].Value);
+                text.AppendLine();
+            }
+            return text.ToString();
+        }
+
+        private static PeriodicReport Periodic(string title, params string[] emails)
+        {
+            // Per-minute rows 08:00-08:59 yesterday and today: the period the report covers.
+            var gate = new DeviceMeasurements { Id = "9103", Name = "Gate" };
+            Common.MeasurementDatabase.AddDevice("Gate", 9103);
+            var types = new[] { Measurement.fastdBA, Measurement.slowdBA, Measurement.leq1min, Measurement.leq15min, Measurement.leq60min, Measurement.LCpeak };
+            foreach (var day in new[] { DateTime.Today.AddDays(-1), DateTime.Today })
+            {
+                foreach (var type in types)
+                {
+                    var m = new MeasurementCollection(60) { Type = type };
+                    for (int i = 0; i < 60; i++)
+                        m.Add(day.AddHours(8).AddMinutes(i).ToOADate(), 65);
+                    gate.AddMeasurementCollection(m);
+                }
+            }
+            Common.MeasurementDatabase.AddSlowMeasurements(new List<DeviceMeasurements> { gate });
+            var report = new PeriodicReport
+            {
+                Title = title,
+                Devices = Model.Library.LibraryDevices.Where(x => x.Name == "Gate").ToList(),
+                GenerateInterval = PeriodicReport.Interval.Day,
+                MeasurementsFrom = new TimeSpan(8, 0, 0),
+                MeasurementsTo = new TimeSpan(9, 0, 0),
+                StartTime = new DateTime(2024, 1, 1),
+                EndTime = new DateTime(2024, 1, 1),
+                Emails = emails.ToList()
+            };
+            report.Sections.Add(new ReportSection { Type = SectionType.DeviceSummary, Measurements = new List<Measurement> { Measurement.leq1min, Measurement.LCpeak } });
+            return report;
+        }
+
+        [Fact]
+        public void ReportButtonWritesAPdfOfTheSelection()
+        {
+            foreach (var old in Directory.GetFiles(Common.CommonProgramDir, "Alnotor report*.pdf"))
+                File.Delete(old);
+            using (var window = new MainWindow())
+            {
+                var library = LibraryTests.Open(window, LibraryTests.Day1, LibraryTests.Day2);
+                LibraryTests.Shown(library);
+
+                // The report dialog is confirmed as it comes up.
+                var confirm = new System.Windows.Forms.Timer { Interval = 100 };
+                confirm.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<View.ReportGeneratorSimple>().FirstOrDefault();
+                    dialog?.Controls.OfType<Button>().First(b => b.Text == "Create").PerformClick();
+                };
+                confirm.Start();
+                LibraryTests.Click(LibraryTests.Field<Button>(library, "btnReport"));
+                confirm.Stop();
+
+                iTextSharp.text.pdf.PdfReader pdf = null;
+                Assert.True(TestEnvironment.WaitFor(() =>
+                {
+                    try
+                    {
+                        pdf = new iTextSharp.text.pdf.PdfReader(Directory.GetFiles(Common.CommonProgramDir, "Alnotor report*.pdf").Single());
+                        return true;
+                    }
+                    catch { return false; }
+                }, 30000));
+
+                // Device averages with the limits table, then a page with both devices' blocks.
+                Assert.Equal(2, pdf.NumberOfPages);
+                var text = PdfText(pdf);
+                Assert.Contains("Hall", text);
+                Assert.Contains("Yard", text);
+                Assert.Contains("2024-03-04 00:00:00 to 2024-03-05 23:59:59", text);
+                window.Close();
+            }
+        }
+
+        [Fact]
+        public void DuePeriodicReportIsMadeFromTheDatabaseAndMailed()
+        {
+            using (var smtp = new SmtpSink())
+            {
+                Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "reports@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
+                while (DateTime.Now.Second > 50)
+                    Thread.Sleep(500);
+                var report = Periodic("Gate daily", "ops@example.com");
+                report.GenerateTime = DateTime.Now;
+                ElreTec.Controller.Reporting.Common.AddReport(report);
+                if (!_monitorStarted)
+                    new ReportMonitor().StartMonitor();
+                _monitorStarted = true;
+
+                Assert.True(TestEnvironment.WaitFor(() => { lock (smtp.Messages) return smtp.Messages.Count > 0; }, 30000));
+                ElreTec.Controller.Reporting.Common.RemoveReport(report.Id);
+
+                var mail = smtp.Messages.Single();
+                Assert.Contains("ops@example.com", mail);
+                Assert.Contains("Noise report from 08:00 to 09:00", mail);
+                Assert.Contains("application/pdf", mail);
+                var pdf = new iTextSharp.text.pdf.PdfReader(report.FullPath);
+                Assert.Contains("Gate", PdfText(pdf));
+                // The stored days still choose the next period.
+                Assert.Equal(new DateTime(2024, 1, 1), report.StartTime);
+            }
+        }
+
+        [Fact]
+        public void ReportWithNoRecipientsIsMadeAndNotMailed()
+        {
+            using (var smtp = new SmtpSink())
+            {
+                Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "reports@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
+                var report = Periodic("Gate quiet");
+
+                new ReportMonitor().SendReport(report);
+
+                Assert.True(File.Exists(report.FullPath));
+                TestEnvironment.Pump(500);
+                Assert.Empty(smtp.Messages);
+            }
+        }
+    }
+}
