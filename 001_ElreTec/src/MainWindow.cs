@@ -17,6 +17,8 @@ using ElreTec.View;
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace ElreTec
@@ -40,6 +42,7 @@ namespace ElreTec
         private readonly MyDevices _myDevices = new MyDevices();
         private readonly Tester _tester = new Tester();
         private readonly Se3Mqtt _mqtt = new Se3Mqtt();
+        private readonly LibrarySelect _librarySelect = new LibrarySelect();
 
         public MainWindow()
         {
@@ -74,6 +77,9 @@ namespace ElreTec
             _usb.evUsbStatus += Usb_evUsbStatus;
             LevelMeter.OnMountingVariant += v => { if (IsHandleCreated) BeginInvoke(new Action(() => _sidemenu.SetMountingVariant(v))); };
             Shown += (s, e) => _usb.OpenUsbConnection();
+            AddPage(_librarySelect);
+            // The library chart draws only while its page is shown.
+            _librarySelect.VisibleChanged += (s, e) => _librarySelect.IsActive = _librarySelect.Visible;
 
             _header.OnButtonEvent += Header_OnButtonEvent;
             _header.OnMoveEvent += Header_OnMoveEvent;
@@ -146,6 +152,23 @@ namespace ElreTec
                         break;
                     case Sidemenu.MenuItems.ProdTester:
                         ShowPage(_tester);
+                        break;
+                    case Sidemenu.MenuItems.FileOpenLib:
+                        ShowPage(_librarySelect);
+                        break;
+                    case Sidemenu.MenuItems.Reporting:
+                        // The periodic reports the monitor sends: the one picked is made and sent now.
+                        var reports = Controller.Reporting.Common.Reports;
+                        var pick = new SEdialogWithList { Title = "Periodic reports", Message = "Create and send this report now:", ListSource = reports.Select(r => r.Title).ToList() };
+                        if (pick.ShowDialog(this) == DialogResult.OK && pick.SelectedItem != null)
+                        {
+                            var report = reports.First(r => r.Title == pick.SelectedItem);
+                            Task.Run(() =>
+                            {
+                                try { new Controller.Reporting.ReportMonitor().SendReport(report); }
+                                catch (Exception ex) { ProgressIndicator.HandleError(ex.Message); }
+                            });
+                        }
                         break;
                     case Sidemenu.MenuItems.Dummy:
                         ShowPage(null);
