@@ -5,12 +5,17 @@
  * OnMenuClicked, which shows the page for it or does what it asks. Size and place are kept in the
  * settings.
  */
+using ElreTec.Controller;
+using ElreTec.Controller.Database;
 using ElreTec.Model;
 using ElreTec.Properties;
 using ElreTec.View;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ElreTec
@@ -94,6 +99,18 @@ namespace ElreTec
                     case Sidemenu.MenuItems.MyDevices:
                         ShowPage(_myDevices);
                         break;
+                    case Sidemenu.MenuItems.FileImport:
+                        using (var open = new OpenFileDialog { Multiselect = true, Filter = "Meter logs (*.bin;*.csv)|*.bin;*.csv|All files (*.*)|*.*" })
+                        using (var dest = new ImportDestinationDialog())
+                        {
+                            if (open.ShowDialog(this) == DialogResult.OK && dest.ShowDialog(this) == DialogResult.OK && dest.Device != "")
+                                ImportLogs(open.FileNames, dest.Device);
+                        }
+                        break;
+                    case Sidemenu.MenuItems.ImportLegacy:
+                        ProgressIndicator.DescribeAction("Importing the library into the database...");
+                        new CsvImporter().ImportDevices(Model.Library.LibraryDevicesLegacy, (id, percent) => ProgressIndicator.HandleProgress((int)percent));
+                        break;
                     case Sidemenu.MenuItems.Dummy:
                         ShowPage(null);
                         break;
@@ -128,6 +145,26 @@ namespace ElreTec
             catch (Exception ex)
             {
                 ProgressIndicator.HandleError(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Imports the meter's logs on the importers' own threads: .bin logs with DataFileBin,
+        /// which takes the device from the destination's name, Name_Id; the rest with DataFileCsv,
+        /// which writes their per-day files, Name-yyyy-MM-dd.csv, to the device's library folder.
+        /// </summary>
+        internal static void ImportLogs(IList<string> files, string device)
+        {
+            int cut = device.LastIndexOf('_');
+            string folder = Path.Combine(Common.DataDir, "USB", cut > 0 ? device.Substring(0, cut) : device);
+            var bins = files.Where(f => Path.GetExtension(f).ToLowerInvariant() == ".bin").ToList();
+            var csvs = files.Except(bins).ToList();
+            if (bins.Count > 0)
+                new DataFileBin().CopyWithLEQ(bins, bins.Select(f => Path.Combine(folder, device)).ToList());
+            if (csvs.Count > 0)
+            {
+                Directory.CreateDirectory(folder);
+                new DataFileCsv().CopyWithLEQ(csvs, csvs.Select(f => Path.Combine(folder, Path.GetFileName(folder))).ToList());
             }
         }
 

@@ -1,5 +1,6 @@
 /*
- * Starts the program: the data folders and the measurement database first, then the main window.
+ * Starts the program: the data folders and the measurement database first, then the alarm monitor
+ * that mails a device's alarm address, then the main window.
  * MainForm is set only once the main window is built, because the popups that the views create
  * while it is built read it as their MDI parent, and it must still be null then.
  */
@@ -21,6 +22,7 @@ namespace ElreTec
 
             Common.MeasurementDatabase.CreateDeviceTable();
             Common.MeasurementDatabase.UpdateDatabase();
+            new Controller.AlarmMonitor();
 
             var mainWindow = new MainWindow();
             MainForm = mainWindow;

@@ -69,7 +69,7 @@ namespace ElreTec.Controller
 
                     message.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure;
 
-                    DebugLog.Log("Sending an e-mail message by using the SMTP host={0}.", smtp.Host);
+                    DebugLog.Log("Sending an e-mail message by using the SMTP host=" + smtp.Host + ".");
 
                     try
                     {
@@ -132,7 +132,7 @@ namespace ElreTec.Controller
 
                     message.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure;
 
-                    DebugLog.Log("Sending an e-mail message by using the SMTP host={0}.", smtp.Host);
+                    DebugLog.Log("Sending an e-mail message by using the SMTP host=" + smtp.Host + ".");
 
                     try
                     {

@@ -56,7 +56,7 @@ namespace ElreTec.Controller
         }
 
         /// <summary>
-        /// Set by LoadFromHighResFile2 from each row whose first listed column is non-empty, so it
+        /// Set by LoadFromHighResFile2 from each row whose SoundMeterName column is non-empty, so it
         /// ends up holding the last such value in the file. ImportHighResCsv then passes it to
         /// AddMeasurementsToSlowDatabase, which parses it as name_id; being an instance field, it
         /// is shared by every import run on this object.
@@ -764,15 +764,15 @@ namespace ElreTec.Controller
         }
 
         /// <summary>
-        /// Parses a whole file into one LogMeasurement per row, reading fields by list position:
-        /// entries 0 to 5 of the column list feed LAF, LAeq, LAS, LCpeak, LCF and LCS in that
-        /// order, so the header's column order decides what lands where. Every row is kept,
+        /// Parses a whole file into one LogMeasurement per row, reading the columns titled LAF max
+        /// (or LAF), LAeq,1s, LAS max, LC peak, LCF and LCS, wherever they stand. Every row is kept,
         /// whatever its time. Any exception, such as a malformed timestamp, stops the whole file
         /// and returns the rows parsed before it.
         /// </summary>
         private List<LogMeasurement> LoadFromHighResFile(string path, List<LoggedMeasurement> measurement, TimeSpan start, TimeSpan end)
         {
             List<LogMeasurement> result = new List<LogMeasurement>();
+            measurement = ColumnsByTitle(measurement, "LAF max|LAF", "LAeq,1s", "LAS max", "LC peak", "LCF", "LCS");
             try
             {
                 CultureInfo culture = GetCultureInfoFromFile(path);
@@ -878,8 +878,8 @@ namespace ElreTec.Controller
         }
 
         /// <summary>
-        /// Reads the second supported layout. The column at list position 0 carries the meter name
-        /// and positions 4 to 8 carry LAF, LAeq, LAS, LCpeak and LCeq; empty fields are skipped and
+        /// Reads the second supported layout. The SoundMeterName column carries the meter name and
+        /// the LAF, LAeq,1s, LAS, LC peak and LCeq,1s columns the levels; empty fields are skipped and
         /// keep the LogMeasurement defaults. Rows are split on a fixed semicolon but parsed with
         /// the detected culture. Progress is reported every 1000 rows on a 0 to 90 scale; e.g. row
         /// 5000 of a 10000-line file reports 45.
@@ -887,6 +887,7 @@ namespace ElreTec.Controller
         private List<LogMeasurement> LoadFromHighResFile2(string path, List<LoggedMeasurement> measurement, TimeSpan start, TimeSpan end)
         {
             List<LogMeasurement> result = new List<LogMeasurement>();
+            measurement = ColumnsByTitle(measurement, "SoundMeterName", "", "", "", "LAF", "LAeq,1s", "LAS", "LC peak", "LCeq,1s");
             try
             {
                 CultureInfo culture = GetCultureInfoFromFile(path);
@@ -992,6 +993,15 @@ namespace ElreTec.Controller
         }
 
         /// <summary>
+        /// The header's columns in the order a loader reads them, found by title ("A|B" takes
+        /// either); a title the header lacks gets an index past the end of every row.
+        /// </summary>
+        private static List<LoggedMeasurement> ColumnsByTitle(List<LoggedMeasurement> available, params string[] titles)
+        {
+            return titles.Select(t => available.Find(x => t.Split('|').Contains(x.Title)) ?? new LoggedMeasurement { Index = int.MaxValue }).ToList();
+        }
+
+        /// <summary>
         /// Copies the source file into the folder of the destination path under the source's own
         /// file name; the destination's file name plays no part. File.Copy without overwrite throws
         /// if that file already exists, and ImportHighResCsv's outer catch then reports the error
@@ -1057,6 +1067,7 @@ namespace ElreTec.Controller
                         if(available.Count == 0 || (!available.Exists(x => x.Title == "LAF max") && !available.Exists(x => x.Title == "LAF")))
                         {
                             ProgressIndicator.HandleInfo("It seems that there are no valid measurements in this file");
+                            destBase = baseDst[dstindex++];
                             continue;
                         }
                         // Titles LAS max, LAeq,1s and LC peak select the first layout; LAF,
@@ -1093,6 +1104,7 @@ namespace ElreTec.Controller
                         else
                         {
                             ProgressIndicator.HandleInfo("It seems that some required measurements are missing in the file");
+                            destBase = baseDst[dstindex++];
                             continue;
                         }
                     }
@@ -1106,6 +1118,7 @@ namespace ElreTec.Controller
                 {
                     ProgressIndicator.DescribeAction("Saving log files...");
                     DataFileCommon dataFile = new DataFileCommon();
+                    dataFile.AddMeasurementsToFile(destBase, measurements);
                 }
                 ProgressIndicator.HandleProgress(100);
             }

@@ -1,8 +1,9 @@
 /*
  * The program's resources. The artwork of the first commit is not part of it, so every image is
  * a blank (transparent) placeholder of the size its name gives (16x16 where the name gives
- * none). cert is the broker's self-signed TLS certificate (cert.pfx, embedded; its password is the
- * literal Broker and Se3Mqtt open it with).
+ * none), except the passive menu button, filled with the menu colour so that the white text of
+ * the buttons drawn on it shows on white pages too. cert is the broker's self-signed TLS
+ * certificate (cert.pfx, embedded; its password is the literal Broker and Se3Mqtt open it with).
  */
 using System.Drawing;
 using System.IO;
@@ -25,7 +26,7 @@ namespace ElreTec.Properties
         internal static Bitmap _20x20_bag_menu_aktiv { get { return new Bitmap(20, 20); } }
         internal static Bitmap _20x86_top_baggrund { get { return new Bitmap(20, 86); } }
         internal static Bitmap _212x26_knap_pasiv { get { return new Bitmap(212, 26); } }
-        internal static Bitmap _212x26_menu_pasiv { get { return new Bitmap(212, 26); } }
+        internal static Bitmap _212x26_menu_pasiv { get { return Filled(212, 26, Color.FromArgb(58, 69, 76)); } }
         internal static Bitmap _272x24_gray_line { get { return new Bitmap(272, 24); } }
         internal static Bitmap _34x22_pasiv_i_dock { get { return new Bitmap(34, 22); } }
         internal static Bitmap _34x22_pasiv_minimer { get { return new Bitmap(34, 22); } }
@@ -50,6 +51,14 @@ namespace ElreTec.Properties
         internal static Bitmap signal4 { get { return new Bitmap(24, 16); } }
         internal static Bitmap signal5 { get { return new Bitmap(24, 16); } }
         internal static Bitmap up_black { get { return new Bitmap(16, 16); } }
+
+        private static Bitmap Filled(int width, int height, Color colour)
+        {
+            var bitmap = new Bitmap(width, height);
+            using (var g = Graphics.FromImage(bitmap))
+                g.Clear(colour);
+            return bitmap;
+        }
 
         internal static byte[] cert
         {

@@ -87,9 +87,9 @@ namespace ElreTec.Shared
             Name = "";
             UniqueId = "";
             MeasPointId = "";
-            // The default alarm limit is 94.0 with a delay of 2, judged on LAeq,1s.
+            // The default alarm limit is 94.0 for 2 seconds (the delay is in milliseconds), judged on LAeq,1s.
             AlarmThreshold = 94.0f;
-            AlarmDelay = 2;
+            AlarmDelay = 2000;
             AlarmMeasurement = Measurements.Measurement.laeq1s;
             AlarmEmail = new List<string>();
             // All three wireless numbers start at -1 and keep that value until they are set.

@@ -1,7 +1,8 @@
 /*
  * The header's status display for background work. It listens to ProgressIndicator and
  * CommandProgress, which are raised from worker threads, and shows the current action, a
- * progress bar (100 means done, and the bar then hides) and the last error in a warning colour.
+ * progress bar (100 means done, and the bar then hides) and the last error or notice (a file the
+ * importers refuse) in a warning colour, which stays until the next action.
  * Mouse-downs on its parts are passed on through OnMoveEvent, so the window can be dragged by it.
  */
 using ElreTec.Model;
@@ -31,7 +32,7 @@ namespace ElreTec.View
             _progress.MouseDown += Part_MouseDown;
 
             ProgressIndicator.OnDescriptionCallback += Describe;
-            ProgressIndicator.OnInfoCallback += Describe;
+            ProgressIndicator.OnInfoCallback += Error;
             ProgressIndicator.OnProgressCallback += Progress;
             ProgressIndicator.OnErrorCallback += Error;
             CommandProgress.OnDescriptionCallback += Describe;
@@ -50,7 +51,7 @@ namespace ElreTec.View
         protected override void Dispose(bool disposing)
         {
             ProgressIndicator.OnDescriptionCallback -= Describe;
-            ProgressIndicator.OnInfoCallback -= Describe;
+            ProgressIndicator.OnInfoCallback -= Error;
             ProgressIndicator.OnProgressCallback -= Progress;
             ProgressIndicator.OnErrorCallback -= Error;
             CommandProgress.OnDescriptionCallback -= Describe;

@@ -447,14 +447,16 @@ namespace ElreTec.View
                         }
 
                         // The task is not awaited, so the handler returns at once and the UI stays
-                        // live during the 2.5 second pause before the restart.
+                        // live during the 2.5 second pause before the restart. The restart runs on
+                        // the UI thread, so the new program is started before this one's message
+                        // loop ends and the process exits.
                         Task.Run(async () =>
                         {
                             ProgressIndicator.DescribeAction("Device list imported. Restarting program...");
                             ProgressIndicator.HandleProgress(100);
 
                             await Task.Delay(2500);
-                            Application.Restart();
+                            Invoke(new Action(Application.Restart));
                         });
                     }
 

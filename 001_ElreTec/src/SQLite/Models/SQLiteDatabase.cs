@@ -47,7 +47,7 @@ namespace SQLite.Models
 
         public void CloseConnection()
         {
-            Connection?.Close();
+            Connection?.Dispose();
             Connection = null;
         }
     }

@@ -1,0 +1,255 @@
+/*
+ * Importing the meter's logs the way "Import Data From USB" hands them on (a CSV export and a
+ * binary log land in the database, a file that is no log is refused), the device list written by
+ * "Export device list" and read back by "Import device list", and the alarm mail the alarm monitor
+ * sends through the e-mail settings' SMTP server (here a listener the test starts).
+ */
+using ElreTec.Controller;
+using ElreTec.Model;
+using ElreTec.Shared;
+using ElreTec.Shared.Devices;
+using ElreTec.Shared.Measurements;
+using ElreTec.View;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace ElreTec.Tests
+{
+    public class ImportTests
+    {
+        private readonly string _dir = Path.Combine(TestEnvironment.Root, "import-" + Guid.NewGuid().ToString("N"));
+
+        public ImportTests()
+        {
+            TestEnvironment.Setup();
+            Directory.CreateDirectory(_dir);
+            Common.MeasurementDatabase.CreateDeviceTable();
+        }
+
+        /// <summary>
+        /// The per-minute values of one type that the library reads for a device and day.
+        /// </summary>
+        private static double[] Minutes(string id, Measurement type, DateTime day)
+        {
+            var dev = new KnownLibraryDevice { UniqueId = id, Name = "" };
+            var m = Common.MeasurementDatabase.LoadMeasurements(new List<KnownLibraryDevice> { dev }, day, day, TimeSpan.Zero,
+                new TimeSpan(23, 59, 59), new List<Measurement> { type }).Single().MeasurementsFromType(type);
+            return m == null ? new double[0] : m.Yvalues.Take(m.Count).Select(v => Math.Round(v, 1)).ToArray();
+        }
+
+        [Fact]
+        public void ACsvLogLandsInTheDatabaseAndTheLibraryFolderAsMinutes()
+        {
+            // One value a second for four minutes, levels rising a dB each minute, columns in an
+            // order of the meter's own.
+            var lines = new List<string> { "Date;Time;Milliseconds;SoundMeterName;LAF;LAeq1s;LAS;LCpeak;LCeq1s" };
+            var start = new DateTime(2024, 1, 2, 10, 15, 0);
+            for (int s = 0; s < 240; s++)
+                lines.Add(string.Format("{0:yyyy-MM-dd};{0:HH:mm:ss};0;Yard_4242;{1},5;{2},0;{3},0;{4},0;{5},0",
+                    start.AddSeconds(s), 60 + s / 60, 50 + s / 60, 55 + s / 60, 100 + s / 60, 52 + s / 60));
+            string log = Path.Combine(_dir, "yard.csv");
+            File.WriteAllLines(log, lines);
+
+            MainWindow.ImportLogs(new[] { log }, "Yard_4242");
+
+            string dayFile = Path.Combine(Common.DataDir, "USB", "Yard", "Yard-2024-01-02.csv");
+            Assert.True(TestEnvironment.WaitFor(() => File.Exists(dayFile) && Minutes("4242", Measurement.leq1min, start).Length == 3));
+            // The last minute is still open when the log ends, so three of four minutes are stored.
+            Assert.Equal(new[] { 50.0, 51, 52 }, Minutes("4242", Measurement.leq1min, start));
+            Assert.Equal(new[] { 60.5, 61.5, 62.5 }, Minutes("4242", Measurement.fastdBA, start));
+            Assert.Equal(new[] { 55.0, 56, 57 }, Minutes("4242", Measurement.slowdBA, start));
+            Assert.Contains(Model.Library.LibraryDevices, d => d.UniqueId == "4242" && d.Name == "Yard");
+            Assert.Equal(1 + 3, File.ReadAllLines(dayFile).Length);
+        }
+
+        [Fact]
+        public void ABinaryLogIsDecodedIntoItsReadings()
+        {
+            // Version 2 header, then one sector of 2024-01-03 08:00 holding three minutes with
+            // LCF, LCS and LCeq (counter version 2): 22 bytes a record.
+            var sector = new byte[4096];
+            new byte[] { 24, 1, 3, 8, 0, 0 }.CopyTo(sector, 0);
+            BitConverter.GetBytes((ushort)(2 << 12)).CopyTo(sector, 6);
+            for (int k = 0; k < 3; k++)
+            {
+                int o = 8 + k * 22;
+                ushort[] levels = { (ushort)(700 + k), (ushort)(650 + k), 680, 1080, 640, 630 };
+                for (int i = 0; i < 6; i++)
+                    BitConverter.GetBytes(levels[i]).CopyTo(sector, o + 2 * i);
+                new byte[] { (byte)(3 + k), 1, 0, 0 }.CopyTo(sector, o + 12);
+                BitConverter.GetBytes((ushort)760).CopyTo(sector, o + 16);
+                BitConverter.GetBytes((ushort)740).CopyTo(sector, o + 18);
+                BitConverter.GetBytes((ushort)(720 + k)).CopyTo(sector, o + 20);
+            }
+            string log = Path.Combine(_dir, "hall.bin");
+            File.WriteAllBytes(log, new byte[] { 0, 2, 0 }.Concat(sector).ToArray());
+
+            MainWindow.ImportLogs(new[] { log }, "Hall_4343");
+
+            var day = new DateTime(2024, 1, 3);
+            Assert.True(TestEnvironment.WaitFor(() => Minutes("4343", Measurement.leq1min, day).Length == 3));
+            Assert.Equal(new[] { 65.0, 65.1, 65.2 }, Minutes("4343", Measurement.leq1min, day));
+            Assert.Equal(new[] { 70.0, 70.1, 70.2 }, Minutes("4343", Measurement.fastdBA, day));
+            Assert.Equal(new[] { 72.0, 72.1, 72.2 }, Minutes("4343", Measurement.lceq1min, day));
+            Assert.Equal(new[] { 3.0, 4, 5 }, Minutes("4343", Measurement.peaksAbove105, day));
+        }
+
+        [Fact]
+        public void AFileThatIsNoLogIsRefused()
+        {
+            var infos = new List<string>();
+            ProgressIndicator.StringCallback onInfo = s => infos.Add(s);
+            ProgressIndicator.OnInfoCallback += onInfo;
+            try
+            {
+                string notes = Path.Combine(_dir, "notes.csv");
+                File.WriteAllText(notes, "Shopping list\r\nmilk, bread\r\n");
+
+                MainWindow.ImportLogs(new[] { notes }, "Notes_4444");
+
+                Assert.True(TestEnvironment.WaitFor(() => infos.Count > 0));
+                Assert.Equal("It seems that there are no valid measurements in this file", infos.Single());
+                Assert.Empty(Directory.GetFiles(Path.Combine(Common.DataDir, "USB", "Notes")));
+                Assert.False(Common.MeasurementDatabase.DeviceExists(4444));
+            }
+            finally
+            {
+                ProgressIndicator.OnInfoCallback -= onInfo;
+            }
+        }
+
+        [Fact]
+        public void AnExportedDeviceListImportsAsTheSameDevices()
+        {
+            Common.AddKnownDevice(new KnownDevice { Name = "Roof", UniqueId = "6001", AlarmThreshold = 85, AlarmEmail = { "roof@localhost" } });
+            Common.AddKnownDevice(new KnownDevice { Name = "Dock", UniqueId = "6002" });
+            string list = Path.Combine(_dir, "devices.se3");
+
+            var export = new ImportDevicesDialog();
+            export.SetExportDialog();
+            export.LoadAllDevices();
+            Common.SaveDeviceList(list, export.GetSelectedDevices());
+            Common.RemoveKnownDevice("6001");
+            Common.RemoveKnownDevice("6002");
+
+            var import = new ImportDevicesDialog();
+            import.LoadDeviceList(list);
+            foreach (var d in import.GetSelectedDevices())
+                Common.AddKnownDevice(d);
+
+            Assert.Equal("Roof", Common.DeviceFromUniqueId("6001").Name);
+            Assert.Equal(85, Common.DeviceFromUniqueId("6001").AlarmThreshold);
+            Assert.Equal(new[] { "roof@localhost" }, Common.DeviceFromUniqueId("6001").AlarmEmail);
+            Assert.Equal("Dock", Common.DeviceFromUniqueId("6002").Name);
+            Common.RemoveKnownDevice("6001");
+            Common.RemoveKnownDevice("6002");
+        }
+
+        [Fact]
+        public void ALevelAboveTheThresholdForLongerThanTheDelaySendsOneMail()
+        {
+            using (var smtp = new SmtpListener())
+            {
+                Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "alarm@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
+                LevelMeter.SetFwVersion("1.0", "5151", "5151");
+                int marked = 0;
+                Common.dEmailSent onSent = (dt, dev, level) => marked++;
+                Common.OnEmailSent += onSent;
+                new AlarmMonitor();
+                Common.AddKnownDevice(new KnownDevice { Name = "Gate", UniqueId = "5151", AlarmThreshold = 80, AlarmDelay = 500,
+                    AlarmEmail = { "guard@localhost" }, ShowEmailSendOnChart = true });
+                try
+                {
+                    Feed(70, 1200);
+                    Thread.Sleep(500);
+                    Assert.Empty(smtp.Mails);
+
+                    Feed(90, 1200);
+                    Assert.True(TestEnvironment.WaitFor(() => smtp.Mails.Count == 1 && marked == 1));
+                    Thread.Sleep(500);
+                    Assert.Single(smtp.Mails);
+                    Assert.Contains("RCPT TO:<guard@localhost>", smtp.Mails[0]);
+                    Assert.Contains("Noise alarm from Gate", smtp.Mails[0]);
+                }
+                finally
+                {
+                    Common.OnEmailSent -= onSent;
+                    Common.RemoveKnownDevice("5151");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The USB meter's one-second levels, every 50 ms for a while.
+        /// </summary>
+        private static void Feed(float laeq1s, int ms)
+        {
+            for (var end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(50))
+                LevelMeter.SetRealTimeData(DateTime.Now, laeq1s, laeq1s, laeq1s, laeq1s + 20, laeq1s, laeq1s, laeq1s);
+        }
+
+        /// <summary>
+        /// Takes SMTP mail on a free local port and keeps each mail's commands and text.
+        /// </summary>
+        private sealed class SmtpListener : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            public readonly List<string> Mails = new List<string>();
+            public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
+
+            public SmtpListener()
+            {
+                _listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                            Serve(_listener.AcceptTcpClient());
+                    }
+                    catch (SocketException) { }
+                }) { IsBackground = true }.Start();
+            }
+
+            private void Serve(TcpClient client)
+            {
+                using (client)
+                using (var reader = new StreamReader(client.GetStream()))
+                using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    writer.WriteLine("220 localhost");
+                    string mail = "", line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        mail += line + "\n";
+                        if (line.StartsWith("DATA"))
+                        {
+                            writer.WriteLine("354 go ahead");
+                            while ((line = reader.ReadLine()) != null && line != ".")
+                                mail += line + "\n";
+                            lock (Mails) Mails.Add(mail);
+                            mail = "";
+                        }
+                        else if (line.StartsWith("QUIT"))
+                        {
+                            writer.WriteLine("221 bye");
+                            return;
+                        }
+                        writer.WriteLine("250 OK");
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
+        }
+    }
+}
