@@ -1,6 +1,6 @@
 /*
  * Starts the program: the data folders and the measurement database first, the periodic reports
- * and their monitor, then the main window.
+ * and their monitor, the alarm monitor that mails a device's alarm address, then the main window.
  * MainForm is set only once the main window is built, because the popups that the views create
  * while it is built read it as their MDI parent, and it must still be null then.
  */
@@ -25,6 +25,7 @@ namespace ElreTec
             // Old report definitions become periodic reports; the monitor then sends them when due.
             Controller.Reporting.Common.LoadReports();
             new Controller.Reporting.ReportMonitor().StartMonitor();
+            new Controller.AlarmMonitor();
 
             var mainWindow = new MainWindow();
             MainForm = mainWindow;
