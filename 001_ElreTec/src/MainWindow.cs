@@ -8,14 +8,15 @@
  * the header and the pages, and closes the link on exit. The side menu's broker client is made
  * here and disconnected on exit.
  */
+using ElreTec.Controller;
 using ElreTec.Controller.Database;
 using ElreTec.Controller.Mqtt;
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.Controller.UsbSockets;
-using ElreTec.Controller;
 using ElreTec.Model;
 using ElreTec.Properties;
 using ElreTec.View;
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
@@ -23,7 +24,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using System;
 
 namespace ElreTec
 {
