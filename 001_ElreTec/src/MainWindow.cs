@@ -9,10 +9,13 @@
  */
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.Controller.UsbSockets;
+using ElreTec.Controller.WirelessProtocol;
 using ElreTec.Model;
 using ElreTec.Properties;
+using ElreTec.Shared;
 using ElreTec.View;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
@@ -34,9 +37,13 @@ namespace ElreTec
         internal const int MeterVendorId = 0x1209, MeterProductId = 0x0001;
         private readonly USBProtocol _usb = new USBProtocol(MeterVendorId, MeterProductId);
         private readonly Sockets _sockets;
+        private readonly WirelessSocket _wireless = new WirelessSocket();
 
         private readonly MyDevices _myDevices = new MyDevices();
         private readonly Tester _tester = new Tester();
+        private readonly DefineSettings _settings = new DefineSettings();
+        private readonly QuickPredefined _presets = new QuickPredefined();
+        private readonly FenlarioQuickSetup _fenlario = new FenlarioQuickSetup();
 
         public MainWindow()
         {
@@ -60,6 +67,9 @@ namespace ElreTec
 
             AddPage(_myDevices);
             AddPage(_tester);
+            AddPage(_settings);
+            AddPage(_presets);
+            AddPage(_fenlario);
 
             _sockets = new Sockets(_usb);
             _header.meterSocket(_sockets.SocketMeter);
@@ -67,6 +77,14 @@ namespace ElreTec
             _tester.MeterSocket(_sockets.SocketMeter);
             _tester.TestSocket(_sockets.SocketTest);
             _tester.FileSocket(_sockets.SocketFile);
+            _tester.WirelessSocket = _sidemenu.WirelessSocket = _wireless;
+            _settings.Metersocket(_sockets.SocketMeter);
+            _settings.FileSocket = _sockets.SocketFile;
+            _settings.WirelessSocket = _presets.WirelessSocket = _wireless;
+            _settings.FriendlyWarningPopup(new FriendlyWarningPopup());
+            _settings.OnMenuClicked += OnMenuClicked;
+            _presets.UsbSocket(_sockets);
+            _fenlario.meterSocket(_sockets.SocketMeter);
             _usb.evUsbStatus += Usb_evUsbStatus;
             LevelMeter.OnMountingVariant += v => { if (IsHandleCreated) BeginInvoke(new Action(() => _sidemenu.SetMountingVariant(v))); };
             Shown += (s, e) => _usb.OpenUsbConnection();
@@ -142,6 +160,22 @@ namespace ElreTec
                         break;
                     case Sidemenu.MenuItems.ProdTester:
                         ShowPage(_tester);
+                        break;
+                    case Sidemenu.MenuItems.DefineSettings:
+                        if (data is List<KnownDevice> devices)
+                            _settings.SelectedDevices = devices;
+                        ShowPage(_settings);
+                        _settings.RefreshSettings();
+                        break;
+                    case Sidemenu.MenuItems.FileSaveConfig:
+                        ExportToUsb.Export(_settings, this);
+                        break;
+                    case Sidemenu.MenuItems.FactoryConfig:
+                        ShowPage(_presets);
+                        break;
+                    case Sidemenu.MenuItems.FenlarioQuickSetup:
+                        ShowPage(_fenlario);
+                        _fenlario.RefreshSettings();
                         break;
                     case Sidemenu.MenuItems.Dummy:
                         ShowPage(null);

@@ -30,6 +30,12 @@ namespace UsbLibrary
         /// </summary>
         public static TimeSpan LeqInterval = TimeSpan.FromMinutes(1);
 
+        /// <summary>
+        /// The mounting variant it reports: the number ELRETEC_SIMULATED_METER is set to, 1
+        /// (AlnoTor300) for any other value. Tests may change it before the model is read.
+        /// </summary>
+        public static int Variant = int.TryParse(Environment.GetEnvironmentVariable("ELRETEC_SIMULATED_METER"), out int v) && v > 0 ? v : 1;
+
         private const byte Ok = 0xFF, Error = 0xFE;
         private const byte FR_NO_FILE = 4, FR_INVALID_OBJECT = 9;
 
@@ -144,7 +150,7 @@ namespace UsbLibrary
                     Send(socket, 0x81, Version(3, 1, 7, 0x51A3, 0x2C07, 0x0E19));
                     break;
                 case 0x09:
-                    Send(socket, 0x89, BitConverter.GetBytes(1));
+                    Send(socket, 0x89, BitConverter.GetBytes(Variant));
                     break;
                 case 0x0A:
                     Send(socket, 0x8A, _name);

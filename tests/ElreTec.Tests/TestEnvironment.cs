@@ -5,6 +5,8 @@
  */
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,6 +26,26 @@ namespace ElreTec.Tests
 
         public static void Setup()
         {
+        }
+
+        /// <summary>
+        /// Windows that earlier tests closed stay subscribed to the static events of type, and
+        /// so do the pages' views that were not on show (not disposed with the window, and out of
+        /// any form). Under Mono the Invoke of the first throws, which stops the event before the
+        /// later subscribers get it; the Invoke of the others waits for a message loop that may
+        /// not run. In the program the one window lives as long as the process; here those
+        /// handlers are dropped.
+        /// </summary>
+        public static void DropClosedWindows(Type type)
+        {
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+            {
+                var handlers = (Delegate)field.GetValue(null);
+                foreach (var handler in handlers?.GetInvocationList() ?? new Delegate[0])
+                    if (handler.Target is Control control && (control.IsDisposed || control.FindForm() == null))
+                        handlers = Delegate.Remove(handlers, handler);
+                field.SetValue(null, handlers);
+            }
         }
 
         /// <summary>

@@ -13,8 +13,6 @@ using ElreTec.Shared.Structures;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using UsbLibrary;
 using Xunit;
 
@@ -33,8 +31,8 @@ namespace ElreTec.Tests
         public MeterLink()
         {
             TestEnvironment.Setup();
-            DropClosedWindows(typeof(LevelMeter));
-            DropClosedWindows(typeof(UsbDevice));
+            TestEnvironment.DropClosedWindows(typeof(LevelMeter));
+            TestEnvironment.DropClosedWindows(typeof(UsbDevice));
             Common.MeasurementDatabase.CreateDeviceTable();
             SimulatedMeter.LeqInterval = TimeSpan.FromSeconds(1);
             Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", "1");
@@ -53,24 +51,6 @@ namespace ElreTec.Tests
         public void Dispose()
         {
             Usb.Close();
-        }
-
-        /// <summary>
-        /// Windows that earlier tests closed stay subscribed to the meter's static events, and
-        /// under Mono their Invoke then throws, which stops the event before the later subscribers
-        /// (the database, these tests) get it. In the program the one window lives as long as the
-        /// process; here those handlers are dropped.
-        /// </summary>
-        private static void DropClosedWindows(Type type)
-        {
-            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-            {
-                var handlers = (Delegate)field.GetValue(null);
-                foreach (var handler in handlers?.GetInvocationList() ?? new Delegate[0])
-                    if (handler.Target is Control control && control.IsDisposed)
-                        handlers = Delegate.Remove(handlers, handler);
-                field.SetValue(null, handlers);
-            }
         }
     }
 

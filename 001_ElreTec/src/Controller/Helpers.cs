@@ -362,7 +362,7 @@ namespace ElreTec.Controller
             return obj;
         }
 
-        public static byte[] SerializeMessage<T>(T msg) where T : struct
+        public static byte[] SerializeMessage<T>(this T msg) where T : struct
         {
             int size = Marshal.SizeOf(typeof(T));
             byte[] arr = new byte[size];

@@ -1,8 +1,9 @@
 /*
  * The program's resources. The artwork of the first commit is not part of it, so every image is
  * a blank (transparent) placeholder of the size its name gives (16x16 where the name gives
- * none). cert is the broker's self-signed TLS certificate (cert.pfx, embedded; its password is the
- * literal Broker and Se3Mqtt open it with).
+ * none); the passive tabs and button, which carry white titles, are plain dark plates. cert is the
+ * broker's self-signed TLS certificate (cert.pfx, embedded; its password is the literal Broker
+ * and Se3Mqtt open it with).
  */
 using System.Drawing;
 using System.IO;
@@ -13,8 +14,8 @@ namespace ElreTec.Properties
     {
         internal static Bitmap Alarm_40x40 { get { return new Bitmap(40, 40); } }
         internal static Bitmap AlnoTor_logo { get { return new Bitmap(240, 60); } }
-        internal static Bitmap Fane_pasiv_154x34 { get { return new Bitmap(154, 34); } }
-        internal static Bitmap Fane_pasiv_210x34_pix { get { return new Bitmap(210, 34); } }
+        internal static Bitmap Fane_pasiv_154x34 { get { return Plate(154, 34); } }
+        internal static Bitmap Fane_pasiv_210x34_pix { get { return Plate(210, 34); } }
         internal static Bitmap _1000x464_graf_back { get { return new Bitmap(1000, 464); } }
         internal static Bitmap _140x34_display { get { return new Bitmap(140, 34); } }
         internal static Bitmap _14x14_luk_aktiv { get { return new Bitmap(14, 14); } }
@@ -24,7 +25,7 @@ namespace ElreTec.Properties
         internal static Bitmap _192x40_configurer_aktiv { get { return new Bitmap(192, 40); } }
         internal static Bitmap _20x20_bag_menu_aktiv { get { return new Bitmap(20, 20); } }
         internal static Bitmap _20x86_top_baggrund { get { return new Bitmap(20, 86); } }
-        internal static Bitmap _212x26_knap_pasiv { get { return new Bitmap(212, 26); } }
+        internal static Bitmap _212x26_knap_pasiv { get { return Plate(212, 26); } }
         internal static Bitmap _212x26_menu_pasiv { get { return new Bitmap(212, 26); } }
         internal static Bitmap _272x24_gray_line { get { return new Bitmap(272, 24); } }
         internal static Bitmap _34x22_pasiv_i_dock { get { return new Bitmap(34, 22); } }
@@ -50,6 +51,14 @@ namespace ElreTec.Properties
         internal static Bitmap signal4 { get { return new Bitmap(24, 16); } }
         internal static Bitmap signal5 { get { return new Bitmap(24, 16); } }
         internal static Bitmap up_black { get { return new Bitmap(16, 16); } }
+
+        private static Bitmap Plate(int width, int height)
+        {
+            var b = new Bitmap(width, height);
+            using (var g = Graphics.FromImage(b))
+                g.Clear(Color.FromArgb(58, 69, 76));
+            return b;
+        }
 
         internal static byte[] cert
         {

@@ -51,7 +51,7 @@ namespace ElreTec.View
         /// Devices the panel configures. The wireless write loops over all of them, while the USB
         /// write only stores settings back when exactly one is selected.
         /// </summary>
-        private List<KnownDevice> _selectedDevices;
+        private List<KnownDevice> _selectedDevices = new List<KnownDevice>();
         public List<KnownDevice> SelectedDevices
         {
             get
@@ -632,10 +632,11 @@ namespace ElreTec.View
                         DebugLog.Log("Request Night config");
 
                         // Only a single selection is saved back as a known device, since the USB
-                        // link writes to one meter.
+                        // link writes to one meter; a meter that is not a known device is
+                        // looked up as null and not saved.
                         if (_selectedDevices != null)
                         {
-                            if (_selectedDevices.Count == 1)
+                            if (_selectedDevices.Count == 1 && _selectedDevices[0] != null)
                             {
                                 var dev = _selectedDevices[0];
                                 dev.LedConfigGreen = _green;
@@ -884,9 +885,10 @@ namespace ElreTec.View
 
             if (chkNight.Checked)
             {
-                // Hours stay below 128, so the top bit of byte 0 is free to carry the enabled
-                // flag; an enabled start of 22:00 gives 128 | 22 = 150.
-                rawConfig[0] = (byte)(128 | dtpStart.Value.Hour);
+                // Hours stay below 64, so the top two bits of byte 0 carry the enabled flags
+                // (top 0x80, bottom 0x40), both set as the USB write sets them; an enabled start
+                // of 22:00 gives 0xC0 | 22 = 214.
+                rawConfig[0] = (byte)(0xC0 | dtpStart.Value.Hour);
             }
             else
             {

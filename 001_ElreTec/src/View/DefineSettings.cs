@@ -169,6 +169,8 @@ namespace ElreTec.View
         public DefineSettings()
         {
             InitializeComponent();
+            // The view row takes the spare height (Mono gives it to the auto-size rows instead).
+            noFlickerTableLayout1.RowStyles[5] = new RowStyle(SizeType.Percent, 100F);
 
             // InitializeComponent puts the drop-down and separator in rows 2 and 3 and leaves row
             // 5 empty. The light view is therefore placed there first, and the drop-down is
@@ -299,7 +301,7 @@ namespace ElreTec.View
         {
             if (InvokeRequired)
             {
-                Invoke(new SelectDevices.DeviceSelected(SelectDevices_OnDeviceSelected), selected, device);
+                Invoke(new SelectKnownDevices.DeviceSelected(SelectDevices_OnDeviceSelected), selected, device);
             }
             else
             {
@@ -750,9 +752,8 @@ namespace ElreTec.View
         /// <returns></returns>
         public byte[] GetLedConfigRaw2()
         {
-            // Unlisted variants fall back to the night view. For example, AlnoTor460 and
-            // AlnoTor470 have no case here, so they get the night view's config and not the noise
-            // view's.
+            // Unlisted variants fall back to the night view. The noise models take the noise
+            // view's night lights, as in the other getters.
             byte[] result = _night.GetRawConfig2();
             switch (_singleDeviceVariant)
             {
@@ -775,8 +776,12 @@ namespace ElreTec.View
                 case MountingVariant.AlnoTor320:
                 case MountingVariant.AlnoTor410:
                 case MountingVariant.AlnoTor420:
+                case MountingVariant.AlnoTor460:
+                case MountingVariant.AlnoTor470:
                 case MountingVariant.AlnoTor410_0:
                 case MountingVariant.AlnoTor420_0:
+                case MountingVariant.AlnoTor460_0:
+                case MountingVariant.AlnoTor470_0:
                 {
                     result = _noise.GetRawConfig2();
                     break;

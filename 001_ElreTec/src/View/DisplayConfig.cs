@@ -295,7 +295,8 @@ namespace ElreTec.View
              if (LevelMeter.IsConnected)
              {
                  // USB path: one write through _socket. The stored record is updated only when
-                 // exactly one device is selected.
+                 // exactly one device is selected and the meter is a known device (an unknown
+                 // meter is looked up as null).
                  Thread thready = new Thread(() =>
                  {
                     try
@@ -303,7 +304,7 @@ namespace ElreTec.View
                         ProgressIndicator.DescribeAction("Writing display settings to device...");
                         ProgressIndicator.HandleProgress(50);
                         _socket.WriteDisplayConfig(selected);
-                        if (_selectedDevices != null && _selectedDevices.Count == 1)
+                        if (_selectedDevices != null && _selectedDevices.Count == 1 && _selectedDevices[0] != null)
                         {
                             KnownDevice device = _selectedDevices[0];
                             device.DisplayConfig = selected;
