@@ -6,7 +6,9 @@
  * settings. The window also holds the USB link to a meter: it opens it once shown, tells LevelMeter
  * when the meter comes and goes, has the meter's model read on each arrival, hands the sockets to
  * the header and the pages, and closes the link on exit. The side menu's broker client is made
- * here and disconnected on exit.
+ * here and disconnected on exit. Live measurement shows all wireless meters as bars (LiveMultiple),
+ * or the chosen meter as a live chart (LiveSingle) once a meter is picked; the bars' maximise
+ * button lays the bar view over the whole window and back, and their order is saved on exit.
  */
 using ElreTec.Controller.Mqtt;
 using ElreTec.Controller.UsbProtocol;
@@ -40,6 +42,10 @@ namespace ElreTec
         private readonly MyDevices _myDevices = new MyDevices();
         private readonly Tester _tester = new Tester();
         private readonly Se3Mqtt _mqtt = new Se3Mqtt();
+        private readonly LiveMultiple _liveMultiple = new LiveMultiple();
+        private readonly LiveSingle _liveSingle = new LiveSingle();
+        private Control _maximizedView;
+        private AnchorStyles _maximizedAnchor;
 
         public MainWindow()
         {
@@ -64,6 +70,8 @@ namespace ElreTec
 
             AddPage(_myDevices);
             AddPage(_tester);
+            AddPage(_liveMultiple);
+            AddPage(_liveSingle);
 
             _sockets = new Sockets(_usb);
             _header.meterSocket(_sockets.SocketMeter);
@@ -79,6 +87,8 @@ namespace ElreTec
             _header.OnMoveEvent += Header_OnMoveEvent;
             _dragTimer.Tick += DragTimer_Tick;
             _sidemenu.OnMenuClicked += OnMenuClicked;
+            Common.OnUserSelectedDevice += Common_OnUserSelectedDevice;
+            Gui.OnRequestMaximizeToggle += Gui_OnRequestMaximizeToggle;
             FormClosing += MainWindow_FormClosing;
         }
 
@@ -144,6 +154,10 @@ namespace ElreTec
                     case Sidemenu.MenuItems.MyDevices:
                         ShowPage(_myDevices);
                         break;
+                    case Sidemenu.MenuItems.FileLive:
+                        ShowPage(data is Shared.KnownDevice ? _liveSingle
+                            : WirelessDevices.AnyWirelessConnected && !LevelMeter.IsConnected ? _liveMultiple : null);
+                        break;
                     case Sidemenu.MenuItems.ProdTester:
                         ShowPage(_tester);
                         break;
@@ -181,6 +195,41 @@ namespace ElreTec
             catch (Exception ex)
             {
                 ProgressIndicator.HandleError(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// A picked meter is shown live; when the pick is dropped the single view gives way to the
+        /// default page of the menu now shown.
+        /// </summary>
+        private void Common_OnUserSelectedDevice(Shared.KnownDevice dev)
+        {
+            if (dev != null)
+                ShowPage(_liveSingle);
+            else if (_currentPage == _liveSingle)
+                OnMenuClicked(Sidemenu.MenuItems.FileLive, null);
+        }
+
+        /// <summary>
+        /// Lays the live bar view over the whole window, or hands it back to its page.
+        /// </summary>
+        private void Gui_OnRequestMaximizeToggle(bool maximized)
+        {
+            if (maximized)
+            {
+                _maximizedView = _liveMultiple.GetActiveRealTimeView();
+                _maximizedAnchor = _maximizedView.Anchor;
+                Controls.Add(_maximizedView);
+                _maximizedView.Bounds = ClientRectangle;
+                _maximizedView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+                _maximizedView.BringToFront();
+            }
+            else if (_maximizedView != null)
+            {
+                Controls.Remove(_maximizedView);
+                _maximizedView.Anchor = _maximizedAnchor;
+                _liveMultiple.ReturnActiveRealTimeView(_maximizedView);
+                _maximizedView = null;
             }
         }
 
@@ -225,6 +274,7 @@ namespace ElreTec
         private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
             _mqtt.Disconnect();
+            _liveMultiple.SaveColumnOrder();
             if (WindowState == FormWindowState.Normal)
             {
                 Settings.Default.LastLocation = Location;

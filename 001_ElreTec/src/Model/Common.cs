@@ -327,6 +327,24 @@ namespace ElreTec.Model
         }
 
         /// <summary>
+        /// The saved order of the live bars (GetColumnsFile); an empty list when none is saved.
+        /// </summary>
+        public static List<ColumnIndex> ColumnIndices
+        {
+            get
+            {
+                try
+                {
+                    if (File.Exists(_files.GetColumnsFile()) && Helpers.DeserializeFromFile(_files.GetColumnsFile()) is List<ColumnIndex> saved)
+                        return saved;
+                }
+                catch (Exception ex) { DebugTools.DebugLog.Log(ex.Message); }
+                return new List<ColumnIndex>();
+            }
+            set { Helpers.SerializeToFile(_files.GetColumnsFile(), value ?? new List<ColumnIndex>()); }
+        }
+
+        /// <summary>
         /// Type of the alarm settings file that old versions wrote (GetAlarmFile).
         /// </summary>
         [Serializable]

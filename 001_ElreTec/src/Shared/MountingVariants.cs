@@ -38,6 +38,18 @@ namespace ElreTec.Shared
             variant >= Structures.MountingVariant.AlnoTor400_0 && variant <= Structures.MountingVariant.AlnoTor470;
     }
 
+    /// <summary>
+    /// The meter kinds the live views tell apart by KnownDevice.WirelessDeviceType. AirMonitor:
+    /// the 868 MHz meters, whose readings carry RSSI and no per-second records. AlnoTor: a meter
+    /// heard on no wireless link, which keeps minute intervals only (MQTT meters send per-second
+    /// records).
+    /// </summary>
+    public static class WirelessDeviceType
+    {
+        public const Structures.WirelessType AirMonitor = Structures.WirelessType.f868MHz;
+        public const Structures.WirelessType AlnoTor = Structures.WirelessType.None;
+    }
+
     namespace Structures
     {
         /// <summary>

@@ -249,7 +249,7 @@ namespace ElreTec.View
             this.noFlickerTableLayout1.ResumeLayout(false);
             this.noFlickerTableLayout1.PerformLayout();
             this.noFlickerTableLayout2.ResumeLayout(false);
-            this.ResumeLayout(true);
+            this.ResumeLayout(false);
 
         }
         #endregion

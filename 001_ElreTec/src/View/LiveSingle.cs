@@ -377,8 +377,8 @@ namespace ElreTec.View
         }
 
         /// <summary>
-        /// Each message carries one summary reading. The switch picks the field for `_measurement`,
-        /// and unmapped types leave `measValue` at 0.
+        /// Each message carries one summary reading. The switch picks the field for `_measurement`;
+        /// unmapped types leave `measValue` NaN and add no point to the chart.
         /// </summary>
         private void WirelessDevices_OnMeasurementReceived(int id, Common.MeasurementFromWirelessV2 meas, int rssi)
         {
@@ -392,7 +392,7 @@ namespace ElreTec.View
                 try
                 {
                     string name = Common.DeviceFromUniqueId(id.ToString()).Name;
-                    float measValue = 0;
+                    float measValue = float.NaN;
                     switch (_measurement)
                     {
                         case Measurement.fastdBA:
@@ -460,13 +460,11 @@ namespace ElreTec.View
                     lock (_chartLock)
                     {
                         //T10007 Noise - Live lines becomes too jagged with mqtt paths  = 0 in last row
-                        if (!WirelessDevices.MqttConnected || _measurement != Measurement.laeq1s)
-                        {
+                        if ((!WirelessDevices.MqttConnected || _measurement != Measurement.laeq1s) && !float.IsNaN(measValue))
                             realTimeData1.AddMeasurementToSingleDevice(_device.Name, _measurement, meas.MeasurementTime, measValue);
-                            // Each reading also adds its LCpeak maximum and its counts above 105,
-                            // 110, 115 and 120 to the peak counters.
-                            _peaks.AddPeakCount(new Common.PeakCounters() { Max = meas.LCpeak, Above105 = meas.LCpeakAbove105, Above110 = meas.LCpeakAbove110, Above115 = meas.LCpeakAbove115, Above120 = meas.LCpeakAbove120, Date = meas.MeasurementTime, DeviceName = Common.DeviceFromUniqueId(id.ToString()).Name, Device = Common.DeviceFromUniqueId(id.ToString()) });
-                        }
+                        // Each reading also adds its LCpeak maximum and its counts above 105,
+                        // 110, 115 and 120 to the peak counters, whatever the chart shows.
+                        _peaks.AddPeakCount(new Common.PeakCounters() { Max = meas.LCpeak, Above105 = meas.LCpeakAbove105, Above110 = meas.LCpeakAbove110, Above115 = meas.LCpeakAbove115, Above120 = meas.LCpeakAbove120, Date = meas.MeasurementTime, DeviceName = Common.DeviceFromUniqueId(id.ToString()).Name, Device = Common.DeviceFromUniqueId(id.ToString()) });
                     }
 
                     _lastDate = meas.MeasurementTime;
@@ -508,17 +506,17 @@ namespace ElreTec.View
         }
 
         /// <summary>
-        /// Runs on the worker thread and reports progress from 1 to 100. It returns early when the
-        /// device has no name, as before any selection.
+        /// Runs on the worker thread and reports progress from 1 to 100. It returns at once, with no
+        /// progress, when the device has no name, as before any selection.
         /// </summary>
         private void LoadHistoricalDataBlocking(Measurement type)
         {
             try
             {
-                CommandProgress.DescribeAction("Loading measurements...");
-                CommandProgress.HandleProgress(1);
                 if (_device.Name == null || _device.Name == "")
                     return;
+                CommandProgress.DescribeAction("Loading measurements...");
+                CommandProgress.HandleProgress(1);
                 // Clears the library's copy of this device before loading again.
                 Library.RemoveDeviceMeasurements(_device.UniqueId);
                 // `First` throws when the device is not in `LibraryDevices`; the catch below then

@@ -64,7 +64,6 @@ namespace ElreTec.View
             _list.Visible = false;
             Controls.Add(_list);
             Controls.Add(_header);
-            ForeColor = Color.White;
         }
 
         // Appearance set by the designers

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
-using Helpers = ElreTec.Shared.Measurements.Helpers;
+using Helpers = ElreTec.Controller.Helpers;
 using MeasurementCollection = ElreTec.Shared.Measurements.MeasurementCollection;
 
 namespace ElreTec.Controller.Reporting
