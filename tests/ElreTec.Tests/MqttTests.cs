@@ -32,24 +32,7 @@ namespace ElreTec.Tests
         {
             TestEnvironment.Setup();
             Common.MeasurementDatabase.CreateDeviceTable();
-            DropClosedWindows();
-        }
-
-        /// <summary>
-        /// The program has one window for its whole run, but windows that earlier tests closed
-        /// stay subscribed to the static events, and their Invoke would throw into Se3Mqtt.
-        /// </summary>
-        private static void DropClosedWindows()
-        {
-            foreach (var type in new[] { typeof(Common), typeof(WirelessDevices), typeof(Library) })
-                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-                {
-                    var handlers = (Delegate)field.GetValue(null);
-                    foreach (var h in handlers?.GetInvocationList() ?? new Delegate[0])
-                        if (h.Target is Control c && c.IsDisposed)
-                            handlers = Delegate.Remove(handlers, h);
-                    field.SetValue(null, handlers);
-                }
+            TestEnvironment.DropClosedWindows(typeof(Common), typeof(WirelessDevices), typeof(Library));
         }
 
         private static Se3Mqtt ConnectToOwnBroker(string site)

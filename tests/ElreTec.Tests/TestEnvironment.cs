@@ -5,6 +5,8 @@
  */
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,6 +26,23 @@ namespace ElreTec.Tests
 
         public static void Setup()
         {
+        }
+
+        /// <summary>
+        /// The program has one window for its whole run, but windows that earlier tests closed
+        /// stay subscribed to the static events of these classes, and their Invoke would throw.
+        /// </summary>
+        public static void DropClosedWindows(params Type[] types)
+        {
+            foreach (var type in types)
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                {
+                    var handlers = (Delegate)field.GetValue(null);
+                    foreach (var h in handlers?.GetInvocationList() ?? new Delegate[0])
+                        if (h.Target is Control c && c.IsDisposed)
+                            handlers = Delegate.Remove(handlers, h);
+                    field.SetValue(null, handlers);
+                }
         }
 
         /// <summary>
