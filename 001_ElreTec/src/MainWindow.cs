@@ -6,7 +6,9 @@
  * settings. The window also holds the USB link to a meter: it opens it once shown, tells LevelMeter
  * when the meter comes and goes, has the meter's model read on each arrival, hands the sockets to
  * the header and the pages, and closes the link on exit. The side menu's broker client is made
- * here and disconnected on exit.
+ * here and disconnected on exit. Live measurement shows all wireless meters as bars (LiveMultiple),
+ * or the chosen meter as a live chart (LiveSingle) once a meter is picked; the bars' maximise
+ * button lays the bar view over the whole window and back, and their order is saved on exit.
  */
 using ElreTec.Controller;
 using ElreTec.Controller.Database;
@@ -53,6 +55,10 @@ namespace ElreTec
         private readonly DefineSettings _settings = new DefineSettings();
         private readonly QuickPredefined _presets = new QuickPredefined();
         private readonly FenlarioQuickSetup _fenlario = new FenlarioQuickSetup();
+        private readonly LiveMultiple _liveMultiple = new LiveMultiple();
+        private readonly LiveSingle _liveSingle = new LiveSingle();
+        private Control _maximizedView;
+        private AnchorStyles _maximizedAnchor;
 
         public MainWindow()
         {
@@ -80,6 +86,8 @@ namespace ElreTec
             AddPage(_settings);
             AddPage(_presets);
             AddPage(_fenlario);
+            AddPage(_liveMultiple);
+            AddPage(_liveSingle);
 
             _sockets = new Sockets(_usb);
             _header.meterSocket(_sockets.SocketMeter);
@@ -106,6 +114,8 @@ namespace ElreTec
             _header.OnMoveEvent += Header_OnMoveEvent;
             _dragTimer.Tick += DragTimer_Tick;
             _sidemenu.OnMenuClicked += OnMenuClicked;
+            Common.OnUserSelectedDevice += Common_OnUserSelectedDevice;
+            Gui.OnRequestMaximizeToggle += Gui_OnRequestMaximizeToggle;
             FormClosing += MainWindow_FormClosing;
         }
 
@@ -170,6 +180,10 @@ namespace ElreTec
                 {
                     case Sidemenu.MenuItems.MyDevices:
                         ShowPage(_myDevices);
+                        break;
+                    case Sidemenu.MenuItems.FileLive:
+                        ShowPage(data is Shared.KnownDevice ? _liveSingle
+                            : WirelessDevices.AnyWirelessConnected && !LevelMeter.IsConnected ? _liveMultiple : null);
                         break;
                     case Sidemenu.MenuItems.ProdTester:
                         ShowPage(_tester);
@@ -276,6 +290,41 @@ namespace ElreTec
             }
         }
 
+        /// <summary>
+        /// A picked meter is shown live; when the pick is dropped the single view gives way to the
+        /// default page of the menu now shown.
+        /// </summary>
+        private void Common_OnUserSelectedDevice(Shared.KnownDevice dev)
+        {
+            if (dev != null)
+                ShowPage(_liveSingle);
+            else if (_currentPage == _liveSingle)
+                OnMenuClicked(Sidemenu.MenuItems.FileLive, null);
+        }
+
+        /// <summary>
+        /// Lays the live bar view over the whole window, or hands it back to its page.
+        /// </summary>
+        private void Gui_OnRequestMaximizeToggle(bool maximized)
+        {
+            if (maximized)
+            {
+                _maximizedView = _liveMultiple.GetActiveRealTimeView();
+                _maximizedAnchor = _maximizedView.Anchor;
+                Controls.Add(_maximizedView);
+                _maximizedView.Bounds = ClientRectangle;
+                _maximizedView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+                _maximizedView.BringToFront();
+            }
+            else if (_maximizedView != null)
+            {
+                Controls.Remove(_maximizedView);
+                _maximizedView.Anchor = _maximizedAnchor;
+                _liveMultiple.ReturnActiveRealTimeView(_maximizedView);
+                _maximizedView = null;
+            }
+        }
+
         private void Header_OnButtonEvent(Header.ButtonClick e)
         {
             switch (e)
@@ -317,6 +366,7 @@ namespace ElreTec
         private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
             _mqtt.Disconnect();
+            _liveMultiple.SaveColumnOrder();
             if (WindowState == FormWindowState.Normal)
             {
                 Settings.Default.LastLocation = Location;
