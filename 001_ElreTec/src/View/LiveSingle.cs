@@ -9,6 +9,7 @@
  * markers on the chart.
  */
 using ElreTec.Model;
+using Common = ElreTec.Model.Common;
 using ElreTec.Shared;
 using ElreTec.Shared.Devices;
 using ElreTec.Shared.Measurements;
