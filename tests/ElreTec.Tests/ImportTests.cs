@@ -51,20 +51,20 @@ namespace ElreTec.Tests
             var lines = new List<string> { "Date;Time;Milliseconds;SoundMeterName;LAF;LAeq1s;LAS;LCpeak;LCeq1s" };
             var start = new DateTime(2024, 1, 2, 10, 15, 0);
             for (int s = 0; s < 240; s++)
-                lines.Add(string.Format("{0:yyyy-MM-dd};{0:HH:mm:ss};0;Yard_4242;{1},5;{2},0;{3},0;{4},0;{5},0",
+                lines.Add(string.Format("{0:yyyy-MM-dd};{0:HH:mm:ss};0;Shed_4242;{1},5;{2},0;{3},0;{4},0;{5},0",
                     start.AddSeconds(s), 60 + s / 60, 50 + s / 60, 55 + s / 60, 100 + s / 60, 52 + s / 60));
             string log = Path.Combine(_dir, "yard.csv");
             File.WriteAllLines(log, lines);
 
-            MainWindow.ImportLogs(new[] { log }, "Yard_4242");
+            MainWindow.ImportLogs(new[] { log }, "Shed_4242");
 
-            string dayFile = Path.Combine(Common.DataDir, "USB", "Yard", "Yard-2024-01-02.csv");
+            string dayFile = Path.Combine(Common.DataDir, "USB", "Shed", "Shed-2024-01-02.csv");
             Assert.True(TestEnvironment.WaitFor(() => File.Exists(dayFile) && Minutes("4242", Measurement.leq1min, start).Length == 3));
             // The last minute is still open when the log ends, so three of four minutes are stored.
             Assert.Equal(new[] { 50.0, 51, 52 }, Minutes("4242", Measurement.leq1min, start));
             Assert.Equal(new[] { 60.5, 61.5, 62.5 }, Minutes("4242", Measurement.fastdBA, start));
             Assert.Equal(new[] { 55.0, 56, 57 }, Minutes("4242", Measurement.slowdBA, start));
-            Assert.Contains(Model.Library.LibraryDevices, d => d.UniqueId == "4242" && d.Name == "Yard");
+            Assert.Contains(Model.Library.LibraryDevices, d => d.UniqueId == "4242" && d.Name == "Shed");
             Assert.Equal(1 + 3, File.ReadAllLines(dayFile).Length);
         }
 
@@ -90,7 +90,7 @@ namespace ElreTec.Tests
             string log = Path.Combine(_dir, "hall.bin");
             File.WriteAllBytes(log, new byte[] { 0, 2, 0 }.Concat(sector).ToArray());
 
-            MainWindow.ImportLogs(new[] { log }, "Hall_4343");
+            MainWindow.ImportLogs(new[] { log }, "Barn_4343");
 
             var day = new DateTime(2024, 1, 3);
             Assert.True(TestEnvironment.WaitFor(() => Minutes("4343", Measurement.leq1min, day).Length == 3));

@@ -161,7 +161,7 @@ namespace ElreTec.Tests
         [Fact]
         public void NsV2OfAKnownMeterIsRaisedAndStoredAndAnUnknownMeterIsIgnored()
         {
-            Common.AddKnownDevice(new KnownDevice { Name = "Yard", UniqueId = "501" });
+            Common.AddKnownDevice(new KnownDevice { Name = "Mast", UniqueId = "501" });
             var got = new List<Tuple<int, Common.MeasurementFromWirelessV2>>();
             WirelessDevices.MeasurementReceived onMeas = (id, meas, rssi) => { lock (got) got.Add(Tuple.Create(id, meas)); };
             WirelessDevices.OnMeasurementReceived += onMeas;
@@ -194,7 +194,7 @@ namespace ElreTec.Tests
         [Fact]
         public void ACacheMessageWithTwoRecordsIsReplayedIntoTheDatabase()
         {
-            Common.AddKnownDevice(new KnownDevice { Name = "Hall", UniqueId = "511" });
+            Common.AddKnownDevice(new KnownDevice { Name = "Tower", UniqueId = "511" });
             var mqtt = ConnectToOwnBroker("t3");
             var meter = ReadyMeter("t3");
             try

@@ -5,6 +5,7 @@
  * lock flag both ways; the settings exported as config.bin are read back by the presets page as
  * they were exported, and the preset then lands in the meter.
  */
+using ElreTec.Controller.UsbProtocol;
 using ElreTec.Model;
 using ElreTec.Shared.Structures;
 using ElreTec.View;
@@ -51,6 +52,7 @@ namespace ElreTec.Tests
 
         public void Dispose()
         {
+            TestEnvironment.Unplug(LibraryTests.Field<USBProtocol>(Window, "_usb"));
             Window.Close();
             SimulatedMeter.Variant = 1;
         }

@@ -3,6 +3,7 @@
  * point at a fresh temporary folder. Tests share the program's static state, so they run one at
  * a time.
  */
+using ElreTec.Controller.UsbProtocol;
 using System;
 using System.IO;
 using System.Linq;
@@ -48,6 +49,17 @@ namespace ElreTec.Tests
                             handlers = Delegate.Remove(handlers, handler);
                     field.SetValue(null, handlers);
                 }
+        }
+
+        /// <summary>
+        /// The simulated meter goes on streaming after its link is closed, which the program does
+        /// only on exit: a fixture that opened one lets go of it, so that its levels do not reach
+        /// the tests after it.
+        /// </summary>
+        public static void Unplug(USBProtocol usb)
+        {
+            var port = typeof(USBProtocol).GetField("_usbPort", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(usb);
+            port.GetType().GetField("OnDataRecieved", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(port, null);
         }
 
         /// <summary>

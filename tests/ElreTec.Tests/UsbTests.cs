@@ -50,6 +50,7 @@ namespace ElreTec.Tests
 
         public void Dispose()
         {
+            TestEnvironment.Unplug(Usb);
             Usb.Close();
         }
     }
