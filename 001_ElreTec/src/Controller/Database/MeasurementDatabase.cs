@@ -65,6 +65,9 @@ namespace ElreTec.Controller.Database
             LevelMeter.OnConnectionChange += LevelMeter_OnConnectionChange;
             // The meter's id, which names its tables, is known only once its version has been read.
             LevelMeter.OnFirmwareVersion += (version, id, longId) => LevelMeter_OnConnectionChange(true);
+            // The meter on USB joins the library under the name it reports, as the imported and
+            // wireless devices do.
+            LevelMeter.OnNameOnlyConfiguration += name => { if (int.TryParse(Common.CompactId(LevelMeter.Id), out int id) && !DeviceExists(id)) AddDevice(name, id); };
             LevelMeter.OnLEQDataBasic += LevelMeter_OnLEQDataBasic;
         }
 
