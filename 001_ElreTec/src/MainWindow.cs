@@ -226,7 +226,10 @@ namespace ElreTec
                     case Sidemenu.MenuItems.FileSaveConfig:
                         ExportToUsb.Export(_settings, this);
                         break;
+                    case Sidemenu.MenuItems.QuickPredefined:
                     case Sidemenu.MenuItems.FactoryConfig:
+                        if (data is List<KnownDevice> chosen)
+                            _presets.SelectedDevices = chosen;
                         ShowPage(_presets);
                         break;
                     case Sidemenu.MenuItems.FenlarioQuickSetup:
