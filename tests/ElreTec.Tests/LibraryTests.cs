@@ -29,22 +29,6 @@ namespace ElreTec.Tests
         {
             TestEnvironment.Setup();
             Store();
-            ForgetClosedWindows();
-        }
-
-        /// <summary>
-        /// The program has one main window for its whole run, and its views stay subscribed to the
-        /// library's static events. Windows of earlier tests are gone: drop their handlers.
-        /// </summary>
-        internal static void ForgetClosedWindows()
-        {
-            foreach (var name in new[] { "OnDeviceMeasurementsAdded", "OnDeviceMeasurementsRemoved" })
-            {
-                var field = typeof(Model.Library).GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
-                var handlers = (Delegate)field.GetValue(null);
-                if (handlers != null)
-                    field.SetValue(null, Delegate.Combine(handlers.GetInvocationList().Where(h => !(h.Target is Control c && c.IsDisposed)).ToArray()));
-            }
         }
 
         /// <summary>

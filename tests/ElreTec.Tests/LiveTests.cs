@@ -22,7 +22,6 @@ namespace ElreTec.Tests
         {
             TestEnvironment.Setup();
             Common.MeasurementDatabase.CreateDeviceTable();
-            TestEnvironment.DropClosedWindows(typeof(Common), typeof(WirelessDevices), typeof(Library), typeof(Gui), typeof(LevelMeter));
             // No USB meter: the meter tests leave theirs marked as connected.
             LevelMeter.SetConnectionState(false);
         }

@@ -32,7 +32,6 @@ namespace ElreTec.Tests
         {
             TestEnvironment.Setup();
             Common.MeasurementDatabase.CreateDeviceTable();
-            TestEnvironment.DropClosedWindows(typeof(Common), typeof(WirelessDevices), typeof(Library));
         }
 
         private static Se3Mqtt ConnectToOwnBroker(string site)

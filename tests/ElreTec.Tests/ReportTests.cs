@@ -29,69 +29,6 @@ namespace ElreTec.Tests
         {
             TestEnvironment.Setup();
             LibraryTests.Store();
-            LibraryTests.ForgetClosedWindows();
-        }
-
-        /// <summary>
-        /// Takes SMTP sessions on a free port and keeps what each message said.
-        /// </summary>
-        private class SmtpSink : IDisposable
-        {
-            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
-            public readonly List<string> Messages = new List<string>();
-            public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
-
-            public SmtpSink()
-            {
-                _listener.Start();
-                new Thread(() =>
-                {
-                    try
-                    {
-                        while (true)
-                            Serve(_listener.AcceptTcpClient());
-                    }
-                    catch (SocketException) { }
-                }) { IsBackground = true }.Start();
-            }
-
-            private void Serve(TcpClient client)
-            {
-                using (client)
-                using (var stream = client.GetStream())
-                using (var reader = new StreamReader(stream, Encoding.ASCII))
-                using (var writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
-                {
-                    writer.WriteLine("220 localhost ESMTP");
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
-                    {
-                        var command = line.ToUpperInvariant();
-                        if (command.StartsWith("DATA"))
-                        {
-                            writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
-                            var data = new StringBuilder();
-                            while ((line = reader.ReadLine()) != null && line != ".")
-                                data.AppendLine(line);
-                            lock (Messages)
-                                Messages.Add(data.ToString());
-                            writer.WriteLine("250 OK");
-                        }
-                        else if (command.StartsWith("QUIT"))
-                        {
-                            writer.WriteLine("221 Bye");
-                            return;
-                        }
-                        else
-                            writer.WriteLine("250 OK");
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _listener.Stop();
-            }
         }
 
         /// <summary>
@@ -187,7 +124,7 @@ namespace ElreTec.Tests
         [Fact]
         public void DuePeriodicReportIsMadeFromTheDatabaseAndMailed()
         {
-            using (var smtp = new SmtpSink())
+            using (var smtp = new SmtpListener())
             {
                 Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "reports@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
                 while (DateTime.Now.Second > 50)
@@ -199,10 +136,10 @@ namespace ElreTec.Tests
                     new ReportMonitor().StartMonitor();
                 _monitorStarted = true;
 
-                Assert.True(TestEnvironment.WaitFor(() => { lock (smtp.Messages) return smtp.Messages.Count > 0; }, 30000));
+                Assert.True(TestEnvironment.WaitFor(() => { lock (smtp.Mails) return smtp.Mails.Count > 0; }, 30000));
                 ElreTec.Controller.Reporting.Common.RemoveReport(report.Id);
 
-                var mail = smtp.Messages.Single();
+                var mail = smtp.Mails.Single();
                 Assert.Contains("ops@example.com", mail);
                 Assert.Contains("Noise report from 08:00 to 09:00", mail);
                 Assert.Contains("application/pdf", mail);
@@ -216,7 +153,7 @@ namespace ElreTec.Tests
         [Fact]
         public void ReportWithNoRecipientsIsMadeAndNotMailed()
         {
-            using (var smtp = new SmtpSink())
+            using (var smtp = new SmtpListener())
             {
                 Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "reports@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
                 var report = Periodic("Gate quiet");
@@ -225,7 +162,7 @@ namespace ElreTec.Tests
 
                 Assert.True(File.Exists(report.FullPath));
                 TestEnvironment.Pump(500);
-                Assert.Empty(smtp.Messages);
+                Assert.Empty(smtp.Mails);
             }
         }
     }

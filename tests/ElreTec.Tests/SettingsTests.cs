@@ -31,8 +31,6 @@ namespace ElreTec.Tests
         public SettingsWindow()
         {
             TestEnvironment.Setup();
-            foreach (var type in new[] { typeof(LevelMeter), typeof(UsbDevice), typeof(Common), typeof(ProgressIndicator), typeof(CommandProgress) })
-                TestEnvironment.DropClosedWindows(type);
             Common.MeasurementDatabase.CreateDeviceTable();
             SimulatedMeter.Variant = (int)MountingVariant.AlnoTor320;
             Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", "1");

@@ -38,7 +38,7 @@ namespace ElreTec.Tests
         /// not run. In the program the one window lives as long as the process; here those
         /// handlers are dropped before each test.
         /// </summary>
-        public static void DropClosedWindows(params Type[] types)
+        private static void DropClosedWindows(params Type[] types)
         {
             foreach (var type in types)
                 foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))

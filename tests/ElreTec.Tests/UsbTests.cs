@@ -31,8 +31,6 @@ namespace ElreTec.Tests
         public MeterLink()
         {
             TestEnvironment.Setup();
-            TestEnvironment.DropClosedWindows(typeof(LevelMeter));
-            TestEnvironment.DropClosedWindows(typeof(UsbDevice));
             Common.MeasurementDatabase.CreateDeviceTable();
             SimulatedMeter.LeqInterval = TimeSpan.FromSeconds(1);
             Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", "1");
