@@ -105,7 +105,7 @@ namespace ElreTec
             _fenlario.meterSocket(_sockets.SocketMeter);
             _usb.evUsbStatus += Usb_evUsbStatus;
             LevelMeter.OnMountingVariant += v => { if (IsHandleCreated) BeginInvoke(new Action(() => _sidemenu.SetMountingVariant(v))); };
-            Shown += (s, e) => _usb.OpenUsbConnection();
+            Shown += (s, e) => { _usb.OpenUsbConnection(); _wireless.Open(); };
             AddPage(_librarySelect);
             // The library chart draws only while its page is shown.
             _librarySelect.VisibleChanged += (s, e) => _librarySelect.IsActive = _librarySelect.Visible;
@@ -374,6 +374,7 @@ namespace ElreTec
             }
             Settings.Default.Save();
             _usb.Close();
+            _wireless.Close();
         }
     }
 }
