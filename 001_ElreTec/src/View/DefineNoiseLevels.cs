@@ -671,7 +671,7 @@ namespace ElreTec.View
                 {
                     int n = 1;
                     bool errorOnce = false;
-                    foreach (var device in _selectedDevices)
+                    foreach (var device in _selectedDevices.ToList())
                     {
                         try
                         {

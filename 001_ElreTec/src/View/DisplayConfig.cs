@@ -333,20 +333,20 @@ namespace ElreTec.View
                  {
                     bool errorOccured = false;
                     int count = 1;
-                    foreach (KnownDevice d in _selectedDevices)
+                    foreach (KnownDevice d in _selectedDevices.ToList())
                     {
                         try
                         {
-                            d.DisplayConfig = selected;
                             errorOccured = false;
                             ProgressIndicator.DescribeAction("(" + count.ToString() + " of " + _selectedDevices.Count.ToString() + ") Writing settings to " + d.Name);
                             count++;
                             _wirelessSocket.SetDisplayConfig((byte) d.WirelessChannel, (byte) d.WirelessNet, (byte)d.WirelessId, selected);
+                            d.DisplayConfig = selected;
                             Common.UpdateKnownDevice(d);
                         }
                         catch
                         {
-                            ProgressIndicator.HandleError("Error setting light configuration on " + d.Name);
+                            ProgressIndicator.HandleError("Error setting display configuration on " + d.Name);
                             Thread.Sleep(1000);
                             errorOccured = true;
                         }

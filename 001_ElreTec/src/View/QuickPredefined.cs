@@ -491,7 +491,6 @@ namespace ElreTec.View
                     {
                         try
                         {
-                            hasErrors = false;
                             // The counter gives the 1-based position, e.g. "(2 of 3)" for the
                             // second of three devices.
                             ProgressIndicator.DescribeAction("(" + currentDevice.ToString() + " of " + _selectedDevices.Count.ToString() + ") Writing settings to " + kd.Name);
