@@ -29,7 +29,6 @@ namespace ElreTec.Tests
         public ReceiverLink()
         {
             TestEnvironment.Setup();
-            TestEnvironment.DropClosedWindows(typeof(Common), typeof(WirelessDevices), typeof(Library));
             Common.MeasurementDatabase.CreateDeviceTable();
             Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_RECEIVER", "1");
             Assert.True(Socket.Open());
