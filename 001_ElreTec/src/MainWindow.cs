@@ -57,6 +57,7 @@ namespace ElreTec
         private readonly FenlarioQuickSetup _fenlario = new FenlarioQuickSetup();
         private readonly LiveMultiple _liveMultiple = new LiveMultiple();
         private readonly LiveSingle _liveSingle = new LiveSingle();
+        private readonly DefineEmailConfiguration _email = new DefineEmailConfiguration();
         private Control _maximizedView;
         private AnchorStyles _maximizedAnchor;
 
@@ -88,6 +89,7 @@ namespace ElreTec
             AddPage(_fenlario);
             AddPage(_liveMultiple);
             AddPage(_liveSingle);
+            AddPage(_email);
 
             _sockets = new Sockets(_usb);
             _header.meterSocket(_sockets.SocketMeter);
@@ -225,6 +227,10 @@ namespace ElreTec
                         break;
                     case Sidemenu.MenuItems.FileSaveConfig:
                         ExportToUsb.Export(_settings, this);
+                        break;
+                    case Sidemenu.MenuItems.Email:
+                        ShowPage(_email);
+                        _email.LoadSettings();
                         break;
                     case Sidemenu.MenuItems.FactoryConfig:
                         ShowPage(_presets);

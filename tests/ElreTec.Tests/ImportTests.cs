@@ -197,7 +197,7 @@ namespace ElreTec.Tests
         /// <summary>
         /// Takes SMTP mail on a free local port and keeps each mail's commands and text.
         /// </summary>
-        private sealed class SmtpListener : IDisposable
+        internal sealed class SmtpListener : IDisposable
         {
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly List<string> Mails = new List<string>();

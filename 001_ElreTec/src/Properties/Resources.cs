@@ -21,7 +21,7 @@ namespace ElreTec.Properties
         internal static Bitmap _14x14_luk_aktiv { get { return new Bitmap(14, 14); } }
         internal static Bitmap _16x16_connected_aktiv { get { return new Bitmap(16, 16); } }
         internal static Bitmap _16x16_connected_pasiv { get { return new Bitmap(16, 16); } }
-        internal static Bitmap _192x40_configuration_pasiv { get { return new Bitmap(192, 40); } }
+        internal static Bitmap _192x40_configuration_pasiv { get { return Plate(192, 40); } }
         internal static Bitmap _192x40_configurer_aktiv { get { return new Bitmap(192, 40); } }
         internal static Bitmap _20x20_bag_menu_aktiv { get { return new Bitmap(20, 20); } }
         internal static Bitmap _20x86_top_baggrund { get { return new Bitmap(20, 86); } }

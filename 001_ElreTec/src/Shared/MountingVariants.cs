@@ -80,6 +80,22 @@ namespace ElreTec.Shared
             AlnoTor450 = 15,
             AlnoTor460 = 16,
             AlnoTor470 = 17,
+
+            // Models only the Modbus page tells apart; numbered after the 400 series.
+            ControlledUnit = 18,
+            ControlledUnitChainStart = 19,
+            ControlledUnitChainEnd = 20,
+            MountedUnit = 21,
+            MountedUnitChainMiddle = 22,
+            MountedUnitChainStart = 23,
+            SmartMic = 24,
+            SmartMicChainMiddle = 25,
+            SmartMicChainMiddleLoRa = 26,
+            Smartmic1EthernetAndLora = 27,
+            Smartmic1EthernetAndLoraChainMiddle = 28,
+            SmartMicChainEnd = 29,
+            SmartMicChainStart = 30,
+            AlnoTor200Ethernet = 31,
         }
 
         public enum OutputType

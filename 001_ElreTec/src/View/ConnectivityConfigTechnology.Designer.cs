@@ -30,12 +30,12 @@ namespace ElreTec.View
         {
             this.tabs = new System.Windows.Forms.TabControl();
             this.lan = new System.Windows.Forms.TabPage();
-            this.lanLayout = new ElreTec.NoFlickerTableLayout();
+            this.lanLayout = new ElreTec.View.NoFlickerTableLayout();
             this.macLan = new System.Windows.Forms.TextBox();
             this.lMacLan = new System.Windows.Forms.Label();
             this.wpa2psk = new System.Windows.Forms.TabPage();
-            this.w2pLayout = new ElreTec.NoFlickerTableLayout();
-            this.noFlickerTableLayout7 = new ElreTec.NoFlickerTableLayout();
+            this.w2pLayout = new ElreTec.View.NoFlickerTableLayout();
+            this.noFlickerTableLayout7 = new ElreTec.View.NoFlickerTableLayout();
             this.toggleVizPasswordW2P = new System.Windows.Forms.Button();
             this.passwordW2P = new System.Windows.Forms.TextBox();
             this.ssidW2P = new System.Windows.Forms.TextBox();
@@ -44,10 +44,10 @@ namespace ElreTec.View
             this.lSsidW2P = new System.Windows.Forms.Label();
             this.lPasswordW2P = new System.Windows.Forms.Label();
             this.wpa2e = new System.Windows.Forms.TabPage();
-            this.w2eLayout = new ElreTec.NoFlickerTableLayout();
+            this.w2eLayout = new ElreTec.View.NoFlickerTableLayout();
             this.identity = new System.Windows.Forms.TextBox();
             this.username = new System.Windows.Forms.TextBox();
-            this.tblWpaEPassword = new ElreTec.NoFlickerTableLayout();
+            this.tblWpaEPassword = new ElreTec.View.NoFlickerTableLayout();
             this.toggleVizPasswordW2E = new System.Windows.Forms.Button();
             this.passwordW2E = new System.Windows.Forms.TextBox();
             this.ssidW2E = new System.Windows.Forms.TextBox();
@@ -58,7 +58,7 @@ namespace ElreTec.View
             this.lIdentity = new System.Windows.Forms.Label();
             this.lUsername = new System.Windows.Forms.Label();
             this.modem = new System.Windows.Forms.TabPage();
-            this.modelLayout = new ElreTec.NoFlickerTableLayout();
+            this.modelLayout = new ElreTec.View.NoFlickerTableLayout();
             this.apn = new System.Windows.Forms.TextBox();
             this.lApn = new System.Windows.Forms.Label();
             this.tabs.SuspendLayout();

@@ -28,7 +28,7 @@ namespace ElreTec.View
     /// Settings panel whose Configure button is only enabled while a meter is connected; the file
     /// and meter sockets come from outside through fileSocket and meterSocket.
     /// </summary>
-    public class DefineConnectivity : UserControl
+    public partial class DefineConnectivity : UserControl
     {
         FileSocket _filesocket;
         MeterSocket _metersocket;
@@ -53,10 +53,11 @@ namespace ElreTec.View
         public DefineConnectivity()
         {
             InitializeComponent();
+            LabelFit.Fit(this);
             // Both are static events that may fire off the UI thread, so the handlers below
             // re-enter themselves through Invoke before touching controls.
             LevelMeter.OnConnectionChange += LevelMeter_OnConnectionChange;
-            Library.OnRemoteSitesChanged += Library_OnRemoteSitesChanged;
+            Model.Library.OnRemoteSitesChanged += Library_OnRemoteSitesChanged;
         }
 
         private void LevelMeter_OnConnectionChange(bool isConnected)
@@ -406,7 +407,7 @@ namespace ElreTec.View
 
                         switch (mintResult.Outcome)
                         {
-                            case MqttCredentialOutcome.Success:
+                            case MqttCredentialOutcome.Minted:
                                 // Override Url/Port/User/Pass with server-issued values
                                 cfgC.SetMqttCredential(
                                     mintResult.Url,

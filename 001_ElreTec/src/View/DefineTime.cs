@@ -28,6 +28,8 @@ namespace ElreTec.View
         /// its own completion.
         /// </summary>
         AutoResetEvent _waitWrite = new AutoResetEvent(false);
+        // Set once connect.bin is read: it is written back whole, network settings included.
+        bool _connectRead;
 
         IContainer components;
         private ConfigButton configButton1;
@@ -41,6 +43,7 @@ namespace ElreTec.View
         public DefineTime()
         {
             InitializeComponent();
+            LabelFit.Fit(this);
             // This is a static event, so the Configure button, created disabled, is enabled only
             // while a meter reports being connected.
             LevelMeter.OnConnectionChange += new LevelMeter.dConnectionChange(LevelMeter_OnConnectionChange);
@@ -75,6 +78,7 @@ namespace ElreTec.View
 
         public void RefreshSettings()
         {
+            _connectRead = false;
             if (LevelMeter.IsConnected == true)
             {
                 // Fields are cleared on both branches, so values from an earlier device are never
@@ -125,6 +129,7 @@ namespace ElreTec.View
                     var conn = _timeConfig.Config;
                     cConfig.UpdateConnectivityConfig(conn);
                     _timeConfig.Config = conn;
+                    _connectRead = true;
                     CommandProgress.HandleProgress(100);
                 }
                 else
@@ -145,6 +150,11 @@ namespace ElreTec.View
             if (string.IsNullOrEmpty(conn.PosixTimeZone))
             {
                 MessageBox.Show("Time zone not set up");
+                return;
+            }
+            if (!_connectRead)
+            {
+                MessageBox.Show("The connectivity settings have not been read from the device");
                 return;
             }
 

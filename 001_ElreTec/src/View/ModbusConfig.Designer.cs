@@ -452,7 +452,7 @@ namespace ElreTec.View
             0,
             0,
             0});
-            this.numDosiReg.TextChanged += new System.EventHandler(this.numSlowReg_CheckedChanged);
+            this.numDosiReg.TextChanged += new System.EventHandler(this.numDosiReg_CheckedChanged);
             // 
             // ModbusConfig
             // 

@@ -64,7 +64,7 @@ namespace ElreTec.View
                 _config.Modbus_Port = (int)numIpPort.Value;
                 _config.Modbus_Offset_Fast = (int)numFastReg.Value;
                 _config.Modbus_Offset_Slow = (int)numSlowReg.Value;
-                _config.Modbus_Offset_Dosi = (int)numDosiEnd.Value;
+                _config.Modbus_Offset_Dosi = (int)numDosiReg.Value;
                 return _config;
             }
             set
@@ -94,7 +94,7 @@ namespace ElreTec.View
                 numIpPort.Value = _config.Modbus_Port;
                 numFastReg.Value = _config.Modbus_Offset_Fast;
                 numSlowReg.Value = _config.Modbus_Offset_Slow;
-                numDosiEnd.Value = _config.Modbus_Offset_Dosi;
+                numDosiReg.Value = _config.Modbus_Offset_Dosi;
                 ShowHide();
             }
             catch (Exception ex)
@@ -145,7 +145,7 @@ namespace ElreTec.View
 
         private void numDosiReg_CheckedChanged(object sender, EventArgs e)
         {
-            numDosiEnd.Value = numDosiEnd.Value + 3;
+            numDosiEnd.Value = numDosiReg.Value + 3;
         }
 
         private void ShowHide()
@@ -175,7 +175,7 @@ namespace ElreTec.View
                     numIpPort.Value = 1502;
                     numFastReg.Value = 1000;
                     numSlowReg.Value = 2000;
-                    numDosiEnd.Value = 3000;
+                    numDosiReg.Value = 3000;
                     numIpPort.Enabled = false;
                     numUnitId.Enabled = false;
                     numFastReg.Enabled = chkModbus.Checked;

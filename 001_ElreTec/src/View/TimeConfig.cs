@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO.Ports;
-using FTD2XX_NET;
 using static ElreTec.Model.Common;
 using ElreTec.Shared.Structures;
 using System.Linq;
@@ -129,7 +128,7 @@ namespace ElreTec.View
             try{
                 // The result is not used. The call runs so that a PC zone with no IANA match lands
                 // in the catch below.
-                string ianaTimeZoneName = TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
+                string ianaTimeZoneName = TZConvert.KnownIanaTimeZoneNames.Contains(TimeZoneInfo.Local.Id) ? TimeZoneInfo.Local.Id : TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
                 // The Windows display name is shown, not the IANA id or the POSIX string.
                 localTz.Text = TimeZoneInfo.Local.DisplayName ?? "";
             }
@@ -337,12 +336,13 @@ namespace ElreTec.View
         /// <returns>Iana, Posix</returns>
         public (string Iana, string Posix) GetLocalTimeZone()
         {
-            // Windows zone id to IANA id through TZConvert, then IANA id to POSIX through
-            // TimeZoneConverter.Posix. The result comes from the library, not from IanaToPosixDb.
+            // Windows zone id to IANA id through TZConvert (on Mono the id is already an IANA
+            // id), then IANA id to POSIX through TimeZoneConverter.Posix. The result comes from
+            // the library, not from IanaToPosixDb.
             try
             {
                 // Try get Iana id
-                string ianaId = TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
+                string ianaId = TZConvert.KnownIanaTimeZoneNames.Contains(TimeZoneInfo.Local.Id) ? TimeZoneInfo.Local.Id : TZConvert.WindowsToIana(TimeZoneInfo.Local.Id);
                 // Try get Posix tz
                 string posixTz = TimeZoneConverter.Posix.PosixTimeZone.FromIanaTimeZoneName(ianaId);
 

@@ -955,7 +955,7 @@ namespace ElreTec.Controller.CloudWebService
         /// <summary>
         /// Resolves the meter by its serial number and mints an MQTT credential for it.
         /// </summary>
-        public MqttCredentialResult MintMqttCredentialBySerial(string serial, string generation)
+        public MqttCredentialResult MintMqttCredentialBySerial(string serial, string generation = null)
         {
             long serialNo;
             // A non-numeric serial returns FeatureDark without any request.
