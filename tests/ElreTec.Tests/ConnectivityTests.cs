@@ -21,32 +21,13 @@ using Xunit;
 
 namespace ElreTec.Tests
 {
-    public class ConnectivityWindow : IDisposable
+    /// <summary>
+    /// The main window with the simulated meter as a model with Wi-Fi, Modbus and a dosimeter.
+    /// </summary>
+    public class ConnectivityWindow : SettingsWindow
     {
-        public readonly MainWindow Window;
-
-        public ConnectivityWindow()
+        public ConnectivityWindow() : base(MountingVariant.AlnoTor410)
         {
-            TestEnvironment.Setup();
-            Common.MeasurementDatabase.CreateDeviceTable();
-            SimulatedMeter.Variant = (int)MountingVariant.AlnoTor410;
-            Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", "1");
-            Window = new MainWindow();
-            Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", null);
-            bool modelRead = false;
-            LevelMeter.dMicrophoneConfiguration onCalibration = (value, time, id) => modelRead = true;
-            LevelMeter.OnMicrophoneConfiguration += onCalibration;
-            Window.Show();
-            Assert.True(TestEnvironment.WaitFor(() => modelRead));
-            LevelMeter.OnMicrophoneConfiguration -= onCalibration;
-            TestEnvironment.Pump(500);
-        }
-
-        public void Dispose()
-        {
-            TestEnvironment.Unplug(LibraryTests.Field<USBProtocol>(Window, "_usb"));
-            Window.Close();
-            SimulatedMeter.Variant = 1;
         }
     }
 

@@ -21,18 +21,22 @@ using Xunit;
 namespace ElreTec.Tests
 {
     /// <summary>
-    /// One main window for the class, shown with the simulated meter; it is a noise model, so
-    /// the settings page opens on the noise tab.
+    /// One main window for the class, shown with the simulated meter; by default it is a noise
+    /// model, so the settings page opens on the noise tab.
     /// </summary>
     public class SettingsWindow : IDisposable
     {
         public readonly MainWindow Window;
 
-        public SettingsWindow()
+        public SettingsWindow() : this(MountingVariant.AlnoTor320)
+        {
+        }
+
+        protected SettingsWindow(MountingVariant variant)
         {
             TestEnvironment.Setup();
             Common.MeasurementDatabase.CreateDeviceTable();
-            SimulatedMeter.Variant = (int)MountingVariant.AlnoTor320;
+            SimulatedMeter.Variant = (int)variant;
             Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", "1");
             Window = new MainWindow();
             Environment.SetEnvironmentVariable("ELRETEC_SIMULATED_METER", null);
@@ -45,7 +49,7 @@ namespace ElreTec.Tests
             Assert.True(TestEnvironment.WaitFor(() => modelRead));
             LevelMeter.OnMicrophoneConfiguration -= onCalibration;
             TestEnvironment.Pump(500);
-            Assert.Equal(MountingVariant.AlnoTor320, LevelMeter.CurrentVariant);
+            Assert.Equal(variant, LevelMeter.CurrentVariant);
         }
 
         public void Dispose()
