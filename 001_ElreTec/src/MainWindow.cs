@@ -90,6 +90,9 @@ namespace ElreTec
             AddPage(_liveMultiple);
             AddPage(_liveSingle);
             AddPage(_email);
+            AddPage(_librarySelect);
+            // The library chart draws only while its page is shown.
+            _librarySelect.VisibleChanged += (s, e) => _librarySelect.IsActive = _librarySelect.Visible;
 
             _sockets = new Sockets(_usb);
             _header.meterSocket(_sockets.SocketMeter);
@@ -108,9 +111,6 @@ namespace ElreTec
             _usb.evUsbStatus += Usb_evUsbStatus;
             LevelMeter.OnMountingVariant += v => { if (IsHandleCreated) BeginInvoke(new Action(() => _sidemenu.SetMountingVariant(v))); };
             Shown += (s, e) => { _usb.OpenUsbConnection(); _wireless.Open(); };
-            AddPage(_librarySelect);
-            // The library chart draws only while its page is shown.
-            _librarySelect.VisibleChanged += (s, e) => _librarySelect.IsActive = _librarySelect.Visible;
 
             _header.OnButtonEvent += Header_OnButtonEvent;
             _header.OnMoveEvent += Header_OnMoveEvent;
