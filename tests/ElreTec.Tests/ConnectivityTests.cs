@@ -7,7 +7,6 @@
  * listener of the test's own) and refuses a sender that is no address.
  */
 using ElreTec.Controller;
-using ElreTec.Controller.UsbProtocol;
 using ElreTec.Controller.UsbSockets;
 using ElreTec.Model;
 using ElreTec.Shared.Structures;
@@ -16,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using UsbLibrary;
 using Xunit;
 
 namespace ElreTec.Tests
