@@ -12,6 +12,8 @@ using ElreTec.Shared.Measurements;
 using ElreTec.Shared.Structures;
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using UsbLibrary;
 using Xunit;
@@ -183,6 +185,19 @@ namespace ElreTec.Tests
                 Assert.True(leq1min.Count > 0);
                 float last = (float)leq1min.Yvalues[leq1min.Count - 1];
                 Assert.True(TestEnvironment.WaitFor(() => minuteLevels.Contains(last), 2000));
+
+                // The minute rows keep the C-weighted maxima of their seconds too.
+                using (var c = new SQLiteConnection("Data Source=" + Path.Combine(Common.DataDir, "measurements.db")))
+                {
+                    c.Open();
+                    var cmd = c.CreateCommand();
+                    cmd.CommandText = "SELECT MIN(LCFmax), MIN(LCSmax) FROM Device_" + meter.UniqueId + "_Slow WHERE LAFmax > 0";
+                    using (var r = cmd.ExecuteReader())
+                    {
+                        Assert.True(r.Read());
+                        Assert.True(r.GetDouble(0) > 0 && r.GetDouble(1) > 0);
+                    }
+                }
             }
             finally
             {

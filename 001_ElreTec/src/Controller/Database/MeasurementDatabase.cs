@@ -280,8 +280,7 @@ namespace ElreTec.Controller.Database
                 }
                 // Clearing the maxima starts a fresh maximum for the next minute. The Leq fields
                 // and peak counters are not cleared, because the next LEQ event overwrites all of
-                // them. AddToSlow never raises LCFmax or LCSmax, so cabled slow rows store 0 for
-                // both.
+                // them.
                 _slow.LAFmax = 0;
                 _slow.LASmax = 0;
                 _slow.LAeq1sMax = 0;
@@ -297,12 +296,14 @@ namespace ElreTec.Controller.Database
         /// 62.1 and then 58.4 leave 62.1. The time is simply overwritten with the latest sample's
         /// time. The caller already holds _usbLock.
         /// </summary>
-        private void AddToSlow(DateTime dt, float dBAfast, float laeq1s, float dBAslow, float LCpeak, float lceq1s)
+        private void AddToSlow(DateTime dt, float dBAfast, float laeq1s, float dBAslow, float LCpeak, float dbCfast, float dbCslow, float lceq1s)
         {
             _slow.LAFmax = Math.Max(_slow.LAFmax, dBAfast);
             _slow.LASmax = Math.Max(_slow.LASmax, dBAslow);
             _slow.LAeq1sMax = Math.Max(_slow.LAeq1sMax, laeq1s);
             _slow.LCpeak = Math.Max(_slow.LCpeak, LCpeak);
+            _slow.LCFmax = Math.Max(_slow.LCFmax, dbCfast);
+            _slow.LCSmax = Math.Max(_slow.LCSmax, dbCslow);
             _slow.LCeq1sMax = Math.Max(_slow.LCeq1sMax, lceq1s);
             _slow.MeasurementTime = dt;
         }
@@ -327,7 +328,7 @@ namespace ElreTec.Controller.Database
                 {
                     if (int.TryParse(Common.CompactId(LevelMeter.Id), out int id))
                     {
-                        AddToSlow(dt, dBAfast, laeq1s, dBAslow, _LCpeakMax, lceq1s);
+                        AddToSlow(dt, dBAfast, laeq1s, dBAslow, _LCpeakMax, dbCfast, dbCslow, lceq1s);
                         AddFastV2(id, dt, dBAfast, laeq1s, dBAslow, _LCpeakMax, dbCfast, dbCslow, lceq1s, false);
                     }
                     // The reset happens even when the id is not numeric, so a batch that could not
