@@ -59,7 +59,7 @@ namespace ElreTec.Tests
                 {
                     var m = new MeasurementCollection(60) { Type = type };
                     for (int i = 0; i < 60; i++)
-                        m.Add(day.AddHours(8).AddMinutes(i).ToOADate(), 65);
+                        m.Add(day.AddHours(8).AddMinutes(i).ToOADate(), type == Measurement.LCpeak ? 112 : 65);
                     gate.AddMeasurementCollection(m);
                 }
             }
@@ -161,6 +161,8 @@ namespace ElreTec.Tests
                 new ReportMonitor().SendReport(report);
 
                 Assert.True(File.Exists(report.FullPath));
+                // Gate has minute rows only; its peak table shows their LCpeak.
+                Assert.Contains("112.0", PdfText(new iTextSharp.text.pdf.PdfReader(report.FullPath)));
                 TestEnvironment.Pump(500);
                 Assert.Empty(smtp.Mails);
             }

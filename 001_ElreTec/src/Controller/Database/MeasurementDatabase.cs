@@ -592,12 +592,11 @@ namespace ElreTec.Controller.Database
         {
             var datesList = CreateDateList(start, end);
             _measurements.Clear();
-            // fastdBA, slowdBA, fastdBC and slowdBC appear in both lists, so they come from the
-            // fast table when it has rows for the day and from the slow table otherwise. In this
-            // overload LCpeak is read only from the fast table, while the per-minute Leq types and
-            // peak counters come only from the slow table.
+            // fastdBA, slowdBA, fastdBC, slowdBC and LCpeak appear in both lists, so they come from
+            // the fast table when it has rows for the day and from the slow table otherwise. The
+            // per-minute Leq types and peak counters come only from the slow table.
             var fastTypes = types.Where(x => x == Measurement.fastdBA || x == Measurement.slowdBA || x == Measurement.fastdBC || x == Measurement.slowdBC || x == Measurement.laeq1s || x == Measurement.lceq1s || x == Measurement.LCpeak).ToList();
-            var slowTypes = types.Where(x => x == Measurement.leq1min || x == Measurement.leq10min || x == Measurement.leq15min || x == Measurement.leq60min || x == Measurement.lceq1min || x == Measurement.lceq10min || x == Measurement.lceq15min || x == Measurement.lceq60min || x == Measurement.peaksAbove105 || x == Measurement.peaksAbove110 || x == Measurement.peaksAbove115 || x == Measurement.peaksAbove120 || x == Measurement.fastdBA || x == Measurement.slowdBA || x == Measurement.fastdBC || x == Measurement.slowdBC).ToList();
+            var slowTypes = types.Where(x => x == Measurement.leq1min || x == Measurement.leq10min || x == Measurement.leq15min || x == Measurement.leq60min || x == Measurement.lceq1min || x == Measurement.lceq10min || x == Measurement.lceq15min || x == Measurement.lceq60min || x == Measurement.LCpeak || x == Measurement.peaksAbove105 || x == Measurement.peaksAbove110 || x == Measurement.peaksAbove115 || x == Measurement.peaksAbove120 || x == Measurement.fastdBA || x == Measurement.slowdBA || x == Measurement.fastdBC || x == Measurement.slowdBC).ToList();
             foreach (var dev in devices)
             {
 
