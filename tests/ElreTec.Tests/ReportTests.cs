@@ -167,5 +167,19 @@ namespace ElreTec.Tests
                 Assert.Empty(smtp.Mails);
             }
         }
+
+        /// <summary>
+        /// Hourly levels from 08:00 on 16 Dec to 20:00 on 17 Dec, with the day starting at 07:00:
+        /// the daily charts get both days.
+        /// </summary>
+        [Fact]
+        public void SplitInDaysKeepsTheLastDay()
+        {
+            var x = Enumerable.Range(0, 37).Select(i => new DateTime(2024, 12, 16, 8, 0, 0).AddHours(i).ToOADate()).ToArray();
+
+            var days = ReportingHelpers.SplitInDays(x, x.Select(v => 60.0).ToArray(), new TimeSpan(7, 0, 0));
+
+            Assert.Equal(new[] { 24, 13 }, days.Select(d => d.Count));
+        }
     }
 }

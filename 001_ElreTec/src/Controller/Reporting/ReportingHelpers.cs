@@ -366,6 +366,10 @@ namespace ElreTec.Controller.Reporting
                 // at a boundary.
                 tempM.Add(di.ToOADate(), y[i]);
             }
+            // The chunk still open at the end holds the last day.
+            tempM.Truncate();
+            tempM.SortAscending();
+            res.Add(tempM);
             return res;
         }
     }
