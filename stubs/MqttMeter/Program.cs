@@ -6,7 +6,8 @@
  * (the rate the program sends back on .../res) and a one-minute record on .../ns* at every full
  * minute. The payloads follow the layouts in 001_ElreTec/src/Model/Common.Wireless.cs. With --list
  * it instead writes a device list of its meters (.se3) that "Import device list" in My devices
- * reads, so the program knows them.
+ * reads, so the program knows them. The cache holds the offline minutes' one-minute records and
+ * then their one-second levels as one highres block, as a meter that was offline sends them.
  *
  *   mono MqttMeter.exe [--host localhost] [--port 1883] [--site local] [--version 1..5]
  *                      [--cache minutes] [--list file.se3] [id ...]      (ids default to 101 102)
@@ -204,22 +205,29 @@ namespace MqttMeter
 
         /// <summary>
         /// The cache payload of the minutes from start to end: per minute one byte of topic
-        /// length, the ns topic, four bytes of big-endian payload length and the payload.
+        /// length, the ns topic, four bytes of big-endian payload length and the payload; then,
+        /// the same way, the seconds of those minutes as one highres block.
         /// </summary>
         public byte[] History(DateTime start, DateTime end)
         {
             var cache = new MemoryStream();
-            byte[] topic = Encoding.ASCII.GetBytes(NsTopic);
+            Action<string, byte[]> add = (subject, payload) =>
+            {
+                byte[] topic = Encoding.ASCII.GetBytes(subject);
+                cache.WriteByte((byte)topic.Length);
+                cache.Write(topic, 0, topic.Length);
+                cache.Write(new[] { (byte)(payload.Length >> 24), (byte)(payload.Length >> 16), (byte)(payload.Length >> 8), (byte)payload.Length }, 0, 4);
+                cache.Write(payload, 0, payload.Length);
+            };
             for (DateTime t = start; t <= end; t = t.AddSeconds(1))
             {
                 byte[] ns = Second(t);
                 if (ns == null)
                     continue;
-                cache.WriteByte((byte)topic.Length);
-                cache.Write(topic, 0, topic.Length);
-                cache.Write(new[] { (byte)(ns.Length >> 24), (byte)(ns.Length >> 16), (byte)(ns.Length >> 8), (byte)ns.Length }, 0, 4);
-                cache.Write(ns, 0, ns.Length);
+                add(NsTopic, ns);
             }
+            if (cache.Length > 0)
+                add(HighResTopic, HighResPayload());
             _block.Clear();
             return cache.ToArray();
         }

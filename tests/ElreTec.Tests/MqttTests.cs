@@ -7,6 +7,8 @@
 using ElreTec.Controller.Mqtt;
 using ElreTec.Model;
 using ElreTec.Shared;
+using ElreTec.Shared.Devices;
+using ElreTec.Shared.Measurements;
 using MQTTnet;
 using MQTTnet.Client;
 using MQTTnet.Extensions.ManagedClient;
@@ -105,6 +107,22 @@ namespace ElreTec.Tests
             return m.ToArray();
         }
 
+        /// <summary>
+        /// A highres_v4 block of five seconds: time, seconds between values, then the seven
+        /// series in turn, each counting up from first.
+        /// </summary>
+        private static byte[] HighResV4(DateTime utc, float first)
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            w.Write((uint)(utc - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds);
+            w.Write((byte)1);
+            for (int series = 0; series < 7; series++)
+                for (int i = 0; i < 5; i++)
+                    w.Write(first + i);
+            return m.ToArray();
+        }
+
         private static List<double> StoredLAFmax(int id)
         {
             var values = new List<double>();
@@ -191,7 +209,7 @@ namespace ElreTec.Tests
         }
 
         [Fact]
-        public void ACacheMessageWithTwoRecordsIsReplayedIntoTheDatabase()
+        public void ACacheMessageWithTwoRecordsAndAHighresBlockIsReplayedIntoTheDatabase()
         {
             Common.AddKnownDevice(new KnownDevice { Name = "Tower", UniqueId = "511" });
             var mqtt = ConnectToOwnBroker("t3");
@@ -199,9 +217,10 @@ namespace ElreTec.Tests
             try
             {
                 var cache = new MemoryStream();
-                foreach (var payload in new[] { NsV2(Minute, 50), NsV2(Minute.AddMinutes(1), 51) })
+                foreach (var entry in new[] { Tuple.Create("ns_v2", NsV2(Minute, 50)), Tuple.Create("ns_v2", NsV2(Minute.AddMinutes(1), 51)), Tuple.Create("highres_v4", HighResV4(Minute, 40)) })
                 {
-                    byte[] topic = Encoding.ASCII.GetBytes("se3/t3/511/ns_v2");
+                    byte[] topic = Encoding.ASCII.GetBytes("se3/t3/511/" + entry.Item1);
+                    var payload = entry.Item2;
                     cache.WriteByte((byte)topic.Length);
                     cache.Write(topic, 0, topic.Length);
                     cache.Write(new byte[] { 0, 0, 0, (byte)payload.Length }, 0, 4);
@@ -209,11 +228,15 @@ namespace ElreTec.Tests
                 }
                 Publish(meter, "se3/t3/511/cache", cache.ToArray());
 
-                // Both records are written inside the replay's transaction, so both are there once
-                // it commits.
+                // The records and the block's seconds are written inside the replay's transaction,
+                // so all are there once it commits.
 
                 Assert.True(TestEnvironment.WaitFor(() => StoredLAFmax(511).Count == 2));
                 Assert.Equal(new[] { 50.0, 51.0 }, StoredLAFmax(511));
+                var day = Minute.ToLocalTime().Date;
+                var seconds = Common.MeasurementDatabase.LoadMeasurements(new List<KnownLibraryDevice> { new KnownLibraryDevice { Name = "Tower", UniqueId = "511" } },
+                    day, day, TimeSpan.Zero, TimeSpan.FromDays(1), new List<Measurement> { Measurement.laeq1s }).Single().MeasurementsFromType(Measurement.laeq1s);
+                Assert.Equal(new[] { 40.0, 41.0, 42.0, 43.0, 44.0 }, seconds.Yvalues.Take(seconds.Count));
             }
             finally
             {

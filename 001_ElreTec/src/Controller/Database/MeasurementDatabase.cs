@@ -58,6 +58,7 @@ namespace ElreTec.Controller.Database
         {
             _db.OpenConnection(false);
             Common.OnNewHighResRecord += Common_OnNewHighResRecord;
+            Common.OnCachedHighResRecord += Common_OnCachedHighResRecord;
             WirelessDevices.OnMeasurementReceived += WirelessDevices_OnMeasurementReceived;
             WirelessDevices.OnCachedMeasurementReceived += WirelessDevices_OnCacheMeasurementReceived;
             WirelessDevices.OnDeviceConnectionChange += WirelessDevices_OnDeviceConnectionChange;
@@ -378,6 +379,15 @@ namespace ElreTec.Controller.Database
             {
                 // isTransaction is false, so each row of the record is committed on its own.
                 AddFast(id, record, false);
+            }
+        }
+
+        private void Common_OnCachedHighResRecord(int id, Common.HighResRecordV2 record)
+        {
+            if (!Common.NoiseWebService.IsLoggedIn())
+            {
+                // Cached blocks join the cache's transaction, as cached readings do.
+                AddFast(id, record, true);
             }
         }
 
