@@ -498,6 +498,8 @@ namespace ElreTec.View
                 // name from a name-only configuration.
                 _name = description;
                 lblName.Text = _name;
+                // The Alarm tab edits the meter's known device, made known as its name was read.
+                _alarms.SelectedDevices = new List<KnownDevice> { LevelMeter.UsbDevice };
             }
         }
 
