@@ -35,8 +35,9 @@ namespace ElreTec.Tests
         /// so do the pages' views that were not on show (not disposed with the window, and out of
         /// any form). Under Mono the Invoke of the first throws, which stops the event before the
         /// later subscribers get it; the Invoke of the others waits for a message loop that may
-        /// not run. In the program the one window lives as long as the process; here those
-        /// handlers are dropped before each test.
+        /// not run. So do the alarm monitors that earlier tests started, and each would mail the
+        /// same alarm again. In the program the one window and the one alarm monitor live as long
+        /// as the process; here those handlers are dropped before each test.
         /// </summary>
         private static void DropClosedWindows(params Type[] types)
         {
@@ -45,7 +46,8 @@ namespace ElreTec.Tests
                 {
                     var handlers = (Delegate)field.GetValue(null);
                     foreach (var handler in handlers?.GetInvocationList() ?? new Delegate[0])
-                        if (handler.Target is Control control && (control.IsDisposed || control.FindForm() == null))
+                        if (handler.Target is Control control && (control.IsDisposed || control.FindForm() == null)
+                            || handler.Target is Controller.AlarmMonitor || handler.Target?.GetType().DeclaringType == typeof(Controller.AlarmMonitor))
                             handlers = Delegate.Remove(handlers, handler);
                     field.SetValue(null, handlers);
                 }

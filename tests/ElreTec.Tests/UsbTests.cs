@@ -2,8 +2,10 @@
  * The USB meter link: USBProtocol and Sockets on the simulated meter (stubs/UsbLibrary), joined as
  * the main window joins them. The meter's model is read when it is found (again, after a reboot);
  * its clock is set from the PC; a light config is written and read back; the levels it streams
- * are stored in the measurement database; a request it refuses throws.
+ * are stored in the measurement database; a request it refuses throws; once its name is read it is
+ * the known device on USB whose alarm the alarm monitor mails.
  */
+using ElreTec.Controller;
 using ElreTec.Controller.UsbProtocol;
 using ElreTec.Controller.UsbSockets;
 using ElreTec.Model;
@@ -187,6 +189,43 @@ namespace ElreTec.Tests
             finally
             {
                 LevelMeter.OnLEQDataBasic -= onLeq;
+            }
+        }
+
+        /// <summary>
+        /// The meter that arrives (after a reboot) becomes the known device on USB; the alarm
+        /// level stored on it, below the levels the meter streams, brings the alarm mail.
+        /// </summary>
+        [Fact]
+        public void TheArrivedMeterIsAKnownUsbDeviceWhoseAlarmIsMailed()
+        {
+            using (var smtp = new SmtpListener())
+            {
+                Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "alarm@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
+                Common.RemoveKnownDevice(LevelMeter.Id);
+                LevelMeter.UsbDevice = null;
+                new AlarmMonitor();
+                _sockets.SocketFile.Reset();
+                Assert.True(TestEnvironment.WaitFor(() => LevelMeter.UsbDevice != null));
+                var meter = LevelMeter.UsbDevice;
+                try
+                {
+                    Assert.Same(meter, Common.DeviceFromUniqueId(LevelMeter.Id));
+                    Assert.True(meter.ConnectedOnUsb);
+
+                    meter.AlarmThreshold = 30;
+                    meter.AlarmDelay = 0;
+                    meter.AlarmEmail = new List<string> { "guard@localhost" };
+                    Common.UpdateKnownDevice(meter);
+                    Assert.True(TestEnvironment.WaitFor(() => smtp.Mails.Count > 0));
+                    Assert.Contains("RCPT TO:<guard@localhost>", smtp.Mails[0]);
+                    Assert.Contains("Noise alarm from Simulated meter", smtp.Mails[0]);
+                }
+                finally
+                {
+                    meter.AlarmEmail.Clear();
+                    Common.RemoveKnownDevice(meter.UniqueId);
+                }
             }
         }
 
