@@ -58,6 +58,8 @@ namespace UsbLibrary
         private double _level = 50;
         private double _energy;
         private int _samples;
+        private long _frames;
+        private double _laeq1s;
         private readonly byte[] _peaks = new byte[4];
         private readonly List<double> _minutes = new List<double>();
 
@@ -350,10 +352,13 @@ namespace UsbLibrary
             float lcpeak = laf + 18;
             _energy += Math.Pow(10, _level / 10);
             _samples++;
+            // LAeq,1s and LCeq,1s are new once a second, every eighth frame.
+            if (_frames++ % 8 == 0)
+                _laeq1s = _level;
             for (int i = 0; i < 4; i++)
                 if (lcpeak > 105 + 5 * i && _peaks[i] < 255)
                     _peaks[i]++;
-            Send(12, 0x83, Floats(laf, (float)_level, las, lcpeak, 0, 0, laf + 3, las + 3, (float)_level + 3));
+            Send(12, 0x83, Floats(laf, (float)_laeq1s, las, lcpeak, 0, 0, laf + 3, las + 3, (float)_laeq1s + 3));
         }
 
         /// <summary>
