@@ -176,7 +176,7 @@ namespace ElreTec.Tests
             LevelMeter.OnLEQDataBasic += onLeq;
             try
             {
-                Assert.True(TestEnvironment.WaitFor(() => minuteLevels.Count > 0));
+                Assert.True(TestEnvironment.WaitFor(() => minuteLevels.Count > 1));
                 var meter = new KnownLibraryDevice { Name = "meter", UniqueId = Common.CompactId(LevelMeter.Id) };
                 var stored = Common.MeasurementDatabase.LoadMeasurements(new List<KnownLibraryDevice> { meter },
                     DateTime.Today, DateTime.Today, TimeSpan.Zero, TimeSpan.FromDays(1),
@@ -185,8 +185,10 @@ namespace ElreTec.Tests
                 Assert.True(stored.MeasurementsFromType(Measurement.laeq1s).Count > 0);
                 var leq1min = stored.MeasurementsFromType(Measurement.leq1min);
                 Assert.True(leq1min.Count > 0);
-                float last = (float)leq1min.Yvalues[leq1min.Count - 1];
-                Assert.True(TestEnvironment.WaitFor(() => minuteLevels.Contains(last), 2000));
+                // Minute levels come every second here, so one that comes before the next live
+                // batch replaces the row of the one before it.
+                var storedLevels = leq1min.Yvalues.Select(y => (float)y).ToList();
+                Assert.True(TestEnvironment.WaitFor(() => storedLevels.Any(minuteLevels.Contains), 2000));
 
                 // The minute rows keep the C-weighted maxima of their seconds too.
                 using (var c = new SQLiteConnection("Data Source=" + Path.Combine(Common.DataDir, "measurements.db")))
