@@ -280,9 +280,11 @@ namespace ElreTec
         }
 
         /// <summary>
-        /// Imports the meter's logs on the importers' own threads: .bin logs with DataFileBin,
-        /// which takes the device from the destination's name, Name_Id; the rest with DataFileCsv,
-        /// which writes their per-day files, Name-yyyy-MM-dd.csv, to the device's library folder.
+        /// Imports the meter's logs off the UI thread: .bin logs with DataFileBin, which takes the
+        /// device from the destination's name, Name_Id; the rest with DataFileCsv, which writes
+        /// their per-day files, Name-yyyy-MM-dd.csv, to the device's library folder. Both write
+        /// through the one transaction of the measurement database, so the .bin logs start only
+        /// when the rest are done.
         /// </summary>
         internal static void ImportLogs(IList<string> files, string device)
         {
@@ -290,13 +292,15 @@ namespace ElreTec
             string folder = Path.Combine(Common.DataDir, "USB", cut > 0 ? device.Substring(0, cut) : device);
             var bins = files.Where(f => Path.GetExtension(f).ToLowerInvariant() == ".bin").ToList();
             var csvs = files.Except(bins).ToList();
-            if (bins.Count > 0)
-                new DataFileBin().CopyWithLEQ(bins, bins.Select(f => Path.Combine(folder, device)).ToList());
             if (csvs.Count > 0)
-            {
                 Directory.CreateDirectory(folder);
-                new DataFileCsv().CopyWithLEQ(csvs, csvs.Select(f => Path.Combine(folder, Path.GetFileName(folder))).ToList());
-            }
+            Task.Run(() =>
+            {
+                if (csvs.Count > 0)
+                    new DataFileCsv().ImportHighResCsv(csvs, csvs.Select(f => Path.Combine(folder, Path.GetFileName(folder))).ToList());
+                if (bins.Count > 0)
+                    new DataFileBin().CopyWithLEQ(bins, bins.Select(f => Path.Combine(folder, device)).ToList());
+            });
         }
 
         /// <summary>

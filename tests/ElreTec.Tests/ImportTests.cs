@@ -1,8 +1,9 @@
 /*
  * Importing the meter's logs the way "Import Data From USB" hands them on (a CSV export and a
- * binary log land in the database, a file that is no log is refused), the device list written by
- * "Export device list" and read back by "Import device list", and the alarm mail the alarm monitor
- * sends through the e-mail settings' SMTP server (here a listener the test starts).
+ * binary log land in the database, alone and picked together, a file that is no log is refused),
+ * the device list written by "Export device list" and read back by "Import device list", and the
+ * alarm mail the alarm monitor sends through the e-mail settings' SMTP server (here a listener the
+ * test starts).
  */
 using ElreTec.Controller;
 using ElreTec.Model;
@@ -43,20 +44,60 @@ namespace ElreTec.Tests
             return m == null ? new double[0] : m.Yvalues.Take(m.Count).Select(v => Math.Round(v, 1)).ToArray();
         }
 
+        /// <summary>
+        /// A CSV export of the device: one value a second for the minutes from 2024-01-02 10:15,
+        /// levels rising a dB each minute, columns in an order of the meter's own.
+        /// </summary>
+        private string CsvLog(string device, int minutes)
+        {
+            var lines = new List<string> { "Date;Time;Milliseconds;SoundMeterName;LAF;LAeq1s;LAS;LCpeak;LCeq1s" };
+            var start = new DateTime(2024, 1, 2, 10, 15, 0);
+            for (int s = 0; s < minutes * 60; s++)
+                lines.Add(string.Format("{0:yyyy-MM-dd};{0:HH:mm:ss};0;{6};{1},5;{2},0;{3},0;{4},0;{5},0",
+                    start.AddSeconds(s), 60 + s / 60, 50 + s / 60, 55 + s / 60, 100 + s / 60, 52 + s / 60, device));
+            string log = Path.Combine(_dir, "yard.csv");
+            File.WriteAllLines(log, lines);
+            return log;
+        }
+
+        /// <summary>
+        /// One sector of a binary log from the given time on, holding the given minutes with LCF,
+        /// LCS and LCeq (counter version 2): 22 bytes a record.
+        /// </summary>
+        private static byte[] Sector(DateTime start, int minutes)
+        {
+            var sector = new byte[4096];
+            new byte[] { (byte)(start.Year - 2000), (byte)start.Month, (byte)start.Day, (byte)start.Hour, (byte)start.Minute, 0 }.CopyTo(sector, 0);
+            BitConverter.GetBytes((ushort)(2 << 12)).CopyTo(sector, 6);
+            for (int k = 0; k < minutes; k++)
+            {
+                int o = 8 + k * 22;
+                ushort[] levels = { (ushort)(700 + k), (ushort)(650 + k), 680, 1080, 640, 630 };
+                for (int i = 0; i < 6; i++)
+                    BitConverter.GetBytes(levels[i]).CopyTo(sector, o + 2 * i);
+                new byte[] { (byte)(3 + k), 1, 0, 0 }.CopyTo(sector, o + 12);
+                BitConverter.GetBytes((ushort)760).CopyTo(sector, o + 16);
+                BitConverter.GetBytes((ushort)740).CopyTo(sector, o + 18);
+                BitConverter.GetBytes((ushort)(720 + k)).CopyTo(sector, o + 20);
+            }
+            return sector;
+        }
+
+        /// <summary>
+        /// A binary log: version 2 header, then the sectors.
+        /// </summary>
+        private string BinLog(params byte[][] sectors)
+        {
+            string log = Path.Combine(_dir, "hall.bin");
+            File.WriteAllBytes(log, new byte[] { 0, 2, 0 }.Concat(sectors.SelectMany(s => s)).ToArray());
+            return log;
+        }
+
         [Fact]
         public void ACsvLogLandsInTheDatabaseAndTheLibraryFolderAsMinutes()
         {
-            // One value a second for four minutes, levels rising a dB each minute, columns in an
-            // order of the meter's own.
-            var lines = new List<string> { "Date;Time;Milliseconds;SoundMeterName;LAF;LAeq1s;LAS;LCpeak;LCeq1s" };
             var start = new DateTime(2024, 1, 2, 10, 15, 0);
-            for (int s = 0; s < 240; s++)
-                lines.Add(string.Format("{0:yyyy-MM-dd};{0:HH:mm:ss};0;Shed_4242;{1},5;{2},0;{3},0;{4},0;{5},0",
-                    start.AddSeconds(s), 60 + s / 60, 50 + s / 60, 55 + s / 60, 100 + s / 60, 52 + s / 60));
-            string log = Path.Combine(_dir, "yard.csv");
-            File.WriteAllLines(log, lines);
-
-            MainWindow.ImportLogs(new[] { log }, "Shed_4242");
+            MainWindow.ImportLogs(new[] { CsvLog("Shed_4242", 4) }, "Shed_4242");
 
             string dayFile = Path.Combine(Common.DataDir, "USB", "Shed", "Shed-2024-01-02.csv");
             Assert.True(TestEnvironment.WaitFor(() => File.Exists(dayFile) && Minutes("4242", Measurement.leq1min, start).Length == 3));
@@ -71,26 +112,7 @@ namespace ElreTec.Tests
         [Fact]
         public void ABinaryLogIsDecodedIntoItsReadings()
         {
-            // Version 2 header, then one sector of 2024-01-03 08:00 holding three minutes with
-            // LCF, LCS and LCeq (counter version 2): 22 bytes a record.
-            var sector = new byte[4096];
-            new byte[] { 24, 1, 3, 8, 0, 0 }.CopyTo(sector, 0);
-            BitConverter.GetBytes((ushort)(2 << 12)).CopyTo(sector, 6);
-            for (int k = 0; k < 3; k++)
-            {
-                int o = 8 + k * 22;
-                ushort[] levels = { (ushort)(700 + k), (ushort)(650 + k), 680, 1080, 640, 630 };
-                for (int i = 0; i < 6; i++)
-                    BitConverter.GetBytes(levels[i]).CopyTo(sector, o + 2 * i);
-                new byte[] { (byte)(3 + k), 1, 0, 0 }.CopyTo(sector, o + 12);
-                BitConverter.GetBytes((ushort)760).CopyTo(sector, o + 16);
-                BitConverter.GetBytes((ushort)740).CopyTo(sector, o + 18);
-                BitConverter.GetBytes((ushort)(720 + k)).CopyTo(sector, o + 20);
-            }
-            string log = Path.Combine(_dir, "hall.bin");
-            File.WriteAllBytes(log, new byte[] { 0, 2, 0 }.Concat(sector).ToArray());
-
-            MainWindow.ImportLogs(new[] { log }, "Barn_4343");
+            MainWindow.ImportLogs(new[] { BinLog(Sector(new DateTime(2024, 1, 3, 8, 0, 0), 3)) }, "Barn_4343");
 
             var day = new DateTime(2024, 1, 3);
             Assert.True(TestEnvironment.WaitFor(() => Minutes("4343", Measurement.leq1min, day).Length == 3));
@@ -98,6 +120,20 @@ namespace ElreTec.Tests
             Assert.Equal(new[] { 70.0, 70.1, 70.2 }, Minutes("4343", Measurement.fastdBA, day));
             Assert.Equal(new[] { 72.0, 72.1, 72.2 }, Minutes("4343", Measurement.lceq1min, day));
             Assert.Equal(new[] { 3.0, 4, 5 }, Minutes("4343", Measurement.peaksAbove105, day));
+        }
+
+        /// <summary>
+        /// The import dialog offers both kinds together. The logs are long enough (five days, an
+        /// hour) for the two imports to overlap.
+        /// </summary>
+        [Fact]
+        public void ABinaryAndACsvLogPickedTogetherBothLandInFull()
+        {
+            var sectors = Enumerable.Range(0, 40).Select(s => Sector(new DateTime(2024, 1, 3, 8, 0, 0).AddHours(3 * s), 180));
+            MainWindow.ImportLogs(new[] { BinLog(sectors.ToArray()), CsvLog("Loft_4545", 60) }, "Loft_4545");
+
+            Assert.True(TestEnvironment.WaitFor(() => Minutes("4545", Measurement.leq1min, new DateTime(2024, 1, 2)).Length == 59
+                && Enumerable.Range(3, 6).Sum(d => Minutes("4545", Measurement.leq1min, new DateTime(2024, 1, d)).Length) == 7200));
         }
 
         [Fact]
