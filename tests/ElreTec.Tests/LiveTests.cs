@@ -87,8 +87,8 @@ namespace ElreTec.Tests
                     var bar = BarOf(window, dev);
                     Receive(612, Ns(DateTime.Now, 71.5f, 64f), -60);
                     Assert.True(TestEnvironment.WaitFor(() => bar.CurrentValue == 71.5f, 2000));
-                    // A bar takes one value per half second.
-                    TestEnvironment.Pump(600);
+                    // At once: a bar takes one live value per half second, but a new measurement
+                    // always redraws it.
                     ShellTests.All(window.CurrentPage).OfType<LaeqSlider>().Single().SetValue(1, true);
                     Assert.True(TestEnvironment.WaitFor(() => bar.CurrentValue == 64f, 2000));
                 }

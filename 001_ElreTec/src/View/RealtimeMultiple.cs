@@ -275,11 +275,12 @@ namespace ElreTec.View
 
         /// <summary>
         /// Only value bars change type; alarm bars keep theirs. Each bar is redrawn at once from
-        /// stored history, subject to the 500 ms limit in SetValue.
+        /// stored history: the 500 ms limit in SetValue starts afresh.
         /// </summary>
         public void SetMeasurement(Measurement m)
         {
             _measurement = m;
+            _lastUpdate.Clear();
             foreach (StackedColumn column in _columns)
             {
                 column.MeasurementType = m;
