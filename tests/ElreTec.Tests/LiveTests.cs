@@ -8,6 +8,7 @@ using ElreTec.Model;
 using ElreTec.Shared;
 using ElreTec.View;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -119,6 +120,9 @@ namespace ElreTec.Tests
                 var now = DateTime.Now;
                 Receive(621, Ns(now, 0, 66.6f), 0);
                 Assert.True(TestEnvironment.WaitFor(() => shown().Contains("Meter 621;" + now.ToString("yyyy-MM-dd HH:mm:ss") + ";66.6"), 2000));
+                // The statistics row: device, LAeq, min, max of the stored and the new values.
+                var peaks = ShellTests.All(window.CurrentPage).OfType<Peaks>().Single();
+                Assert.True(TestEnvironment.WaitFor(() => LibraryTests.Field<List<string[]>>(peaks, "_rows").Any(r => r[0] == "Meter 621" && r[2] == "55.5" && r[3] == "66.6"), 2000));
                 Common.UserSelectedDevice(null);
             }
         }

@@ -379,7 +379,7 @@ namespace ElreTec.View
 
         /// <summary>
         /// Each message carries one summary reading. The switch picks the field for `_measurement`;
-        /// unmapped types leave `measValue` NaN and add no point to the chart.
+        /// unmapped types leave `measValue` NaN and add no point to the chart or the statistics.
         /// </summary>
         private void WirelessDevices_OnMeasurementReceived(int id, Common.MeasurementFromWirelessV2 meas, int rssi)
         {
@@ -462,7 +462,10 @@ namespace ElreTec.View
                     {
                         //T10007 Noise - Live lines becomes too jagged with mqtt paths  = 0 in last row
                         if ((!WirelessDevices.MqttConnected || _measurement != Measurement.laeq1s) && !float.IsNaN(measValue))
+                        {
                             realTimeData1.AddMeasurementToSingleDevice(_device.Name, _measurement, meas.MeasurementTime, measValue);
+                            _peaks.AddMinMaxMeasurement(name, meas.MeasurementTime.Ticks, measValue, true, true, false);
+                        }
                         // Each reading also adds its LCpeak maximum and its counts above 105,
                         // 110, 115 and 120 to the peak counters, whatever the chart shows.
                         _peaks.AddPeakCount(new Common.PeakCounters() { Max = meas.LCpeak, Above105 = meas.LCpeakAbove105, Above110 = meas.LCpeakAbove110, Above115 = meas.LCpeakAbove115, Above120 = meas.LCpeakAbove120, Date = meas.MeasurementTime, DeviceName = Common.DeviceFromUniqueId(id.ToString()).Name, Device = Common.DeviceFromUniqueId(id.ToString()) });
