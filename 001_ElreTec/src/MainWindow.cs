@@ -259,6 +259,14 @@ namespace ElreTec
                             {
                                 Settings.Default.DataDir = folder.SelectedPath;
                                 Settings.Default.Save();
+                                // The measurement database is opened once, at start: the program
+                                // restarts in the new folder, as after a device list import.
+                                Task.Run(async () =>
+                                {
+                                    ProgressIndicator.DescribeAction("Data folder changed. Restarting program...");
+                                    await Task.Delay(2500);
+                                    Invoke(new Action(Application.Restart));
+                                });
                             }
                         }
                         break;
