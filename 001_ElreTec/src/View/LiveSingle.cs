@@ -270,7 +270,7 @@ namespace ElreTec.View
 
         /// <summary>
         /// Touches controls without marshalling, so it must be raised on the UI thread. It always
-        /// resets the view to `leq1min` and reloads today's history.
+        /// resets the view and the slider to `leq1min` and reloads today's history.
         /// </summary>
         private void Common_OnUserSelectedDevice(KnownDevice newDev)
         {
@@ -286,6 +286,7 @@ namespace ElreTec.View
 
                 _peaks.SetActiveMeasurement(Measurement.leq1min);
                 _measurement = Measurement.leq1min;
+                _laeqSlider.CurrentValue = 1;
 
                 realTimeData1.DeviceSelected(_device);
                 LoadHistoricalData(Measurement.leq1min);
