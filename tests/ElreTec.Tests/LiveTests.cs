@@ -8,6 +8,7 @@ using ElreTec.Model;
 using ElreTec.Shared;
 using ElreTec.View;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -87,8 +88,8 @@ namespace ElreTec.Tests
                     var bar = BarOf(window, dev);
                     Receive(612, Ns(DateTime.Now, 71.5f, 64f), -60);
                     Assert.True(TestEnvironment.WaitFor(() => bar.CurrentValue == 71.5f, 2000));
-                    // A bar takes one value per half second.
-                    TestEnvironment.Pump(600);
+                    // At once: a bar takes one live value per half second, but a new measurement
+                    // always redraws it.
                     ShellTests.All(window.CurrentPage).OfType<LaeqSlider>().Single().SetValue(1, true);
                     Assert.True(TestEnvironment.WaitFor(() => bar.CurrentValue == 64f, 2000));
                 }
@@ -119,6 +120,9 @@ namespace ElreTec.Tests
                 var now = DateTime.Now;
                 Receive(621, Ns(now, 0, 66.6f), 0);
                 Assert.True(TestEnvironment.WaitFor(() => shown().Contains("Meter 621;" + now.ToString("yyyy-MM-dd HH:mm:ss") + ";66.6"), 2000));
+                // The statistics row: device, LAeq, min, max of the stored and the new values.
+                var peaks = ShellTests.All(window.CurrentPage).OfType<Peaks>().Single();
+                Assert.True(TestEnvironment.WaitFor(() => LibraryTests.Field<List<string[]>>(peaks, "_rows").Any(r => r[0] == "Meter 621" && r[2] == "55.5" && r[3] == "66.6"), 2000));
                 Common.UserSelectedDevice(null);
             }
         }

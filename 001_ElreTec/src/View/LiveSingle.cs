@@ -270,7 +270,7 @@ namespace ElreTec.View
 
         /// <summary>
         /// Touches controls without marshalling, so it must be raised on the UI thread. It always
-        /// resets the view to `leq1min` and reloads today's history.
+        /// resets the view and the slider to `leq1min` and reloads today's history.
         /// </summary>
         private void Common_OnUserSelectedDevice(KnownDevice newDev)
         {
@@ -286,6 +286,7 @@ namespace ElreTec.View
 
                 _peaks.SetActiveMeasurement(Measurement.leq1min);
                 _measurement = Measurement.leq1min;
+                _laeqSlider.CurrentValue = 1;
 
                 realTimeData1.DeviceSelected(_device);
                 LoadHistoricalData(Measurement.leq1min);
@@ -379,7 +380,7 @@ namespace ElreTec.View
 
         /// <summary>
         /// Each message carries one summary reading. The switch picks the field for `_measurement`;
-        /// unmapped types leave `measValue` NaN and add no point to the chart.
+        /// unmapped types leave `measValue` NaN and add no point to the chart or the statistics.
         /// </summary>
         private void WirelessDevices_OnMeasurementReceived(int id, Common.MeasurementFromWirelessV2 meas, int rssi)
         {
@@ -462,7 +463,10 @@ namespace ElreTec.View
                     {
                         //T10007 Noise - Live lines becomes too jagged with mqtt paths  = 0 in last row
                         if ((!WirelessDevices.MqttConnected || _measurement != Measurement.laeq1s) && !float.IsNaN(measValue))
+                        {
                             realTimeData1.AddMeasurementToSingleDevice(_device.Name, _measurement, meas.MeasurementTime, measValue);
+                            _peaks.AddMinMaxMeasurement(name, meas.MeasurementTime.Ticks, measValue, true, true, false);
+                        }
                         // Each reading also adds its LCpeak maximum and its counts above 105,
                         // 110, 115 and 120 to the peak counters, whatever the chart shows.
                         _peaks.AddPeakCount(new Common.PeakCounters() { Max = meas.LCpeak, Above105 = meas.LCpeakAbove105, Above110 = meas.LCpeakAbove110, Above115 = meas.LCpeakAbove115, Above120 = meas.LCpeakAbove120, Date = meas.MeasurementTime, DeviceName = Common.DeviceFromUniqueId(id.ToString()).Name, Device = Common.DeviceFromUniqueId(id.ToString()) });
