@@ -26,7 +26,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace ElreTec
@@ -58,6 +57,7 @@ namespace ElreTec
         private readonly LiveMultiple _liveMultiple = new LiveMultiple();
         private readonly LiveSingle _liveSingle = new LiveSingle();
         private readonly DefineEmailConfiguration _email = new DefineEmailConfiguration();
+        private readonly DefineReporting _reporting = new DefineReporting();
         private Control _maximizedView;
         private AnchorStyles _maximizedAnchor;
 
@@ -90,6 +90,7 @@ namespace ElreTec
             AddPage(_liveMultiple);
             AddPage(_liveSingle);
             AddPage(_email);
+            AddPage(_reporting);
             AddPage(_librarySelect);
             // The library chart draws only while its page is shown.
             _librarySelect.VisibleChanged += (s, e) => _librarySelect.IsActive = _librarySelect.Visible;
@@ -194,18 +195,8 @@ namespace ElreTec
                         ShowPage(_librarySelect);
                         break;
                     case Sidemenu.MenuItems.Reporting:
-                        // The periodic reports the monitor sends: the one picked is made and sent now.
-                        var reports = Controller.Reporting.Common.Reports;
-                        var pick = new SEdialogWithList { Title = "Periodic reports", Message = "Create and send this report now:", ListSource = reports.Select(r => r.Title).ToList() };
-                        if (pick.ShowDialog(this) == DialogResult.OK && pick.SelectedItem != null)
-                        {
-                            var report = reports.First(r => r.Title == pick.SelectedItem);
-                            Task.Run(() =>
-                            {
-                                try { new Controller.Reporting.ReportMonitor().SendReport(report); }
-                                catch (Exception ex) { ProgressIndicator.HandleError(ex.Message); }
-                            });
-                        }
+                        ShowPage(_reporting);
+                        _reporting.ShowReports();
                         break;
                     case Sidemenu.MenuItems.FileImport:
                         using (var open = new OpenFileDialog { Multiselect = true, Filter = "Meter logs (*.bin;*.csv)|*.bin;*.csv|All files (*.*)|*.*" })

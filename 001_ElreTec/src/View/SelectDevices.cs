@@ -188,6 +188,15 @@ namespace ElreTec.View
             }
         }
 
+        /// <summary>
+        /// The ticked devices; setting it ticks these (matched by UniqueId) and no others.
+        /// </summary>
+        public List<KnownLibraryDevice> SelectedDevices
+        {
+            get { return _selectedDevices; }
+            set { _selectedDevices = value; UpdateDeviceList(true); }
+        }
+
         private bool IsDevicesDeleted()
         {
             List<string> devicesInDir = new List<string>();

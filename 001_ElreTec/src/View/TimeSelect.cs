@@ -1,6 +1,7 @@
 /*
  * The library's daily time window popup: a start and an end time in half-hour steps. End "24:00"
  * stands for 23:59:59, the last second of the day. Each change is raised through OnTimeChanged.
+ * Set times fall on the step at or before a start and at or after an end.
  */
 using System;
 using System.Drawing;
@@ -46,11 +47,13 @@ namespace ElreTec.View
         public TimeSpan StartTime
         {
             get { return TimeSpan.FromMinutes(30 * _start.SelectedIndex); }
+            set { _start.SelectedIndex = (int)(value.TotalMinutes / 30); }
         }
 
         public TimeSpan EndTime
         {
             get { return _end.SelectedIndex == 47 ? new TimeSpan(23, 59, 59) : TimeSpan.FromMinutes(30 * (_end.SelectedIndex + 1)); }
+            set { _end.SelectedIndex = (int)Math.Ceiling(value.TotalMinutes / 30) - 1; }
         }
     }
 }
