@@ -1,7 +1,8 @@
 /*
- * PDF reports: the library's report button writes a PDF of the selection, and periodic reports
- * are made from the database when due and mailed to an SMTP server the test runs (a small
- * listener on a free port that takes any message). The PDF's text is read back with iTextSharp.
+ * PDF reports: the library's report button writes a PDF of the selection, and periodic reports,
+ * defined on the Setup > Reporting page, are made from the database when due and mailed to an
+ * SMTP server the test runs (a small listener on a free port that takes any message). The PDF's
+ * text is read back with iTextSharp.
  */
 using ElreTec.Controller.Reporting;
 using ElreTec.Model;
@@ -12,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -122,20 +124,53 @@ namespace ElreTec.Tests
         }
 
         [Fact]
-        public void DuePeriodicReportIsMadeFromTheDatabaseAndMailed()
+        public void ReportDefinedOnTheReportingPageIsStoredAndMailedWhenDue()
         {
             using (var smtp = new SmtpListener())
+            using (var window = new MainWindow())
             {
                 Common.SaveCustomEmailConfig(new Common.EmailConfig { Sender = "reports@localhost", Password = "", Host = "127.0.0.1", Port = smtp.Port });
                 while (DateTime.Now.Second > 50)
                     Thread.Sleep(500);
-                var report = Periodic("Gate daily", "ops@example.com");
-                report.GenerateTime = DateTime.Now;
-                ElreTec.Controller.Reporting.Common.AddReport(report);
+                var wanted = Periodic("Gate daily", "ops@example.com");
+
+                // The fields of the page, then its report dialog, which is given the title and
+                // confirmed as it comes up.
+                window.Show();
+                window.OnMenuClicked(View.Sidemenu.MenuItems.Reporting, null);
+                var page = (View.DefineReporting)window.CurrentPage;
+                LibraryTests.Field<View.SelectDevices>(page, "_selectDevices").SelectedDevices = wanted.Devices;
+                var time = LibraryTests.Field<View.TimeSelect>(page, "_selectTime");
+                time.StartTime = wanted.MeasurementsFrom;
+                time.EndTime = wanted.MeasurementsTo;
+                LibraryTests.Field<DateTimePicker>(page, "dtpGenerate").Value = DateTime.Now;
+                LibraryTests.Field<TextBox>(page, "txtRecipients").Text = "ops@example.com";
+                var confirm = new System.Windows.Forms.Timer { Interval = 100 };
+                confirm.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<View.ReportGeneratorSimple>().FirstOrDefault();
+                    if (dialog == null)
+                        return;
+                    dialog.Controls.OfType<TextBox>().Single().Text = wanted.Title;
+                    dialog.Controls.OfType<Button>().First(b => b.Text == "Create").PerformClick();
+                };
+                confirm.Start();
+                LibraryTests.Click(LibraryTests.Field<Button>(page, "btnAdd"));
+                confirm.Stop();
+
+                // Read back from the file.
+                typeof(ElreTec.Controller.Reporting.Common).GetField("_periodicReports", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                var report = ElreTec.Controller.Reporting.Common.Reports.Single(r => r.Title == "Gate daily");
+                Assert.Equal("Gate", report.Devices.Single().Name);
+                Assert.Equal(PeriodicReport.Interval.Day, report.GenerateInterval);
+                Assert.Equal(new[] { "ops@example.com" }, report.Emails);
+                Assert.Equal(SectionType.DeviceSummary, report.Sections.Single().Type);
+                Assert.Equal(DateTime.Today.AddHours(8), report.StartTime);
+                Assert.Equal(DateTime.Today.AddHours(9), report.EndTime);
+
                 if (!_monitorStarted)
                     new ReportMonitor().StartMonitor();
                 _monitorStarted = true;
-
                 Assert.True(TestEnvironment.WaitFor(() => { lock (smtp.Mails) return smtp.Mails.Count > 0; }, 30000));
                 ElreTec.Controller.Reporting.Common.RemoveReport(report.Id);
 
@@ -146,7 +181,8 @@ namespace ElreTec.Tests
                 var pdf = new iTextSharp.text.pdf.PdfReader(report.FullPath);
                 Assert.Contains("Gate", PdfText(pdf));
                 // The stored days still choose the next period.
-                Assert.Equal(new DateTime(2024, 1, 1), report.StartTime);
+                Assert.Equal(DateTime.Today.AddHours(8), report.StartTime);
+                window.Close();
             }
         }
 
