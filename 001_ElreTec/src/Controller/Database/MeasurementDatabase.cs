@@ -67,12 +67,12 @@ namespace ElreTec.Controller.Database
             // The meter's id, which names its tables, is known only once its version has been read.
             LevelMeter.OnFirmwareVersion += (version, id, longId) => LevelMeter_OnConnectionChange(true);
             // The meter on USB joins the library under the name it reports, as the imported and
-            // wireless devices do.
-            LevelMeter.OnNameOnlyConfiguration += name => { if (int.TryParse(Common.CompactId(LevelMeter.Id), out int id) && !DeviceExists(id)) AddDevice(name, id); };
-            // It is also the known device on USB that the settings page and AlarmMonitor find by
-            // its id, made known as WirelessSocket makes an announced meter known.
+            // wireless devices do. It is also the known device on USB that the settings page and
+            // AlarmMonitor find by its id, made known as WirelessSocket makes an announced meter known.
             LevelMeter.OnNameOnlyConfiguration += name =>
             {
+                if (int.TryParse(Common.CompactId(LevelMeter.Id), out int id) && !DeviceExists(id))
+                    AddDevice(name, id);
                 if (!Common.IsDeviceKnown(LevelMeter.Id))
                     Common.AddKnownDevice(new Shared.KnownDevice { UniqueId = LevelMeter.Id, Name = name, Variant = LevelMeter.CurrentVariant, ConnectedOnUsb = true });
                 LevelMeter.UsbDevice = Common.DeviceFromUniqueId(LevelMeter.Id);
