@@ -78,15 +78,23 @@ namespace ElreTec.Tests
         }
 
         /// <summary>
-        /// Waits, pumping messages, until the condition holds or the time is up.
+        /// Waits, pumping messages, until the condition holds or the time is up. A condition that
+        /// throws while the program's threads still fill what it reads (a list being rebuilt) does
+        /// not hold yet; the last try after the time is up throws.
         /// </summary>
         public static bool WaitFor(Func<bool> condition, int ms = 10000)
         {
             var end = DateTime.Now.AddMilliseconds(ms);
             while (DateTime.Now < end)
             {
-                if (condition())
-                    return true;
+                try
+                {
+                    if (condition())
+                        return true;
+                }
+                catch (Exception)
+                {
+                }
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
