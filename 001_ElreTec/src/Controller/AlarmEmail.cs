@@ -81,6 +81,11 @@ namespace ElreTec.Controller
                     {
                         DebugLog.Log(ex.Message);
                     }
+                    finally
+                    {
+                        smtp.Dispose();
+                        message.Dispose();
+                    }
 
 
                 }
@@ -147,6 +152,11 @@ namespace ElreTec.Controller
                         ProgressIndicator.HandleError(ex.ToString());
                         DebugLog.Log(ex.Message);
 
+                    }
+                    finally
+                    {
+                        smtp.Dispose();
+                        message.Dispose();
                     }
                 }
               
