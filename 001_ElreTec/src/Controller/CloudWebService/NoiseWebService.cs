@@ -523,8 +523,8 @@ namespace ElreTec.Controller.CloudWebService
 
             // Both ends are UTC times written with a literal Z suffix, for example 06:00:00Z, and
             // placed in the query string.
-            string from = fromUtc.ToString("yyyy-MM-ddTHH:mm:ss") + "Z";
-            string to = toUtc.ToString("yyyy-MM-ddTHH:mm:ss") + "Z";
+            string from = fromUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z";
+            string to = toUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z";
 
             string resource = $"api/v1/sound-meters/{routeId}/measurements/?from={from}&to={to}";
 
