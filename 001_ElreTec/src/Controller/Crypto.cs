@@ -21,7 +21,7 @@ namespace ElreTec.Controller
             {
                 serializer.Serialize(stream, obj);
                 byte[] bytesObj = stream.ToArray();
-                string s = Encoding.ASCII.GetString(bytesObj);
+                string s = Encoding.UTF8.GetString(bytesObj).TrimStart('\uFEFF');
                 encrypted = Crypto.Encrypt(s);
             }
             return encrypted;
@@ -31,7 +31,7 @@ namespace ElreTec.Controller
         {
             XmlSerializer serializer = new XmlSerializer(type);
             string decrypted = Crypto.Decrypt(raw);
-            using (var stream = new MemoryStream(Encoding.ASCII.GetBytes(decrypted)))
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(decrypted)))
             {
                 var newobj = (Object)serializer.Deserialize(stream);
                 return newobj;
