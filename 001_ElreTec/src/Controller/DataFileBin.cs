@@ -55,6 +55,7 @@ namespace ElreTec.Controller
             private bool DecodeLog(List<string> srcFiles, List<string> dstBaseNames)
             {
                 bool incompled = false;
+                BinaryReader reader = null;
 
                 try
                 {
@@ -70,7 +71,7 @@ namespace ElreTec.Controller
                         // carry into this one.
                         _datafileCommon.ResetLeq();
 
-                        BinaryReader reader = new BinaryReader(File.Open(srcFile, FileMode.Open));
+                        reader = new BinaryReader(File.Open(srcFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                         long fileLength = reader.BaseStream.Length;
 
 
@@ -267,6 +268,7 @@ namespace ElreTec.Controller
                 }
                 catch (Exception e)
                 {
+                    if (reader != null) reader.Close();
                     ProgressIndicator.HandleError(e.Message);
                 }
 
