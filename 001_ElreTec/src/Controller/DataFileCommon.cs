@@ -155,6 +155,7 @@ namespace ElreTec.Controller
                 counter = 0; 
                 
                 _leqMins[index] = leq1min;
+                leq1min = 0;
                 // Windows end at the slot just written, so the newest minute is always included.
                 results[0] = CalculateLEQfromMinutes(_leqMins, index, 15);
                 results[1] = CalculateLEQfromMinutes(_leqMins, index, 30);
