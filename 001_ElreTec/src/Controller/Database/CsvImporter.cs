@@ -76,10 +76,19 @@ namespace ElreTec.Controller.Database
                     // already loading still finishes.
                     if (_cancel) break;
 
-                    // int.Parse throws if the compacted id is not an integer, and this call sits
-                    // outside the per-day try block.
-                    Common.MeasurementDatabase.AddDevice(device.Name, int.Parse(Common.CompactId(device.UniqueId)));
-                    List<DateTime> dates = measurementsLoader.GetAvailableDates(device);
+                    // int.Parse throws if the compacted id is not an integer. A device that cannot
+                    // be registered or whose dates cannot be read is logged and skipped.
+                    List<DateTime> dates;
+                    try
+                    {
+                        Common.MeasurementDatabase.AddDevice(device.Name, int.Parse(Common.CompactId(device.UniqueId)));
+                        dates = measurementsLoader.GetAvailableDates(device);
+                    }
+                    catch (Exception ex)
+                    {
+                        DebugLog.Log(ex.Message);
+                        continue;
+                    }
                     int totalDates = dates.Count;
                     int currentDateDone = 0;
                     foreach (var date in dates)
