@@ -455,13 +455,14 @@ namespace ElreTec.Controller.Database
             command.CommandText =
                 string.Format(CultureInfo.InvariantCulture, "SELECT Id,Name FROM {0} WHERE Name = @Name", "Devices");
             command.Parameters.AddWithValue("@Name", name);
-            var dataset = command.ExecuteReader();
-
-            while (dataset.Read())
+            using (var dataset = command.ExecuteReader())
             {
-                id = dataset.GetInt32(0);
-                exists = true;
-                break;
+                while (dataset.Read())
+                {
+                    id = dataset.GetInt32(0);
+                    exists = true;
+                    break;
+                }
             }
 
             return exists;
@@ -1000,6 +1001,7 @@ namespace ElreTec.Controller.Database
         {
             // StartTransaction must have run first; while _tr is null this throws.
             _tr.Commit();
+            _tr = null;
         }
         public void ExportTableToCSV(string uid,string path)
         {
@@ -1316,8 +1318,8 @@ namespace ElreTec.Controller.Database
         #region DatabaseWrites
 
         /// <summary>
-        /// Transaction shared by every write that opts in. It is null until StartTransaction runs
-        /// and is set again by each later call.
+        /// Transaction shared by every write that opts in. It is null until StartTransaction runs,
+        /// is set again by each later call, and is cleared by CommitTransaction.
         /// </summary>
         private SQLiteTransaction _tr;
 
@@ -1393,8 +1395,8 @@ namespace ElreTec.Controller.Database
 
         /// <summary>
         /// Writes one slow row keyed by the measurement time, and INSERT OR REPLACE overwrites any
-        /// row with the same Date. Every exception is swallowed without logging, so a missing table
-        /// or an unbindable value loses the row silently. The transaction is attached only when it
+        /// row with the same Date. Every exception is logged and swallowed, so a missing table
+        /// or an unbindable value loses the row. The transaction is attached only when it
         /// is requested and _tr is set.
         /// </summary>
         private void AddSlow(int id, Common.MeasurementFromWirelessV2 meas, bool isTransaction)
@@ -1431,8 +1433,9 @@ namespace ElreTec.Controller.Database
                     }
                     cmd.ExecuteNonQuery();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    DebugLog.Log(ex.Message);
                 }
             }
         }
