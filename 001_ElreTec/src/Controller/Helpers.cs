@@ -192,12 +192,16 @@ namespace ElreTec.Controller
                 case Measurement.leq8min:
                 case Measurement.leq9min:
                 case Measurement.leq10min:
+                case Measurement.lceq1min:
+                case Measurement.lceq10min:
+                case Measurement.lceq15min:
                     unit = "min";
                     break;
                 case Measurement.leq60min:
                 case Measurement.leq8h:
                 case Measurement.leq24h:
                 case Measurement.leqall:
+                case Measurement.lceq60min:
                     unit = "hour";
                     break;
                 case Measurement.LCpeak:
@@ -231,12 +235,14 @@ namespace ElreTec.Controller
                     ts = new TimeSpan(0, 0, 1);
                     break;
                 case Measurement.leq15min:
+                case Measurement.lceq15min:
                     ts = new TimeSpan(0, 15, 0);
                     break;
                 case Measurement.leq30min:
                     ts = new TimeSpan(0, 30, 0);
                     break;
                 case Measurement.leq1min:
+                case Measurement.lceq1min:
                     ts = new TimeSpan(0, 1, 0);
                     break;
                 case Measurement.leq2min:
@@ -264,9 +270,11 @@ namespace ElreTec.Controller
                     ts = new TimeSpan(0, 9, 0);
                     break;
                 case Measurement.leq10min:
+                case Measurement.lceq10min:
                     ts = new TimeSpan(0, 10, 0);
                     break;
                 case Measurement.leq60min:
+                case Measurement.lceq60min:
                     ts = new TimeSpan(1, 0, 0);
                     break;
                 case Measurement.leq8h:
@@ -350,10 +358,16 @@ namespace ElreTec.Controller
             {
                 int size = Marshal.SizeOf(typeof(T));
                 IntPtr ptr = Marshal.AllocHGlobal(size);
-                int nBytes = data.Length;
-                Marshal.Copy(data, 0, ptr, size);
-                obj = (T)Marshal.PtrToStructure(ptr, typeof(T));
-                Marshal.FreeHGlobal(ptr);
+                try
+                {
+                    int nBytes = data.Length;
+                    Marshal.Copy(data, 0, ptr, size);
+                    obj = (T)Marshal.PtrToStructure(ptr, typeof(T));
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(ptr);
+                }
             }
             catch (Exception)
             {
