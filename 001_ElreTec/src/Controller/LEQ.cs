@@ -80,6 +80,7 @@ namespace ElreTec.Controller
             _mean = 0;
             _peak = 0;
             _leqTmp = 0;
+            _avgTmp = 0;
             _sampleCount = 0;
         }
     }
