@@ -48,7 +48,7 @@ namespace ElreTec.Controller
                 for (int i = 0; i < measurements.Xvalues.Length; i++)
                 {
                     DateTime dt = DateTime.FromOADate(measurements.Xvalues[i]);
-                    if (dt.TimeOfDay >= dayStart && dt.TimeOfDay <= eveningStart)
+                    if (dt.TimeOfDay >= dayStart && dt.TimeOfDay < eveningStart)
                         day.Add(measurements.Yvalues[i]);
                     else if (dt.Hour >= 0 && dt.TimeOfDay < dayStart || dt.TimeOfDay >= nightStart)
                         night.Add(measurements.Yvalues[i]);
