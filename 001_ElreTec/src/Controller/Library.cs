@@ -300,6 +300,10 @@ namespace ElreTec.Controller
                 day.Add(x0i.ToOADate(), y[i]);
             }
 
+            day.Truncate();
+            day.SortAscending();
+            dataDays.Add(day);
+
             return dataDays;
         }
 
@@ -363,7 +367,7 @@ namespace ElreTec.Controller
             for (var i = 0; i < x.Length; i++)
             {
                 var x0 = DateTime.FromOADate(x[i]);
-                if (date.WeekOfYear() != x0.WeekOfYear())
+                if (dataWeek == null || date.WeekOfYear() != x0.WeekOfYear())
                 {
                     dataWeek = new WeekData { Week = x0.WeekOfYear() };
                     dataWeeks.Add(dataWeek);
