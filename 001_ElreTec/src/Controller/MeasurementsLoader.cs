@@ -44,6 +44,9 @@ namespace ElreTec.Controller
         /// </summary>
         protected AutoResetEvent _waitData = new AutoResetEvent(false);
 
+        private readonly object _lock = new object();
+        private KnownLibraryDevice _expectedDevice;
+
         /// <summary>
         /// Klass för att läsa in mätdata från enheter.
         /// </summary>
@@ -66,10 +69,18 @@ namespace ElreTec.Controller
                 dm.Name = d.Name;
                 //selecting between startdate and enddate of all measurement collections.
                 dm.Measurements = GetRelevantMeasurements(d.Measurements, _start, _end);
-                _measurements.Add(dm);
+                lock (_lock)
+                {
+                    if (_expectedDevice == null || !object.Equals(_expectedDevice.UniqueId, d.Id))
+                    {
+                        return;
+                    }
 
-                // Wakes the Load call that is waiting for this device.
-                _waitData.Set();
+                    _measurements.Add(dm);
+
+                    // Wakes the Load call that is waiting for this device.
+                    _waitData.Set();
+                }
             }
         }
 
@@ -178,6 +189,7 @@ namespace ElreTec.Controller
             _start = start;
             _end = end;
             var dates = CreateDateList(start, end);
+            var rnd = new Random();
             foreach (var dev in devices)
             {
                 var devMeasurement = new DeviceMeasurements { Id = dev.UniqueId, Name = dev.Name };
@@ -196,7 +208,6 @@ namespace ElreTec.Controller
                             startOfDay.Minutes, startOfDay.Seconds);
                         var dayEnd = new DateTime(date.Year, date.Month, date.Day, endOfDay.Hours, endOfDay.Minutes,
                             endOfDay.Seconds);
-                        var rnd = new Random();
                         // Readings run from startOfDay up to, but not including, endOfDay, one per
                         // interval of the measurement type.
                         for (var i = dayStart; i < dayEnd; i = i.Add(t))
@@ -261,12 +272,20 @@ namespace ElreTec.Controller
                 // Reset before starting the load so that a signal left from the previous device
                 // cannot end this wait early.
                 _waitData.Reset();
+                lock (_lock)
+                {
+                    _expectedDevice = dev;
+                }
                 df.LoadMeasurements(_requestId, dev, dates, startOfDay, endOfDay, types,
                     forceCompactFile);
 
                 // If the data does not arrive within 60 seconds the loop moves on to the next
-                // device; data that arrives later is still added by the handler.
+                // device; data that arrives later is ignored by the handler.
                 _waitData.WaitOne(TimeSpan.FromSeconds(60));
+                lock (_lock)
+                {
+                    _expectedDevice = null;
+                }
                 Task.Delay(10);
             }
 
