@@ -64,6 +64,12 @@ namespace ElreTec.Controller.Mqtt
                     return result;
                 }
 
+                if (data.Length - offset < payloadLength)
+                {
+                    DebugLog.Log("Cache payload too short");
+                    return result;
+                }
+
                 byte[] payload = data.Skip(offset).Take(payloadLength).ToArray();
                 offset = (payloadLength + offset);
 
