@@ -131,9 +131,9 @@ namespace ElreTec.Controller
 
                 var runDate = start;
                 // Example: 08:00 to 10:00 with a one-hour window and a 10-minute interval tests
-                // windows starting at 08:00 through 08:50, because 09:00 is not earlier than end
+                // windows starting at 08:00 through 09:00, because 09:10 is later than end
                 // minus duration.
-                while (runDate < end.Subtract(duration))
+                while (runDate <= end.Subtract(duration))
                 {
                     var leq = new LEQ();
                     for (var i = 0; i < measurement.Xvalues.Length; i++)
