@@ -72,7 +72,8 @@ namespace ElreTec.Controller.Reporting
             // the border and legend.
             if (type != Measurement.leq24h || (end - start) >= new TimeSpan(23, 59, 59))
             {
-                g.DrawImage(grid.Create(_image.Width, _image.Height, gridRect), 0, 0);
+                using (var gridImage = grid.Create(_image.Width, _image.Height, gridRect))
+                    g.DrawImage(gridImage, 0, 0);
                 foreach (var dev in measurements)
                 {
                     var m = dev.MeasurementsFromType(type);
@@ -86,6 +87,7 @@ namespace ElreTec.Controller.Reporting
                     Bitmap bs = new Bitmap(cs.Generate(dev.Name, m, Helpers.ExpectedMeasurementsCount(start,end,type)));
                     bs.MakeTransparent(Color.White);
                     g.DrawImage(bs, gridRect.X, gridRect.Y);
+                    bs.Dispose();
                 }
             }
 
@@ -93,6 +95,8 @@ namespace ElreTec.Controller.Reporting
             // Places the legend right of the grid, with its bottom edge 2 pixels above the image's
             // vertical middle.
             g.DrawImage(legend, gridw + legendSpacing, _image.Height / 2 - legend.Height - 2);
+            legend.Dispose();
+            g.Dispose();
             // Returns the field itself, not a copy, so a later Create call changes an image
             // already handed out.
             return _image;
@@ -146,8 +150,8 @@ namespace ElreTec.Controller.Reporting
                             chart.AddColumn(deviceIndex, value, device.Name, g, true, "");
                             seriesAdded = true;
                         }
-                        deviceIndex++;
                     }
+                    deviceIndex++;
                 }
                 if (!seriesAdded)
                     chart.SetNoValidDataImage();
