@@ -96,6 +96,8 @@ namespace ElreTec.Controller.Reporting
                         ReportingHelpers.AddText(g, new PointF((float)(x + PrecalResult.Item2 / 2.0), (float)(y + (_height - y) / 2.0)), string.Format("{0:0.0}", yvalues[i]), font, Color.Black, StringAlignment.Center, ReportingHelpers.Rotation.Rot0);
                 }
             }
+            font.Dispose();
+            g.Dispose();
             return _image;
         }
 
@@ -106,7 +108,7 @@ namespace ElreTec.Controller.Reporting
         /// </summary>
         public static double GetColumnWidth(int chartWidth, int totalSeriesCount, DateTime start, DateTime end, Measurement type)
         {
-            double singleColumnWidth = chartWidth / Helpers.ExpectedMeasurementsCount(start, end, type);//Equal width part of full width
+            double singleColumnWidth = (double)chartWidth / Helpers.ExpectedMeasurementsCount(start, end, type);//Equal width part of full width
             double actualWidthPerColumn = (singleColumnWidth - (totalSeriesCount + 1) * _spacing) / totalSeriesCount;//Remove spacing in beetween and final spacing at the end
             if (actualWidthPerColumn < 1)
                 actualWidthPerColumn = 1;
@@ -121,7 +123,7 @@ namespace ElreTec.Controller.Reporting
         /// </summary>
         private Tuple<double, double> OffsetFromCenterPointAndWidth(int index, int totalSeriesCount, DateTime start, DateTime end, Measurement type)
         {
-            double singleColumnWidth = (_width - _leftPadding - _rightPadding) / Helpers.ExpectedMeasurementsCount(start, end, type);//Equal width part of full width
+            double singleColumnWidth = (double)(_width - _leftPadding - _rightPadding) / Helpers.ExpectedMeasurementsCount(start, end, type);//Equal width part of full width
             double actualWidthPerColumn = GetColumnWidth(_width - _leftPadding - _rightPadding, totalSeriesCount, start, end, type);
             double colostulTimeRange = -singleColumnWidth / 2.0 + _spacing + index * (actualWidthPerColumn + _spacing);
             return new Tuple<double, double>(colostulTimeRange, actualWidthPerColumn);
