@@ -80,6 +80,9 @@ namespace ElreTec.Controller.Reporting
             AddYaxisTitle(g, fontTitles, Color.Black, new Point(paddingV / 4, gridH / 2), gridH, _axisY);
             // The x title is right-aligned at the grid's right edge, 25 pixels below its bottom.
             ReportingHelpers.AddText(g, new PointF(gridX + gridW, gridY + gridHeight + 25), _axisX.Title, fontTitles, Color.Black, StringAlignment.Far);
+            fontLabels.Dispose();
+            fontTitles.Dispose();
+            g.Dispose();
 
             return image;
         }
