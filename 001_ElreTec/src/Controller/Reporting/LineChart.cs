@@ -71,7 +71,8 @@ namespace ElreTec.Controller.Reporting
 									mainWidth - 50,
 									mainHeight - offset - 20);
 
-			g.DrawImage(grid.Create(_image.Width, _image.Height, rect), 0, 0);
+			using (var gridImage = grid.Create(_image.Width, _image.Height, rect))
+				g.DrawImage(gridImage, 0, 0);
 
 			var colorIndex = 0;
 			foreach (var m in measurements)
@@ -88,10 +89,13 @@ namespace ElreTec.Controller.Reporting
 				img.MakeTransparent(Color.White);
 
 				g.DrawImage(img, rect.X, rect.Y);
+				img.Dispose();
 			}
 
 			// The legend's bottom edge sits 2 pixels above the vertical middle of the image.
 			g.DrawImage(bmpLegend, mainWidth + space, _image.Height/2 - bmpLegend.Height - 2);
+			bmpLegend.Dispose();
+			g.Dispose();
 
 			return _image;
 		}
@@ -120,13 +124,16 @@ namespace ElreTec.Controller.Reporting
 									width - 50,
 									height - offset - 20);
 
-			g.DrawImage(grid.Create(_image.Width, _image.Height, rect), 0, 0);
+			using (var gridImage = grid.Create(_image.Width, _image.Height, rect))
+				g.DrawImage(gridImage, 0, 0);
 
 			LineSeries line = new LineSeries(rect.Width, rect.Height, start, end, colorIndex);
 			var img = new Bitmap(line.Generate(name, m, Helpers.ExpectedMeasurementsCount(start, end, m.Type)));
 			colorIndex = line.ColorIndex;
 			img.MakeTransparent(Color.White);
 			g.DrawImage(img, rect.X, rect.Y);
+			img.Dispose();
+			g.Dispose();
 
 			return _image;
 		}
@@ -175,6 +182,8 @@ namespace ElreTec.Controller.Reporting
 			// Make the line graph transparent so that pixels we don't draw show thru.
 			img.MakeTransparent(Color.White);
 			g.DrawImage( img, rect.X, rect.Y );
+			img.Dispose();
+			g.Dispose();
 			return baseImage;
 		}
 		
@@ -220,6 +229,8 @@ namespace ElreTec.Controller.Reporting
 			img.MakeTransparent(Color.White);
 			g.DrawImage(img, rect.X, rect.Y);
 			g.DrawImage(_image, 0, 0);
+			img.Dispose();
+			g.Dispose();
 			// then we make _image now = to the secondImage
 			_image = secondImage;
 
@@ -245,7 +256,10 @@ namespace ElreTec.Controller.Reporting
 			colorIndex = line.ColorIndex;
 			img.MakeTransparent(Color.White);
 			g.DrawImage(img, rect.X, rect.Y);
+			_image.MakeTransparent(Color.White);
 			g.DrawImage(_image, 0, 0);
+			img.Dispose();
+			g.Dispose();
 			return baseImage;
 		}
 	}
