@@ -48,7 +48,10 @@ namespace ElreTec.Controller.Reporting
 
 			// Null or empty input returns the bitmap already filled white.
 			if (m == null || m.Count == 0)
+			{
+				g.Dispose();
 				return _image;
+			}
 
 			int count = m.Count;
 			for (int i = 0; i < count; ++i)
@@ -73,6 +76,7 @@ namespace ElreTec.Controller.Reporting
 				}
 			}
 
+			g.Dispose();
 			return _image;
 		}
 
@@ -92,7 +96,10 @@ namespace ElreTec.Controller.Reporting
 			Tuple<double, double> d = GetYcoefficients();
 
 			if (m == null || m.Count == 0)
+			{
+				g.Dispose();
 				return _image;
+			}
 
 			int count = m.Count;
 			for (int i = 0; i < count; ++i)
@@ -118,14 +125,15 @@ namespace ElreTec.Controller.Reporting
 						g.DrawLines(p, xy.ToArray());
 					else
 					{
-						var brush = new SolidBrush(fill);
-						g.FillPolygon(brush, xy.ToArray());
+						using (var brush = new SolidBrush(fill))
+							g.FillPolygon(brush, xy.ToArray());
 					}
 
 
 				}
 			}
 
+			g.Dispose();
 			return _image;
 		}
 
