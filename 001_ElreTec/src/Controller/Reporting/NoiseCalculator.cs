@@ -54,9 +54,9 @@ namespace ElreTec.Controller.Reporting
 				var clock = Helpers.TimeSpanFromMeasurement(measurement.Type);
 
 				// Window starts begin at start and step by the measurement clock while they are
-				// before end minus duration. For example, 08:00 to 09:00 with a 15 minute duration
-				// and a one-minute clock gives starts 08:00 through 08:44.
-				for (DateTime current = start; current < end.Subtract(duration); current = current.Add(clock))
+				// at or before end minus duration. For example, 08:00 to 09:00 with a 15 minute duration
+				// and a one-minute clock gives starts 08:00 through 08:45.
+				for (DateTime current = start; current <= end.Subtract(duration); current = current.Add(clock))
 				{
 					var leq = new LEQ();
 
