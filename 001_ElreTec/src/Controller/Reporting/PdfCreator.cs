@@ -75,6 +75,8 @@ namespace ElreTec.Controller.Reporting
             FileStream stream = new FileStream(fullFileName, FileMode.Create, FileAccess.Write, FileShare.None);
             Rectangle documentSize = new Rectangle(PageSize.A4);
             Document doc = new Document(documentSize);
+            try
+            {
             PdfWriter writer = PdfWriter.GetInstance(doc, stream);
 
             // Only the document title changes, so the header and every page carry the suffix.
@@ -136,10 +138,20 @@ namespace ElreTec.Controller.Reporting
                 AddDosimeterSection(doc, report, measurements);
             }
 
-            // The document is closed first so iText can write its trailer through the writer, and
-            // then the file stream is closed.
-            doc.Close();
-            stream.Close();
+            }
+            finally
+            {
+                // The document is closed first so iText can write its trailer through the writer, and
+                // then the file stream is closed.
+                try
+                {
+                    doc.Close();
+                }
+                finally
+                {
+                    stream.Close();
+                }
+            }
 
             doc.Dispose();
         }
@@ -159,7 +171,7 @@ namespace ElreTec.Controller.Reporting
 
             // The chart image from ColumnChart is wrapped in a new Bitmap, which is disposed at
             // the end of this method. It is drawn with the report's lower and upper limits.
-            Bitmap bitmapAvgMax = new Bitmap(ColumnChart.CreateAverageChart(new Size(800, 500),
+            System.Drawing.Image avgChart = ColumnChart.CreateAverageChart(new Size(800, 500),
                 "",
                 "dB SPL",
                 "Device",
@@ -170,7 +182,9 @@ namespace ElreTec.Controller.Reporting
                 section.Measurements.First(),
                 report.StartTime,
                 report.EndTime,
-                ChartBackImage));
+                ChartBackImage);
+            Bitmap bitmapAvgMax = new Bitmap(avgChart);
+            avgChart.Dispose();
 
             Image imgAvgMax = Image.GetInstance(ImageBytes(bitmapAvgMax));
             // ScaleToFit keeps the aspect ratio. With A4 (595 x 842 points), iText's default
@@ -501,11 +515,13 @@ namespace ElreTec.Controller.Reporting
 
                         // An 800 x 425 column chart with no title, one column per entry of values,
                         // in insertion order.
-                        Bitmap deviceBitmap = new Bitmap(ColumnChart.CreateDeviceColumnChart(new Size(800, 425),
+                        System.Drawing.Image deviceChart = ColumnChart.CreateDeviceColumnChart(new Size(800, 425),
                             "",
                             "dB(A) SPL",
                             "Averages", values,
-                            ChartBackImage));
+                            ChartBackImage);
+                        Bitmap deviceBitmap = new Bitmap(deviceChart);
+                        deviceChart.Dispose();
 
                         Image deviceImg = Image.GetInstance(ImageBytes(deviceBitmap));
                         deviceImg.ScaleToFit(GetContentRect(doc).Width, GetContentRect(doc).Height);
@@ -575,18 +591,20 @@ namespace ElreTec.Controller.Reporting
                 uint hoursStartDay = (uint)section.DosimeterDetailed.WorkingHours_DayStart.TimeOfDay.Hours;
                 // One column per hour, labelled with the bare hour number. For example, a start of
                 // 07:30 gives keys "7" through "14" with values avg[7] to avg[14].
-                for (uint index = hoursStartDay; index < (hoursStartDay + 8); index++)
+                for (uint index = hoursStartDay; index < (hoursStartDay + 8) && index < avg.Length; index++)
                 {
                     values.Add(string.Format("{0}", index), avg[index]);
                 }
 
                 // The three limits are converted to double for ColumnChart, which receives them
                 // after the background image.
-                Bitmap bitmap = new Bitmap(ColumnChart.CreateDeviceColumnChart(new Size(800, 425),
+                System.Drawing.Image dosimeterChart = ColumnChart.CreateDeviceColumnChart(new Size(800, 425),
                     "",
                     "dB(A) SPL",
                     "Dosimeter", values,
-                    ChartBackImage, (double)section.DosimeterDetailed.Green_Limit, (double)section.DosimeterDetailed.Yellow_Limit, (double)section.DosimeterDetailed.Red_Limit));
+                    ChartBackImage, (double)section.DosimeterDetailed.Green_Limit, (double)section.DosimeterDetailed.Yellow_Limit, (double)section.DosimeterDetailed.Red_Limit);
+                Bitmap bitmap = new Bitmap(dosimeterChart);
+                dosimeterChart.Dispose();
 
                 // Create overlay
                 MeasurementCollection max = new MeasurementCollection(100000);
@@ -1035,7 +1053,9 @@ namespace ElreTec.Controller.Reporting
             PieChart pie = new PieChart(400, 400, lower, upper);
             // The pie is generated from m and the sample count expected between start and end,
             // with the lower and upper limits from the constructor.
-            Bitmap pieB = new Bitmap(pie.Generate("", m, ReportingHelpers.ExpectedMeasurementsCount(start, end, m)));
+            System.Drawing.Image pieChart = pie.Generate("", m, ReportingHelpers.ExpectedMeasurementsCount(start, end, m));
+            Bitmap pieB = new Bitmap(pieChart);
+            pieChart.Dispose();
 
             // The bool argument scales the image to the cell width. Rowspan 2 lets the pie sit
             // beside both the line chart and the statistics.
