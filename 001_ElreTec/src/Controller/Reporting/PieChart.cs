@@ -45,6 +45,7 @@ namespace ElreTec.Controller.Reporting
             pthGrBrush.CenterColor = Color.DarkGray;
             pthGrBrush.SurroundColors = new[] { Color.White };
             pthGrBrush.FocusScales = new PointF(0, 0);
+            path.Dispose();
             return pthGrBrush;           
         }
 
@@ -57,9 +58,9 @@ namespace ElreTec.Controller.Reporting
             List<double> mid = m.Yvalues.Where(x => x >= _lower && x < _upper).ToList();
             List<double> high = m.Yvalues.Where(x => x >= _upper).ToList();
 
-            // The passed `expectedCount` is replaced by the number of classified readings, so the
-            // three shares add up to 1.
-            expectedCount = low.Count + mid.Count + high.Count;
+            // The passed `expectedCount` is replaced by the number of classified readings (at least 1),
+            // so the three shares add up to 1 whenever there are readings.
+            expectedCount = Math.Max(1, low.Count + mid.Count + high.Count);
 
             //percentages
             float p1 = (float)low.Count / expectedCount;
@@ -97,7 +98,10 @@ namespace ElreTec.Controller.Reporting
             //draw clean paper
             g.FillRectangle(whiteBrush, rectWhite);
             // The background ellipse fills the whole bitmap behind the smaller pie.
-            g.FillPie(CreateRadialBrush(rectWhite), rectWhite, 0, 360);
+            using (var radialBrush = CreateRadialBrush(rectWhite))
+            {
+                g.FillPie(radialBrush, rectWhite, 0, 360);
+            }
 
             //draw slices
             float angle1 = 360 * p1;
@@ -121,7 +125,10 @@ namespace ElreTec.Controller.Reporting
             // The title is centred 10 pixels below the top and is skipped for an empty name.
             if (name != "")
             {
-                ReportingHelpers.AddText(g, new PointF(_width / 2, 10), name, new Font("Arial", ReportingHelpers.FontWorldSize(9)), Color.Black, StringAlignment.Center, ReportingHelpers.Rotation.Rot0);
+                using (var titleFont = new Font("Arial", ReportingHelpers.FontWorldSize(9)))
+                {
+                    ReportingHelpers.AddText(g, new PointF(_width / 2, 10), name, titleFont, Color.Black, StringAlignment.Center, ReportingHelpers.Rotation.Rot0);
+                }
             }
 
             //add texts
@@ -139,6 +146,8 @@ namespace ElreTec.Controller.Reporting
             redBrush.Dispose();
             grayBrush.Dispose();            
 
+            g.Dispose();
+
             return _image;
         }
 
@@ -153,7 +162,10 @@ namespace ElreTec.Controller.Reporting
                 var coord = CoordinateFromAngle(startAngle + angleSweep / 2, radius);
                 coord.X += rect.X + rect.Width / 2;
                 coord.Y += rect.Y + rect.Height / 2;
-                ReportingHelpers.AddText(g, coord, text, new Font("Arial", ReportingHelpers.FontWorldSize(8)), Color.White, StringAlignment.Center, ReportingHelpers.Rotation.Rot0);
+                using (var labelFont = new Font("Arial", ReportingHelpers.FontWorldSize(8)))
+                {
+                    ReportingHelpers.AddText(g, coord, text, labelFont, Color.White, StringAlignment.Center, ReportingHelpers.Rotation.Rot0);
+                }
             }
         }
 
