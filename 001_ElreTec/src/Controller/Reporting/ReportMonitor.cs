@@ -113,7 +113,7 @@ namespace ElreTec.Controller.Reporting
             var dates = new List<DateTime>();
             var now = DateTime.Now;
             var difference = (generator.EndTime - generator.StartTime);
-            if (difference.TotalDays > 1)
+            if (difference.TotalDays > 1 && generator.GenerateInterval == PeriodicReport.Interval.Week)
             {
                 if (generator.GenerateInterval == PeriodicReport.Interval.Week)
                 {
@@ -311,7 +311,15 @@ namespace ElreTec.Controller.Reporting
 
             DebugLog.Log("Sending an e-mail message by using the SMTP host=" + smtp.Host);
 
-            smtp.Send(email);
+            try
+            {
+                smtp.Send(email);
+            }
+            finally
+            {
+                email.Dispose();
+                smtp.Dispose();
+            }
         }
 
         internal class RecentSent
