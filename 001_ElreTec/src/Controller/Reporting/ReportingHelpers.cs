@@ -102,6 +102,7 @@ namespace ElreTec.Controller.Reporting
                 }
             }
             brush.Dispose();
+            stringFormat.Dispose();
             
             return (int)size.Width;
         }
@@ -168,6 +169,7 @@ namespace ElreTec.Controller.Reporting
                 pos += bestHeight;
             }
             font.Dispose();
+            g.Dispose();
             
             return bitmap;
         }
@@ -200,6 +202,7 @@ namespace ElreTec.Controller.Reporting
                 blend.Colors = new[] { pair.Item2.Gradient1, pair.Item2.Base, pair.Item2.Gradient2 };
                 markerBrush.InterpolationColors = blend;
                 g.FillRectangle(markerBrush, markerRect);
+                markerBrush.Dispose();
 
                 // The label's left edge is set so that the Near-aligned text is centred under the
                 // marker, one pixel below it.
@@ -208,13 +211,14 @@ namespace ElreTec.Controller.Reporting
                 ReportingHelpers.AddText(g, new Point(text_x, y + markerSize + 1), pair.Item1, font, Color.Black, StringAlignment.Near, Rotation.Rot0);
                 x += widthMax;
             }
+            font.Dispose();
         }
 
         /// <summary>
         /// Gives the number of readings a time range should hold, based on the interval from
         /// GetIntervalInSeconds. A zero interval is replaced by 1 to avoid dividing by zero. The +1
-        /// counts both ends of the range: for example, a span of 120 minutes and an interval of 2
-        /// gives 61.
+        /// counts both ends of the range: for example, a span of 120 minutes and an interval of 60
+        /// seconds gives 121.
         /// </summary>
         public static int ExpectedMeasurementsCount(DateTime startDate, DateTime endDate, MeasurementCollection m)
         {
@@ -224,7 +228,7 @@ namespace ElreTec.Controller.Reporting
                 interval = 1;
             }
             TimeSpan span = endDate - startDate;
-            int expectedCount = (int)Math.Round(span.TotalMinutes / interval) + 1;
+            int expectedCount = (int)Math.Round(span.TotalSeconds / interval) + 1;
             return expectedCount;
         }
 
