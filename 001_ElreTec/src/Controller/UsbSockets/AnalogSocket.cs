@@ -109,6 +109,7 @@ namespace ElreTec.Controller.UsbSockets
                 cmdFrame.socket = (byte)Id;
                 cmdFrame.property = (byte)(Properties.config);
                 cmdFrame.dataLength = 0;
+                _waitAck.Reset();
                 _lastOperation = LastOperation.pending;
                 _prot.SendFrame(cmdFrame);
                 AwaitAnswer(1000);
@@ -136,6 +137,7 @@ namespace ElreTec.Controller.UsbSockets
                 cmdFrame.dataLength = (byte)gpsData.Length;
                 cmdFrame.socket = (byte)Id;
                 cmdFrame.property = (byte)(0x80 + Properties.config);
+                _waitAck.Reset();
                 _lastOperation = LastOperation.pending;
                 _prot.SendFrame(cmdFrame);
                 AwaitAnswer(2000);
@@ -154,6 +156,7 @@ namespace ElreTec.Controller.UsbSockets
                 var floatBytes = BitConverter.GetBytes(value);
                 Array.Copy(floatBytes, cmdFrame.data, 4);
                 cmdFrame.data[4] = output;
+                _waitAck.Reset();
                 _lastOperation = LastOperation.pending;
                 _prot.SendFrame(cmdFrame);
                 AwaitAnswer(1000);
@@ -170,6 +173,7 @@ namespace ElreTec.Controller.UsbSockets
                 cmdFrame.dataLength = 1;
                 var floatBytes = BitConverter.GetBytes(doEnable);
                 cmdFrame.data[0] = floatBytes[0];
+                _waitAck.Reset();
                 _lastOperation = LastOperation.pending;
                 _prot.SendFrame(cmdFrame);
                 AwaitAnswer(1000);
@@ -192,6 +196,7 @@ namespace ElreTec.Controller.UsbSockets
                 Array.Copy(aVal, cmdFrame.data, 8);
                 Array.Copy(bVal, 0, cmdFrame.data, 8, 8);
                 cmdFrame.data[16] = channel;
+                _waitAck.Reset();
                 _lastOperation = LastOperation.pending;
                 _prot.SendFrame(cmdFrame);
                 AwaitAnswer(1000);
