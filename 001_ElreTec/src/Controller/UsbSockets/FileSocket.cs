@@ -353,7 +353,10 @@ namespace ElreTec.Controller.UsbSockets
                     setup.OnComplete?.Invoke(true, readBytes);
                     return;
                 }
-                catch { }
+                catch
+                {
+                    try { QuickClose(); } catch { }
+                }
                 setup.OnComplete?.Invoke(false, null);
             }
         }
@@ -540,15 +543,14 @@ namespace ElreTec.Controller.UsbSockets
         }
 
         /// <summary>
-        /// On timeout the host is reset and the method returns without throwing, so the caller
-        /// continues as if answered; only a fail reply throws.
+        /// On timeout the host is reset and the method throws, and a fail reply throws as well.
         /// </summary>
         private void AwaitAnswer(int timeoutMs)
         {
             if (!_waitAck.WaitOne(timeoutMs))
             {
                 _prot.Reset();
-                return;
+                throw new ProtExceptions("No answer from device");
             }
             if (_lastOperation == LastOperation.fail)
             {
