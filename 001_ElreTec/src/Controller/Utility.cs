@@ -58,7 +58,7 @@ namespace ElreTec.Controller
         public static int FindFirstDecimalDigit(double value)
         {
             int result = 0;
-            string text = value.ToString();
+            string text = value.ToString("0." + new string('#', 339), CultureInfo.CurrentCulture);
             value = Math.Abs(value);
             string decimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             int t = 0;
