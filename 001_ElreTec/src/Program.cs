@@ -1,8 +1,8 @@
 /*
  * Starts the program: the data folders and the measurement database first, the periodic reports
  * and their monitor, the alarm monitor that mails a device's alarm address, then the main window.
- * MainForm is set only once the main window is built, because the popups that the views create
- * while it is built read it as their MDI parent, and it must still be null then.
+ * MainForm is set once the main window is built; popups that the views create after that take
+ * it as their owner.
  */
 using ElreTec.Model;
 using System;

@@ -208,7 +208,7 @@ namespace ElreTec.Interfaces
         {
             InitializeComponent();
             SetupDropdown();
-            this.MdiParent = Program.MainForm;
+            this.Owner = Program.MainForm;
             Deactivate += new EventHandler(PopupMenu_Deactivate); ;
         }
 
@@ -221,7 +221,7 @@ namespace ElreTec.Interfaces
             InitializeComponent();
             if (!empty)
                 SetupDropdown();
-            this.MdiParent = Program.MainForm;
+            this.Owner = Program.MainForm;
 
             Deactivate += new EventHandler(PopupMenu_Deactivate); ;
         }
