@@ -14,6 +14,8 @@ namespace ElreTec.Controller.Reporting
         private static readonly string _reportsFile =
             Model.Common.DataDir + "periodicreports.bin";
         private static List<PeriodicReport> _periodicReports;
+        // Set when the reports file exists but could not be read; the file is then left untouched.
+        private static bool _loadFailed;
 
         public static void LoadReports() 
         {
@@ -126,8 +128,10 @@ namespace ElreTec.Controller.Reporting
                     _periodicReports = new List<PeriodicReport>();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DebugTools.DebugLog.Log(ex.Message);
+                _loadFailed = File.Exists(_reportsFile);
                 _periodicReports = new List<PeriodicReport>();
             }
         }
@@ -155,6 +159,8 @@ namespace ElreTec.Controller.Reporting
 
         private static bool TrySaveReports()
         {
+            if (_loadFailed)
+                return false;
             try
             {
                 if (!Directory.Exists(Path.GetDirectoryName(_reportsFile)))

@@ -23,6 +23,11 @@ namespace ElreTec.Model.Reporting
         /// </summary>
         private static List<PeriodicReport> _periodicReports;
 
+        /// <summary>
+        /// Set when the reports file exists but could not be read; the file is then left untouched
+        /// </summary>
+        private static bool _loadFailed;
+
         public static void LoadReports()
         {
             try
@@ -33,6 +38,15 @@ namespace ElreTec.Model.Reporting
                 {
                     if (!Reports.Exists(x => x.Id == report.Id))
                         Reports.Add(ConvertToNew(report));
+                }
+
+                if (_loadFailed)
+                    return;
+
+                using (Stream openFileStream = File.Open(_reportsFile, FileMode.Create))
+                {
+                    var serializer = new BinaryFormatter();
+                    serializer.Serialize(openFileStream, _periodicReports);
                 }
 
                 File.Delete(Model.Common.ReportsFile);
@@ -131,8 +145,10 @@ namespace ElreTec.Model.Reporting
                 }
                 else _periodicReports = new List<PeriodicReport>();
             }
-            catch
+            catch (Exception ex)
             {
+                DebugLog.Log(ex.Message);
+                _loadFailed = File.Exists(_reportsFile);
                 _periodicReports = new List<PeriodicReport>();
             }
         }
@@ -172,6 +188,9 @@ namespace ElreTec.Model.Reporting
                 k.Id = Guid.NewGuid();
                 _periodicReports.Add(k);
 
+                if (_loadFailed)
+                    return;
+
                 if (!Directory.Exists(Path.GetDirectoryName(_reportsFile)))
                     Directory.CreateDirectory(Path.GetDirectoryName(_reportsFile));
 
@@ -202,6 +221,9 @@ namespace ElreTec.Model.Reporting
                     Console.Write(" | removed");
                 }
 
+                if (_loadFailed)
+                    return;
+
                 if (!Directory.Exists(Path.GetDirectoryName(_reportsFile)))
                     Directory.CreateDirectory(Path.GetDirectoryName(_reportsFile));
 
@@ -225,6 +247,8 @@ namespace ElreTec.Model.Reporting
         {
             try
             {
+                if (_loadFailed)
+                    return;
                 using (Stream openFileStream = File.Open(_reportsFile, FileMode.Create))
                 {
                     var serializer = new BinaryFormatter();
