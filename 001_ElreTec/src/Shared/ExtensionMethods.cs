@@ -155,7 +155,7 @@ namespace ElreTec.Shared
 
         /// <summary>
         /// Returns Length when the last element is below val and 0 when the first is above it.
-        /// Otherwise it returns i+1 for the first i where vals[i] &gt;= val and vals[i+1] &lt; val,
+        /// Otherwise it returns i+1 for the first i where vals[i] &lt; val and vals[i+1] &gt;= val,
         /// or -1 when no such pair exists. An empty array also gives -1, because Last throws and
         /// the exception is caught.
         /// </summary>
@@ -172,7 +172,7 @@ namespace ElreTec.Shared
 
                 for (var i = 0; i < vals.Length - 1; i++)
                 {
-                    if (vals[i] >= val && vals[i + 1 ] < val)
+                    if (vals[i] < val && vals[i + 1 ] >= val)
                         return i + 1;
                 }
 
