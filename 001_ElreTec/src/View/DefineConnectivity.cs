@@ -50,6 +50,16 @@ namespace ElreTec.View
         /// </summary>
         AutoResetEvent _waitWrite = new AutoResetEvent(false);
 
+        int _pendingReads;
+        volatile bool _readFailed;
+
+        private void ReadDone(bool ok)
+        {
+            if (!ok) _readFailed = true;
+            if (Interlocked.Decrement(ref _pendingReads) == 0)
+                ProgressIndicator.NotifyReadFinished(!_readFailed);
+        }
+
         public DefineConnectivity()
         {
             InitializeComponent();
@@ -120,6 +130,8 @@ namespace ElreTec.View
                 // Reads run off the UI thread so the form stays responsive; their results come
                 // back through ReadComplete and ReadEnterpriseBinComplete, which marshal onto the
                 // UI thread themselves.
+                _pendingReads = 2;
+                _readFailed = false;
                 Thread doubleReaderThread = new Thread(() =>
                 {
                     //load connectivity configuration
@@ -134,6 +146,7 @@ namespace ElreTec.View
                     catch
                     {
                         CommandProgress.HandleError("Error reading connectivity settings");
+                        ReadDone(false);
                     }
 
                     //load connectivity enterprise setting
@@ -148,9 +161,8 @@ namespace ElreTec.View
                     catch
                     {
                         CommandProgress.HandleError("Error reading WPA2 Enterprise settings");
+                        ReadDone(false);
                     }
-
-                    ProgressIndicator.NotifyReadFinished(true);
                 });
 
                 doubleReaderThread.Start();
@@ -207,16 +219,19 @@ namespace ElreTec.View
                         _cloudConfig.RefreshSiteIdControl();
 
                         CommandProgress.HandleProgress(100);
+                        ReadDone(true);
                     }
                     else
                     {
                         CommandProgress.HandleError("No connectivity settings on the device");
+                        ReadDone(false);
                     }
                 }
                 catch (Exception e)
                 {
                     DebugLog.Log(e.Message);
                     CommandProgress.HandleError("Error decoding connectivity settings");
+                    ReadDone(false);
                 }
             }
         }
@@ -247,11 +262,13 @@ namespace ElreTec.View
 
                         CommandProgress.HandleProgress(100);
                     }
+                    ReadDone(true);
                 }
                 catch (Exception e)
                 {
                     DebugLog.Log(e.Message);
                     CommandProgress.HandleError("Error decoding WPA2 Enterprise settings");
+                    ReadDone(false);
                 }
             }
         }
@@ -437,7 +454,8 @@ namespace ElreTec.View
 
                     // Waits up to 25 seconds for Complete to signal; on a timeout the enterprise
                     // file is not attempted.
-                    if (!_waitWrite.WaitOne(25000))
+                    bool writeOk = _waitWrite.WaitOne(25000);
+                    if (!writeOk)
                     {
                         ProgressIndicator.HandleError("Failed to write connection info on device");
                     }
@@ -449,7 +467,8 @@ namespace ElreTec.View
                         _waitWrite.Reset();
                         _filesocket.WriteAsync("1:/enterprise.bin", cfgE.GetBytes(), Progress, Complete);
 
-                        if (!_waitWrite.WaitOne(25000))
+                        writeOk = _waitWrite.WaitOne(25000);
+                        if (!writeOk)
                         {
                             ProgressIndicator.HandleError("Failed to write enterprise.bin to device");
                         }
@@ -458,8 +477,11 @@ namespace ElreTec.View
                     // Runs even after a write timeout, setting the meter clock to the PC's local
                     // time.
                     _metersocket.SetTime(DateTime.Now);
-                    ProgressIndicator.HandleProgress(100);
-                    ProgressIndicator.NotifyWriteFinished(true);
+                    if (writeOk)
+                    {
+                        ProgressIndicator.HandleProgress(100);
+                    }
+                    ProgressIndicator.NotifyWriteFinished(writeOk);
                 }
                 catch (Exception e1)
                 {
