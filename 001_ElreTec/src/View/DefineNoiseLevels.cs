@@ -115,7 +115,15 @@ namespace ElreTec.View
                         }
                     }
                 }
-                catch {}
+                catch (Exception ex)
+                {
+                    DebugLog.Log(ex.Message);
+                    if (_selectedDevices != null && _selectedDevices.Count > 0)
+                    {
+                        configButton1.Enabled = LevelMeter.IsConnected ||
+                            !_selectedDevices.Exists(x => x.WirelessDeviceType == WirelessType.Mqtt);
+                    }
+                }
             }
         }
 
@@ -663,7 +671,7 @@ namespace ElreTec.View
                 });
                 configThread.Start();
             }
-            else if (_wirelessAvailable)
+            else if (_wirelessAvailable && _selectedDevices != null)
             {
                 // Each selected device gets the same seven writes addressed by its channel, net
                 // and id, each narrowed to a byte.
