@@ -180,6 +180,7 @@ namespace ElreTec.View
                     if (!_waitWrite.WaitOne(25000))
                     {
                         ProgressIndicator.HandleError("Failed to write connection info on device");
+                        return;
                     }
                     
                     _metersocket.SetTime(DateTime.Now);
@@ -213,6 +214,8 @@ namespace ElreTec.View
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                LevelMeter.OnConnectionChange -= new LevelMeter.dConnectionChange(LevelMeter_OnConnectionChange);
             if (disposing && (components != null))
             {
                 components.Dispose();
