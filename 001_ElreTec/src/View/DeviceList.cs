@@ -111,10 +111,11 @@ namespace ElreTec.View
                 KnownDevice e;
                 Mbtn = FindDeviceButton(d);
                 e = _attachedDevices.First(x => x.UniqueId == d.UniqueId);
-                e = d;
+                _attachedDevices[_attachedDevices.IndexOf(e)] = d;
                 if (Mbtn != null)
                 {
                     Mbtn.ButtonText = d.Name;
+                    Mbtn.Tag = d;
 
                     if (_attachedDevices.Count == 1)
                         SelectDevice(Mbtn);
@@ -150,6 +151,9 @@ namespace ElreTec.View
                 foreach (Control control in devicesRemove)
                 {
                     flowLayoutPanel1.Controls.Remove(control);
+                    if (control is MenuButton)
+                        ((MenuButton)control).OnClicked -= m_OnClicked;
+                    control.Dispose();
                 }
 
                 KnownDevice remove = _attachedDevices.First(x => x.UniqueId == id);
