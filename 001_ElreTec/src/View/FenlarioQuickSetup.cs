@@ -537,18 +537,19 @@ namespace ElreTec.View
                     byte[] nighttime = GetNightInterval();
                     byte[] cfg2 = GetRawConfig2();
 
-                    BinaryWriter bw = new BinaryWriter(File.Open(destPath, FileMode.Create));
+                    using (BinaryWriter bw = new BinaryWriter(File.Open(destPath, FileMode.Create)))
+                    {
+                        // The section order is fixed: lamp LEDs, log, display, analog, night interval,
+                        // bar LEDs. Whatever reads the file depends on these offsets.
+                        bw.Write(cfg);          //Led 1
+                        bw.Write(log);          //Logger config
+                        bw.Write(display);      //Display 1&2
+                        bw.Write(analog);       //Analog 1
+                        bw.Write(nighttime);    //Nighttime from-to
+                        bw.Write(cfg2);         //Led configuration 2
 
-                    // The section order is fixed: lamp LEDs, log, display, analog, night interval,
-                    // bar LEDs. Whatever reads the file depends on these offsets.
-                    bw.Write(cfg);          //Led 1
-                    bw.Write(log);          //Logger config
-                    bw.Write(display);      //Display 1&2
-                    bw.Write(analog);       //Analog 1
-                    bw.Write(nighttime);    //Nighttime from-to
-                    bw.Write(cfg2);         //Led configuration 2
-
-                    bw.Close();
+                        bw.Close();
+                    }
 
                     success = true;
                 }
