@@ -452,6 +452,15 @@ namespace ElreTec.View
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                LevelMeter.OnRealTimeDataBasic -= LevelMeter_OnRealTimeData;
+                LevelMeter.OnConnectionChange -= LevelMeter_OnConnectionChange;
+                WirelessDevices.ReceiverConnectionChange -= WirelessDevices_ReceiverConnectionChange;
+                UsbDevice.OnFirmwareVersion -= this.UsbDevice_OnFirmwareVersion;
+                LevelMeter.OnFirmwareVersion -= this.LevelMeter_OnFirmwareVersion;
+                LevelMeter.OnMountingVariant -= this.LevelMeter_OnMountingVariant;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
