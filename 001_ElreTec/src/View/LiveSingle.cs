@@ -260,7 +260,7 @@ namespace ElreTec.View
                 this.Invoke(new Common.KnownDeviceEvent(Common_OnKnownDeviceUpdated), newDev);
                 return;
             }
-            if (newDev != null)
+            if (newDev != null && newDev.UniqueId == _device.UniqueId)
             {
                 _device = newDev;
                 lblUnit.Text = _device.Name + "( Device Id: " + _device.UniqueId + " )";
