@@ -237,8 +237,9 @@ namespace ElreTec.View
                                     continue;
                                 if (!Directory.Exists(local))
                                 {
+                                    var config = rs.Download(file.Path, "config.bin");
                                     Directory.CreateDirectory(local);
-                                    File.WriteAllBytes(local + "//config.bin", rs.Download(file.Path, "config.bin"));
+                                    File.WriteAllBytes(local + "//config.bin", config);
                                 }
                             }
                         }
@@ -249,7 +250,16 @@ namespace ElreTec.View
                     }
                     // Runs whether or not the sync succeeded, so the "Loading..." label is always
                     // replaced by a rebuilt list.
-                    this.Invoke(new MethodInvoker(() => { this.AddPresetsToList(); }));
+                    try
+                    {
+                        this.Invoke(new MethodInvoker(() => { this.AddPresetsToList(); }));
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
                 }));
                 // A background thread does not keep the process alive on exit.
                 t.IsBackground = true;
