@@ -270,7 +270,14 @@ namespace ElreTec.View
         /// </summary>
         public void Common_OnKnownDeviceUpdated(KnownDevice newDev)
         {
-            UpdateDevice(newDev);
+            if (InvokeRequired)
+            {
+                Invoke(new KnownDeviceEvent(Common_OnKnownDeviceUpdated), new object[] { newDev });
+            }
+            else
+            {
+                UpdateDevice(newDev);
+            }
         }
 
         /// <summary>
@@ -1037,6 +1044,7 @@ namespace ElreTec.View
                         if (s.Device.UniqueId == device.UniqueId)
                         {
                             pnlChart.Controls.Remove(s);
+                            s.Dispose();
                         }
                     }
 
@@ -1046,6 +1054,7 @@ namespace ElreTec.View
                         if (s.Device.UniqueId == device.UniqueId)
                         {
                             pnlChart.Controls.Remove(s);
+                            s.Dispose();
                         }
                     }
                 }
