@@ -137,9 +137,9 @@ namespace ElreTec.View
 
                 _currentAvailable = list;
             }
-            catch 
+            catch (Exception ex)
             {
-
+                DebugLog.Log("exception loading devices: " + ex.Message);
             }
         }
 
@@ -169,6 +169,7 @@ namespace ElreTec.View
                 // records loaded gives a redraw, while 5 and 5 does not.
                 if (force || list.Count() != _currentAvailable.Count())
                 {
+                    foreach (var old in _devices) old.Dispose();
                     _devices.Clear();
                     foreach (var dev in list)
                     {
