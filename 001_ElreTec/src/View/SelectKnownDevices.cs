@@ -44,8 +44,8 @@ namespace ElreTec.View
         List<CheckBox> _devices = new List<CheckBox>();
 
         /// <summary>
-        /// Number of boxes last drawn to the panel; AddNewDevices redraws only when the count of
-        /// _devices moves away from this value.
+        /// Number of boxes last drawn to the panel; AddNewDevices redraws when the count of
+        /// _devices moves away from this value or the drawn boxes are not those of _devices.
         /// </summary>
         int lastCount = 0;
 
@@ -124,8 +124,8 @@ namespace ElreTec.View
                     OnDeviceSelected(dev.Checked, (KnownDevice)dev.Tag);
                 }
 
-                // The box is removed from _devices only; it stays drawn until AddNewDevices sees
-                // the count differ from lastCount and redraws the panel.
+                // The box is removed from _devices only; it stays drawn until AddNewDevices
+                // redraws the panel.
                 _devices.Remove(dev);
             }
         }
@@ -192,13 +192,20 @@ namespace ElreTec.View
                 }
                 _devices.RemoveAll(x => !Common.KnownDevices.Exists(y => y.UniqueId == ((KnownDevice)x.Tag).UniqueId));
 
-                // The panel is rebuilt only when this control is unfocused and the box count
-                // changed; a change that leaves the count equal does not redraw.
-                if (!Focused && lastCount != _devices.Count)
+                // The panel is rebuilt only when this control is unfocused and the drawn boxes
+                // differ from _devices; boxes no longer listed are disposed with their fonts.
+                if (!Focused && (lastCount != _devices.Count || !flowLayoutPanel1.Controls.Cast<Control>().SequenceEqual(_devices)))
                 {
+                    var dropped = flowLayoutPanel1.Controls.OfType<CheckBox>().Where(x => x.Tag is KnownDevice && !_devices.Contains(x)).ToList();
                     flowLayoutPanel1.Controls.Clear();
                     flowLayoutPanel1.Controls.AddRange(_devices.ToArray());
                     lastCount = _devices.Count;
+                    foreach (var old in dropped)
+                    {
+                        var oldFont = old.Font;
+                        old.Dispose();
+                        oldFont.Dispose();
+                    }
                 }
                 
 
@@ -235,11 +242,11 @@ namespace ElreTec.View
                 chk.Width = (flowLayoutPanel1.Width / 2) - 10;
                 chk.Font = new Font("Verdana", 8);
                 
-                chk.CheckedChanged += chk_CheckedChanged;
-
-                // New devices start ticked, and because the handler is already attached, setting
-                // Checked also raises a report through chk_CheckedChanged.
+                // New devices start ticked; the handler is attached afterwards, so the tick is
+                // reported once by the explicit call below.
                 chk.Checked = true;
+
+                chk.CheckedChanged += chk_CheckedChanged;
 
                 if (OnDeviceSelected != null)
                 {
