@@ -368,8 +368,8 @@ namespace ElreTec.View
                     CommandProgress.DescribeAction("Waiting for device to come online...");
                     SetStatus("Waiting for device to come online...");
                     wait = 0;
-                    // Polls the connection once per second. Past 30 seconds it flags the error and
-                    // turns the bar red on every further pass.
+                    // Polls the connection once per second. Past 30 seconds it flags the error,
+                    // turns the bar red and stops.
                     while (!LevelMeter.IsConnected) {
                         Thread.Sleep(1000);
                         wait++;
@@ -377,6 +377,7 @@ namespace ElreTec.View
                         {
                             CommandProgress.HandleError("Error programming via USB-A");
                             SetProgressBarRed();
+                            return;
                         }
                     }
                     
@@ -486,7 +487,7 @@ namespace ElreTec.View
         /// On success, the bytes are written to "&lt;folder&gt;\&lt;devId&gt;_&lt;UTC time as
         /// yyyy-MM-dd_HH.mm.ss&gt;.txt". For example, device 1234 gives a name starting "1234_".
         /// Any existing file with that name is deleted first, so a repeat within the same second
-        /// overwrites it. Write errors go only to the console, so the UI still shows success. A
+        /// overwrites it. Write errors are shown in the UI as an error with a red bar. A
         /// failed read turns the bar red and reports that the test report was not found.
         /// </summary>
         private void ReadComplete(bool isSuccess, byte[] data)
@@ -524,6 +525,9 @@ namespace ElreTec.View
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.ToString());
+                        CommandProgress.HandleError("Error saving test results");
+                        SetStatus("Error saving test results");
+                        SetProgressBarRed();
                     }
                 }
                 else
@@ -754,12 +758,6 @@ namespace ElreTec.View
                     btnSelectFolder.Enabled = true;
                     break;
             }
-            btnStartTest.Enabled = true;
-            btnProgram.Enabled = true;
-            btnLedsOk.Enabled = true;
-            btnGetResults.Enabled = true;
-            btnFinish.Enabled = true;
-            btnSelectFolder.Enabled = true;
         }
 
         /// <summary>
@@ -854,7 +852,7 @@ namespace ElreTec.View
                                     // extract the number (assume it's the last token before %)
                                     string[] tokens = beforePercent.Split(' ');
                                     if (tokens.Length > 0 && double.TryParse(tokens[tokens.Length - 1], out double percentValue)) {
-                                        int progress = (int)Math.Round(percentValue / 10.0);
+                                        int progress = (int)Math.Round(percentValue);
                                         CommandProgress.HandleProgress(progress);
                                         UpdateProgress(progress);
                                     }
@@ -898,6 +896,11 @@ namespace ElreTec.View
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                LevelMeter.OnConnectionChange -= new Model.LevelMeter.dConnectionChange(LevelMeter_OnConnectionChange);
+                Model.Common.OnUserSelectedDevice -= new Model.Common.KnownDeviceEvent(Common_OnUserSelectedDevice);
             }
             base.Dispose(disposing);
         }
