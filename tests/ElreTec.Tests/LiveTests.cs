@@ -116,6 +116,8 @@ namespace ElreTec.Tests
                 string csv = Path.Combine(TestEnvironment.Root, "live.csv");
                 Func<string> shown = () => { chart.SaveAllToCsv(csv); return File.ReadAllText(csv); };
                 Assert.True(TestEnvironment.WaitFor(() => shown().Contains("Meter 621;" + earlier.ToString("yyyy-MM-dd HH:mm") + ":00;55.5")));
+                // Another meter's settings change; the picked meter stays the one shown.
+                Common.UpdateKnownDevice(Meter(622, WirelessType.Mqtt));
 
                 var now = DateTime.Now;
                 Receive(621, Ns(now, 0, 66.6f), 0);

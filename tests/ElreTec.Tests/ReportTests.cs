@@ -205,6 +205,23 @@ namespace ElreTec.Tests
         }
 
         /// <summary>
+        /// A report defined over a week but made daily, whose dosimeter's eight working hours
+        /// start at 18:00 and so run past midnight: the hours up to midnight are shown.
+        /// </summary>
+        [Fact]
+        public void ADailyReportOfAWeekWithAnEveningShiftsDosimeterIsMade()
+        {
+            var report = Periodic("Gate evening");
+            report.EndTime = report.StartTime.AddDays(7);
+            report.Sections.Add(new ReportSection { Type = SectionType.Dosimeter, Measurements = new List<Measurement> { Measurement.leq60min },
+                DosimeterDetailed = new DosimeterDetailed { WorkingHours_DayStart = new DateTime(2000, 1, 1, 18, 0, 0) } });
+
+            new ReportMonitor().SendReport(report);
+
+            Assert.Contains("Gate: Dosimeter Data", PdfText(new iTextSharp.text.pdf.PdfReader(report.FullPath)));
+        }
+
+        /// <summary>
         /// Hourly levels from 08:00 on 16 Dec to 20:00 on 17 Dec, with the day starting at 07:00:
         /// the daily charts get both days.
         /// </summary>
