@@ -237,14 +237,14 @@ namespace ElreTec.Shared
             private int GetFirstIndexOf(DateTime date)
             {
                 int from = _xValues.FindNearestIndex(date.ToOADate()) - 1;
-                int fromwww = from - 10;
-                if (fromwww < 0)
-                    fromwww = 0;
-                int fromttt = from + 10;
-                if (fromttt > _xValues.Length)
-                    fromttt = _xValues.Length;
+                int scanLow = from - 10;
+                if (scanLow < 0)
+                    scanLow = 0;
+                int scanHigh = from + 10;
+                if (scanHigh > _xValues.Length)
+                    scanHigh = _xValues.Length;
 
-                for (int i = fromwww; i < fromttt; i++)
+                for (int i = scanLow; i < scanHigh; i++)
                 {
                     if (DateTime.FromOADate(_xValues[i]).Day == date.Day)
                         return i;
@@ -260,14 +260,14 @@ namespace ElreTec.Shared
             private int GetLastIndexOf(DateTime date)
             {
                 int to = _xValues.FindNearestIndex(date.AddDays(1).ToOADate());
-                int towww = to - 10;
-                if (towww < 0)
-                    towww = 0;
-                int totttt = to + 10;
-                if (totttt >= _xValues.Length)
-                    totttt = _xValues.Length - 1;
+                int scanLow = to - 10;
+                if (scanLow < 0)
+                    scanLow = 0;
+                int scanHigh = to + 10;
+                if (scanHigh >= _xValues.Length)
+                    scanHigh = _xValues.Length - 1;
 
-                for (int i = totttt; i > towww; i--)
+                for (int i = scanHigh; i > scanLow; i--)
                 {
                     if (DateTime.FromOADate(_xValues[i]).Day == date.Day)
                         return i;
