@@ -125,8 +125,8 @@ namespace ElreTec.Controller.Reporting
         {
             double singleColumnWidth = (double)(_width - _leftPadding - _rightPadding) / Helpers.ExpectedMeasurementsCount(start, end, type);//Equal width part of full width
             double actualWidthPerColumn = GetColumnWidth(_width - _leftPadding - _rightPadding, totalSeriesCount, start, end, type);
-            double colostulTimeRange = -singleColumnWidth / 2.0 + _spacing + index * (actualWidthPerColumn + _spacing);
-            return new Tuple<double, double>(colostulTimeRange, actualWidthPerColumn);
+            double offsetFromCenter = -singleColumnWidth / 2.0 + _spacing + index * (actualWidthPerColumn + _spacing);
+            return new Tuple<double, double>(offsetFromCenter, actualWidthPerColumn);
         }
 
         private Tuple<double, double> GetXcoefficients()
