@@ -33,7 +33,7 @@ namespace ElreTec.Controller
             string decrypted = Crypto.Decrypt(raw);
             using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(decrypted)))
             {
-                var newobj = (Object)serializer.Deserialize(stream);
+                var newobj = serializer.Deserialize(stream);
                 return newobj;
 
             }

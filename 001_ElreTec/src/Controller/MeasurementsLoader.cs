@@ -200,7 +200,7 @@ namespace ElreTec.Controller
                     // Example: a 60-second type over 3 dates reserves 86400 * 3 / 60 = 4320
                     // entries.
                     var c1 = (int)(86400 * dates.Count / t.TotalSeconds);
-                    var mColl = new MeasurementCollection((int)c1) { Type = type };
+                    var mColl = new MeasurementCollection(c1) { Type = type };
                     foreach (var date in dates)
                     {
                         // Start och stopptider för mätningen

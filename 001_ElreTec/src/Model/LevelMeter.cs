@@ -181,7 +181,7 @@ namespace ElreTec.Model
             {
                 test.TopEnabled = (rawSocketData[0] & 0x80) > 0;
                 test.BottomEnabled = (rawSocketData[0] & 0x40) > 0;
-                test.Start = new DateTime(2012, 1, 1, (int)(rawSocketData[0] & 0x3f), rawSocketData[1], rawSocketData[2]);
+                test.Start = new DateTime(2012, 1, 1, rawSocketData[0] & 0x3f, rawSocketData[1], rawSocketData[2]);
                 test.End = new DateTime(2012, 1, 1, rawSocketData[3], rawSocketData[4], rawSocketData[5]);
             }
             catch
@@ -245,7 +245,7 @@ namespace ElreTec.Model
         /// </summary>
         public static LedConfig LedConfigInitFromBytes(byte[] rawSocketData)
         {   
-            return (LedConfig)DeserializeMsg<LedConfig>(rawSocketData);
+            return DeserializeMsg<LedConfig>(rawSocketData);
         }
         /// <summary>
         /// Byte 0 selects the LED and the rest is the config; the array needs at least one byte, or
@@ -281,7 +281,7 @@ namespace ElreTec.Model
 
         public static Common.LogConfig LogConfigInitFromBytes(byte[] rawSocketData)
         {
-            return (Common.LogConfig)DeserializeMsg<Common.LogConfig>(rawSocketData);
+            return DeserializeMsg<Common.LogConfig>(rawSocketData);
         }
 
         /// <summary>

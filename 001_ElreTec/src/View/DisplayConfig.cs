@@ -75,7 +75,7 @@ namespace ElreTec.View
                         {
                             // A stored index past the current entry list throws here, and the
                             // catch below logs it.
-                            cmbDB1.SelectedIndex = (int)(_selectedDevices[0].DisplayConfig & 0x7F);
+                            cmbDB1.SelectedIndex = _selectedDevices[0].DisplayConfig & 0x7F;
                             chkLock.Checked = (_selectedDevices[0].DisplayConfig & 0x80) > 0;
                         }
                     }

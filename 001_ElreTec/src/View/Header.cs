@@ -197,7 +197,7 @@ namespace ElreTec.View
                     if (isConnected)
                     {
                         this.lblConnection.Text = "Wireless net";
-                        this.picConnected.Image = (Image)ElreTec.Properties.Resources._16x16_connected_aktiv;
+                        this.picConnected.Image = ElreTec.Properties.Resources._16x16_connected_aktiv;
                         // While only the receiver is connected, the timer puts the PC clock into
                         // lblTime every second.
                         this.timer1.Start();
@@ -205,7 +205,7 @@ namespace ElreTec.View
                     else
                     {
                         this.lblConnection.Text = "Not connected";
-                        this.picConnected.Image = (Image)ElreTec.Properties.Resources._16x16_connected_pasiv;
+                        this.picConnected.Image = ElreTec.Properties.Resources._16x16_connected_pasiv;
                         this.timer1.Stop();
                     }
                 }
@@ -263,12 +263,12 @@ namespace ElreTec.View
             if (isConnected)
             {
                 this.lblConnection.Text = "Connected";
-                this.picConnected.Image = (Image)ElreTec.Properties.Resources._16x16_connected_aktiv;
+                this.picConnected.Image = ElreTec.Properties.Resources._16x16_connected_aktiv;
             }
             else
             {
                 this.lblConnection.Text = "Not connected";
-                this.picConnected.Image = (Image)ElreTec.Properties.Resources._16x16_connected_pasiv;
+                this.picConnected.Image = ElreTec.Properties.Resources._16x16_connected_pasiv;
             }
         }
 

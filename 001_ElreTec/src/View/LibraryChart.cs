@@ -105,13 +105,13 @@ namespace ElreTec.View
 
             // The object passed with each item comes back as the item argument of OnMenuClick,
             // where it selects the switch case in mddShowAs_OnMenuClick.
-            mddShowAs.AddMenuItem("Hours", (object)1);
-            mddShowAs.AddMenuItem("Days", (object)2);
-            mddShowAs.AddMenuItem("Chart", (object)3);
+            mddShowAs.AddMenuItem("Hours", 1);
+            mddShowAs.AddMenuItem("Days", 2);
+            mddShowAs.AddMenuItem("Chart", 3);
 
             // The CSV item carries 3, which falls to the default branch of mddExport_OnMenuClick
             // and writes a CSV file.
-            mddExport.AddMenuItem("Csv", (object)3);
+            mddExport.AddMenuItem("Csv", 3);
 
             mddShowAs.OnMenuDropDownChange += OnMenuDropDownChange;
             mddExport.OnMenuDropDownChange += OnMenuDropDownChange;

@@ -279,7 +279,7 @@ namespace ElreTec.View
                 {
                     // Integer division truncates: 120 gives "2 hours", and 90 also gives "1
                     // hours".
-                    _helpTextColumns = $"Average of the last {((int)(valueMinutes / 60)).ToString()} hours (LAeq,{((int)(valueMinutes / 60)).ToString()}hours)";
+                    _helpTextColumns = $"Average of the last {(valueMinutes / 60).ToString()} hours (LAeq,{(valueMinutes / 60).ToString()}hours)";
                 }
             }
 
@@ -304,7 +304,7 @@ namespace ElreTec.View
                 else
                 {
                     // Example: 100120 subtracts 100000 to get 120, and 120 / 60 gives "2 hours".
-                    _helpTextColumns = $"Average of the last {((int)((valueMinutes-100000) / 60)).ToString()} hours (LCeq,{((int)((valueMinutes-100000) / 60)).ToString()}hours)";
+                    _helpTextColumns = $"Average of the last {((valueMinutes-100000) / 60).ToString()} hours (LCeq,{((valueMinutes-100000) / 60).ToString()}hours)";
                 }
             }
             else if (valueMinutes == 100000)

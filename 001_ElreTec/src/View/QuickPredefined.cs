@@ -313,7 +313,7 @@ namespace ElreTec.View
                             // shows as 5 sec.
                             toolTip1.SetToolTip(c, $"Red ear above {Math.Round(pd.PreLedConfigRed.LowLevel)} dB " +
                                 $"{pd.PreLedConfigRed.NoiseMeasurement.TypeDescription()} for " +
-                                $"{(float)pd.PreLedConfigRed.DelayBeforeActivation / 1000.0F} sec."
+                                $"{pd.PreLedConfigRed.DelayBeforeActivation / 1000.0F} sec."
                              );
                             result = true;
                         }

@@ -415,7 +415,7 @@ namespace ElreTec.View
             int y = pnlChart.Top;
             int h = pnlChart.Height;
 
-            float n = h/((float)(_max - _min)/(float)_interval);
+            float n = h/((float)(_max - _min)/_interval);
             int label = _max;
             for(float i=y; i<=y+h; i+=n)
             {
@@ -550,7 +550,7 @@ namespace ElreTec.View
             int y = pnlChart.Top;
             int h = pnlChart.Height;
 
-            n = h / ((float)(_max - _min) / (float)_interval);
+            n = h / ((float)(_max - _min) / _interval);
             float labelY = y;
             for (int i = 0; i < _yvalues.Count; i++)
             {

@@ -28,7 +28,7 @@ namespace ElreTec.Controller.Mqtt
             try
             {
 
-                byte[] cert_bytes = (byte[])Resources.cert;
+                byte[] cert_bytes = Resources.cert;
                 X509Certificate2 c = new X509Certificate2(cert_bytes, "<certificate-password>");
                 var mqttFactory = new MqttFactory();
 

@@ -120,7 +120,7 @@ namespace ElreTec.Controller.Mqtt
                 if (isLocalBroker)
                 {
                     _broker.Start();
-                    X509Certificate2 localCert = new X509Certificate2((byte[])Resources.cert, "<certificate-password>");
+                    X509Certificate2 localCert = new X509Certificate2(Resources.cert, "<certificate-password>");
                     mqttClientOptions.WithClientId(Guid.NewGuid().ToString())
                         .WithTcpServer(_brokerUrl, _port)
                         .WithCredentials(_user, _pass)
@@ -133,7 +133,7 @@ namespace ElreTec.Controller.Mqtt
                 }
                 else
                 {
-                    byte[] cert_bytes = (byte[])Resources.cert;
+                    byte[] cert_bytes = Resources.cert;
                     X509Certificate2 c = new X509Certificate2(cert_bytes, "<certificate-password>");
 
                     

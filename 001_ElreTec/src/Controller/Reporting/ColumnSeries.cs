@@ -142,7 +142,7 @@ namespace ElreTec.Controller.Reporting
         {
             // A negative slope makes higher values smaller y, with 0 dB at the image's bottom
             // edge.
-            double xy = (double)_height / (0 - _maxY);
+            double xy = _height / (0 - _maxY);
             double yab = _height - xy * 0;
             return new Tuple<double, double>(xy, yab);
         }

@@ -192,7 +192,7 @@ namespace ElreTec.Controller.Reporting
             // One horizontal band per y step; for 0 to 140 in steps of 10 that is 14 bands. A
             // 400-pixel height gives about 28.6 pixels each.
             int intervals = (int)((axisY.Maximum - axisY.Minimum) / axisY.Interval);
-            var hForInterval = (double)rect.Height / (double)intervals;
+            var hForInterval = (double)rect.Height / intervals;
             for (double h = rect.Top; h <= (rect.Top + rect.Height); h += hForInterval)
                 g.DrawLine(p, rect.Left, (int)h, rect.Left + rect.Width, (int)h);
             g.DrawRectangle(p, rect);//In order to have borders on bottom and top

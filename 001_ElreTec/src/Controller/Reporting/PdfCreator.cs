@@ -1127,7 +1127,7 @@ namespace ElreTec.Controller.Reporting
                 BorderWidth = 1f,
                 PaddingTop = 10,
                 PaddingBottom = 10,
-                HorizontalAlignment = (int)Element.ALIGN_CENTER,
+                HorizontalAlignment = Element.ALIGN_CENTER,
                 BackgroundColor = BaseColor.LightGray
             };
 

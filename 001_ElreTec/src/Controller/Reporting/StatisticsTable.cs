@@ -146,7 +146,7 @@ namespace ElreTec.Controller.Reporting
 
         private PdfPCell EmptyCell(int size)
         {
-            var cell = new PdfPCell(new Phrase((float)size))
+            var cell = new PdfPCell(new Phrase(size))
             {
                 BorderWidth = 0
             };
