@@ -4,7 +4,7 @@
  * port 1883), tells who it is on se3/<site>/<id>/device, replays the minutes it kept while offline
  * on .../cache, and then publishes blocks of one-second levels on .../highres* every `res` seconds
  * (the rate the program sends back on .../res) and a one-minute record on .../ns* at every full
- * minute. The payloads follow the layouts in 001_ElreTec/src/Model/Common.Wireless.cs. With --list
+ * minute. The payloads follow the layouts in ElreTec/src/Model/Common.Wireless.cs. With --list
  * it instead writes a device list of its meters (.se3) that "Import device list" in My devices
  * reads, so the program knows them. The cache holds the offline minutes' one-minute records and
  * then their one-second levels as one highres block, as a meter that was offline sends them.
