@@ -72,6 +72,12 @@ namespace ElreTec.View
                         // button untouched.
                         if (_selectedDevices != null && _selectedDevices.Count > 0)
                         {
+                            // Configure is allowed over USB, or over radio only when none of the
+                            // selected devices is of the Mqtt wireless type; one Mqtt device in
+                            // the list disables it.
+                            configButton1.Enabled = LevelMeter.IsConnected ||
+                                !_selectedDevices.Exists(x => x.WirelessDeviceType == WirelessType.Mqtt);
+
                             // When the selected devices disagree on any setting there is no single
                             // value to show, so every control falls back to fixed defaults instead
                             // of showing the first device's values.
@@ -107,22 +113,12 @@ namespace ElreTec.View
                                 // the whole selection.
                                 UpdateGuiWithDevice(_selectedDevices[0]);
                             }
-                            // Configure is allowed over USB, or over radio only when none of the
-                            // selected devices is of the Mqtt wireless type; one Mqtt device in
-                            // the list disables it.
-                            configButton1.Enabled = LevelMeter.IsConnected ||
-                                !_selectedDevices.Exists(x => x.WirelessDeviceType == WirelessType.Mqtt);
                         }
                     }
                 }
                 catch (Exception ex)
                 {
                     DebugLog.Log(ex.Message);
-                    if (_selectedDevices != null && _selectedDevices.Count > 0)
-                    {
-                        configButton1.Enabled = LevelMeter.IsConnected ||
-                            !_selectedDevices.Exists(x => x.WirelessDeviceType == WirelessType.Mqtt);
-                    }
                 }
             }
         }
