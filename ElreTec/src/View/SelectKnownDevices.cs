@@ -44,12 +44,6 @@ namespace ElreTec.View
         List<CheckBox> _devices = new List<CheckBox>();
 
         /// <summary>
-        /// Number of boxes last drawn to the panel; AddNewDevices redraws when the count of
-        /// _devices moves away from this value or the drawn boxes are not those of _devices.
-        /// </summary>
-        int lastCount = 0;
-
-        /// <summary>
         /// Initializes a new instance of the <see cref="SelectKnownDevices"/> class.
         /// </summary>
         public SelectKnownDevices()
@@ -194,12 +188,11 @@ namespace ElreTec.View
 
                 // The panel is rebuilt only when this control is unfocused and the drawn boxes
                 // differ from _devices; boxes no longer listed are disposed with their fonts.
-                if (!Focused && (lastCount != _devices.Count || !flowLayoutPanel1.Controls.Cast<Control>().SequenceEqual(_devices)))
+                if (!Focused && !flowLayoutPanel1.Controls.Cast<Control>().SequenceEqual(_devices))
                 {
-                    var dropped = flowLayoutPanel1.Controls.OfType<CheckBox>().Where(x => x.Tag is KnownDevice && !_devices.Contains(x)).ToList();
+                    var dropped = flowLayoutPanel1.Controls.OfType<CheckBox>().Except(_devices).ToList();
                     flowLayoutPanel1.Controls.Clear();
                     flowLayoutPanel1.Controls.AddRange(_devices.ToArray());
-                    lastCount = _devices.Count;
                     foreach (var old in dropped)
                     {
                         var oldFont = old.Font;
