@@ -115,28 +115,25 @@ namespace ElreTec.Controller.Reporting
             var difference = (generator.EndTime - generator.StartTime);
             if (difference.TotalDays > 1 && generator.GenerateInterval == PeriodicReport.Interval.Week)
             {
-                if (generator.GenerateInterval == PeriodicReport.Interval.Week)
+                do
                 {
-                    do
-                    {
-                        now = now.AddDays(-1);
-                    } while (now.DayOfWeek != generator.EndTime.DayOfWeek);
+                    now = now.AddDays(-1);
+                } while (now.DayOfWeek != generator.EndTime.DayOfWeek);
 
-                    DateTime endDate = new DateTime(now.Year, now.Month, now.Day,
-                        generator.MeasurementsTo.Hours, generator.MeasurementsTo.Minutes, generator.MeasurementsTo.Seconds);
+                DateTime endDate = new DateTime(now.Year, now.Month, now.Day,
+                    generator.MeasurementsTo.Hours, generator.MeasurementsTo.Minutes, generator.MeasurementsTo.Seconds);
 
-                    do
-                    {
-                        now = now.AddDays(-1);
-                    } while (now.DayOfWeek != generator.StartTime.DayOfWeek);
+                do
+                {
+                    now = now.AddDays(-1);
+                } while (now.DayOfWeek != generator.StartTime.DayOfWeek);
 
-                    DateTime startDate = new DateTime(now.Year, now.Month, now.Day,
-                        generator.MeasurementsFrom.Hours, generator.MeasurementsFrom.Minutes, generator.MeasurementsFrom.Seconds);
+                DateTime startDate = new DateTime(now.Year, now.Month, now.Day,
+                    generator.MeasurementsFrom.Hours, generator.MeasurementsFrom.Minutes, generator.MeasurementsFrom.Seconds);
 
-                    dates.Add(startDate);
-                    dates.Add(endDate);
-                    DebugLog.Log("Dates starting from " + startDate.ToString() + " to " + endDate.ToString());
-                }
+                dates.Add(startDate);
+                dates.Add(endDate);
+                DebugLog.Log("Dates starting from " + startDate.ToString() + " to " + endDate.ToString());
             }
             else if (difference.TotalDays < 0)
             {
