@@ -77,66 +77,66 @@ namespace ElreTec.Controller.Reporting
             Document doc = new Document(documentSize);
             try
             {
-            PdfWriter writer = PdfWriter.GetInstance(doc, stream);
+                PdfWriter writer = PdfWriter.GetInstance(doc, stream);
 
-            // Only the document title changes, so the header and every page carry the suffix.
-            if (fakeMeasurements)
-                title += " [SIMULATED]";
+                // Only the document title changes, so the header and every page carry the suffix.
+                if (fakeMeasurements)
+                    title += " [SIMULATED]";
 
-            // The header table is built before Open and handed to PageEvents together with the
-            // company image, so it is ready before the first page starts.
-            PageEvents events = new PageEvents(doc, _titleFont, CreateReportHeader(title, report), report.CompanyImage);
-            writer.PageEvent = events;
+                // The header table is built before Open and handed to PageEvents together with the
+                // company image, so it is ready before the first page starts.
+                PageEvents events = new PageEvents(doc, _titleFont, CreateReportHeader(title, report), report.CompanyImage);
+                writer.PageEvent = events;
 
-            // The margins must be set before Open so the first page also gets them. The extra 80
-            // points at the top also shrink GetContentRect's height, which every chart is scaled
-            // to.
-            doc.SetMargins(doc.LeftMargin, doc.RightMargin, doc.TopMargin + 80, doc.BottomMargin);
-            doc.Open();
+                // The margins must be set before Open so the first page also gets them. The extra 80
+                // points at the top also shrink GetContentRect's height, which every chart is scaled
+                // to.
+                doc.SetMargins(doc.LeftMargin, doc.RightMargin, doc.TopMargin + 80, doc.BottomMargin);
+                doc.Open();
 
-            // With null or empty measurements no section runs, and the document is opened and
-            // closed with only what the page events add.
-            if (measurements != null && measurements.Any())
-            {
-                if (progressCallback != null)
-                    progressCallback("Creating Device averages section...");
+                // With null or empty measurements no section runs, and the document is opened and
+                // closed with only what the page events add.
+                if (measurements != null && measurements.Any())
+                {
+                    if (progressCallback != null)
+                        progressCallback("Creating Device averages section...");
 
-                // Device averages
-                AddDeviceSummarySection(doc, report, measurements);
+                    // Device averages
+                    AddDeviceSummarySection(doc, report, measurements);
 
-                if (progressCallback != null)
-                    progressCallback("Creating Line chart section...");
+                    if (progressCallback != null)
+                        progressCallback("Creating Line chart section...");
 
-                // Line charts
-                AddLineChartSection(doc, report, measurements);
+                    // Line charts
+                    AddLineChartSection(doc, report, measurements);
 
-                if (progressCallback != null)
-                    progressCallback("Creating Hours column chart section...");
+                    if (progressCallback != null)
+                        progressCallback("Creating Hours column chart section...");
 
-                // Column charts
-                AddHourColumnsSection(doc, report, measurements);
+                    // Column charts
+                    AddHourColumnsSection(doc, report, measurements);
 
-                if (progressCallback != null)
-                    progressCallback("Creating Day columns section...");
+                    if (progressCallback != null)
+                        progressCallback("Creating Day columns section...");
 
-                AddDayColumnsSection(doc, report, measurements);
+                    AddDayColumnsSection(doc, report, measurements);
 
-                if (progressCallback != null)
-                    progressCallback("Creating Daily charts section...");
+                    if (progressCallback != null)
+                        progressCallback("Creating Daily charts section...");
 
-                // Day section
-                AddDailyChartsSection(doc, report, measurements, progressCallback);
+                    // Day section
+                    AddDailyChartsSection(doc, report, measurements, progressCallback);
 
-                if (progressCallback != null)
-                    progressCallback("Creating Lden section...");
+                    if (progressCallback != null)
+                        progressCallback("Creating Lden section...");
 
-                AddLdenSection(doc, report, measurements);
+                    AddLdenSection(doc, report, measurements);
 
-                if (progressCallback != null)
-                    progressCallback("Creating Dosimeter section...");
+                    if (progressCallback != null)
+                        progressCallback("Creating Dosimeter section...");
 
-                AddDosimeterSection(doc, report, measurements);
-            }
+                    AddDosimeterSection(doc, report, measurements);
+                }
 
             }
             finally
