@@ -108,10 +108,8 @@ namespace ElreTec.View
                 // new record is reported through OnDeviceClicked. The button is highlighted only
                 // when it belongs to the sole device.
                 MenuButton Mbtn;
-                KnownDevice e;
                 Mbtn = FindDeviceButton(d);
-                e = _attachedDevices.First(x => x.UniqueId == d.UniqueId);
-                _attachedDevices[_attachedDevices.IndexOf(e)] = d;
+                _attachedDevices[_attachedDevices.FindIndex(x => x.UniqueId == d.UniqueId)] = d;
                 if (Mbtn != null)
                 {
                     Mbtn.ButtonText = d.Name;
