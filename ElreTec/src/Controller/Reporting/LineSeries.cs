@@ -36,105 +36,99 @@ namespace ElreTec.Controller.Reporting
 		public override Image Generate(string name, MeasurementCollection m, int expectedCount)
 		{
 			_image.MakeTransparent(Color.White);
-			var g = Graphics.FromImage(_image);
-
-			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-
-			using (Brush b = new SolidBrush(Color.White))
-				g.FillRectangle(b, 0, 0, _width, _height);
-			var xy = new List<Point>();
-			Tuple<double, double> c = GetXcoefficients();
-			Tuple<double, double> d = GetYcoefficients();
-
-			// Null or empty input returns the bitmap already filled white.
-			if (m == null || m.Count == 0)
+			using (var g = Graphics.FromImage(_image))
 			{
-				g.Dispose();
+				g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+
+				using (Brush b = new SolidBrush(Color.White))
+					g.FillRectangle(b, 0, 0, _width, _height);
+				var xy = new List<Point>();
+				Tuple<double, double> c = GetXcoefficients();
+				Tuple<double, double> d = GetYcoefficients();
+
+				// Null or empty input returns the bitmap already filled white.
+				if (m == null || m.Count == 0)
+					return _image;
+
+				int count = m.Count;
+				for (int i = 0; i < count; ++i)
+				{
+					var x = m.Xvalues[i]; //time or natural numbers
+					var y = m.Yvalues[i]; //dB(SPL)
+					// Skipped readings leave no gap: the line joins the valid points on either side
+					// directly.
+					if (!Double.IsNaN(x) && !Double.IsInfinity(x) && !Double.IsNaN(y) && !Double.IsInfinity(y))
+					{
+						var newX = c.Item1 * x + c.Item2;
+						var newY = d.Item1 * y + d.Item2;
+						xy.Add(new Point((int)newX, (int)newY));
+					}
+				}
+
+				if (xy.Count > 1)
+				{
+					using (Pen p = new Pen(BaseColors.GetColor(name)))
+					{
+						g.DrawLines(p, xy.ToArray());
+					}
+				}
+
 				return _image;
 			}
-
-			int count = m.Count;
-			for (int i = 0; i < count; ++i)
-			{
-				var x = m.Xvalues[i]; //time or natural numbers
-				var y = m.Yvalues[i]; //dB(SPL)
-				// Skipped readings leave no gap: the line joins the valid points on either side
-				// directly.
-				if (!Double.IsNaN(x) && !Double.IsInfinity(x) && !Double.IsNaN(y) && !Double.IsInfinity(y))
-				{
-					var newX = c.Item1 * x + c.Item2;
-					var newY = d.Item1 * y + d.Item2;
-					xy.Add(new Point((int)newX, (int)newY));
-				}
-			}
-
-			if (xy.Count > 1)
-			{
-				using (Pen p = new Pen(BaseColors.GetColor(name)))
-				{
-					g.DrawLines(p, xy.ToArray());
-				}
-			}
-
-			g.Dispose();
-			return _image;
 		}
 
 		public Image Generate(string name, MeasurementCollection m, int expectedCount, Color color, float width, Color fill)
 		{
 			_image.MakeTransparent(Color.White);
 
-			var g = Graphics.FromImage(_image);
-
-			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-
-			using (Brush b = new SolidBrush(Color.White))
-				g.FillRectangle(b, 0, 0, _width, _height);
-
-			var xy = new List<Point>();
-			Tuple<double, double> c = GetXcoefficients();
-			Tuple<double, double> d = GetYcoefficients();
-
-			if (m == null || m.Count == 0)
+			using (var g = Graphics.FromImage(_image))
 			{
-				g.Dispose();
+				g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+
+				using (Brush b = new SolidBrush(Color.White))
+					g.FillRectangle(b, 0, 0, _width, _height);
+
+				var xy = new List<Point>();
+				Tuple<double, double> c = GetXcoefficients();
+				Tuple<double, double> d = GetYcoefficients();
+
+				if (m == null || m.Count == 0)
+					return _image;
+
+				int count = m.Count;
+				for (int i = 0; i < count; ++i)
+				{
+					var x = m.Xvalues[i]; //time or natural numbers
+					var y = m.Yvalues[i]; //dB(SPL)
+					if (!Double.IsNaN(x) && !Double.IsInfinity(x) && !Double.IsNaN(y) && !Double.IsInfinity(y))
+					{
+						var newX = c.Item1 * x + c.Item2;
+						var newY = d.Item1 * y + d.Item2;
+						xy.Add(new Point((int)newX, (int)newY));
+					}
+				}
+
+				if (xy.Count > 1)
+				{
+					using (Pen p = new Pen(color))
+					{
+						p.Width = width;
+						// Color.Empty means draw a line. Any other fill closes the points into a
+						// polygon, joining the last point back to the first.
+						if (fill == Color.Empty)
+							g.DrawLines(p, xy.ToArray());
+						else
+						{
+							using (var brush = new SolidBrush(fill))
+								g.FillPolygon(brush, xy.ToArray());
+						}
+
+
+					}
+				}
+
 				return _image;
 			}
-
-			int count = m.Count;
-			for (int i = 0; i < count; ++i)
-			{
-				var x = m.Xvalues[i]; //time or natural numbers
-				var y = m.Yvalues[i]; //dB(SPL)
-				if (!Double.IsNaN(x) && !Double.IsInfinity(x) && !Double.IsNaN(y) && !Double.IsInfinity(y))
-				{
-					var newX = c.Item1 * x + c.Item2;
-					var newY = d.Item1 * y + d.Item2;
-					xy.Add(new Point((int)newX, (int)newY));
-				}
-			}
-
-			if (xy.Count > 1)
-			{
-				using (Pen p = new Pen(color))
-				{
-					p.Width = width;
-					// Color.Empty means draw a line. Any other fill closes the points into a
-					// polygon, joining the last point back to the first.
-					if (fill == Color.Empty)
-						g.DrawLines(p, xy.ToArray());
-					else
-					{
-						using (var brush = new SolidBrush(fill))
-							g.FillPolygon(brush, xy.ToArray());
-					}
-
-
-				}
-			}
-
-			g.Dispose();
-			return _image;
 		}
 
 		private Tuple<double, double> GetXcoefficients()
