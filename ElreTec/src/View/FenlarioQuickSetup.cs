@@ -547,8 +547,6 @@ namespace ElreTec.View
                         bw.Write(analog);       //Analog 1
                         bw.Write(nighttime);    //Nighttime from-to
                         bw.Write(cfg2);         //Led configuration 2
-
-                        bw.Close();
                     }
 
                     success = true;
