@@ -381,10 +381,8 @@ namespace ElreTec.Controller.UsbSockets
                                 break;
 
                             case Properties.firmwareVersion:
-                                // This signals before _lastOperation is set. AwaitAnswer only
-                                // tests for fail, so a status still pending at that moment counts
-                                // as success.
-                                _waitAck.Set();
+                                // The waiter is released only once the version is stored; a reply
+                                // that fails to decode leaves it to time out.
                                 Model.Common.FwVersion fwver = new Model.Common.FwVersion(cmdFrame.data);
                                 string fw_version = fwver.ToString();
                                 // Formats the three Id values in hex joined by dashes and XORs
@@ -395,6 +393,7 @@ namespace ElreTec.Controller.UsbSockets
                                 string fw_app_id_str = fw_app_id.ToString();
                                 Model.LevelMeter.SetFwVersion(fw_version, fw_app_id_str, fw_version_id);
                                 _lastOperation = LastOperation.success;
+                                _waitAck.Set();
                                 break;
 
                             case Properties.config:

@@ -57,11 +57,8 @@ namespace ElreTec.Controller.UsbSockets
                         switch (rprop)
                         {
                             case Properties.firmwareVersion:
-                                // Signalled before the version is parsed and stored, so the
-                                // waiting request can resume before the model holds the new
-                                // version. The reply also leaves the last-operation state pending,
-                                // which AwaitAnswer treats as success.
-                                _waitAck.Set();
+                                // The waiter is released only once the version is stored; a
+                                // reply that fails to decode leaves it to time out.
                                 FwVersion v = new FwVersion(cmdFrame.data);
                                 string str = v.ToString();
                                 // Shows the first three id values in hex joined by dashes, so
@@ -69,6 +66,8 @@ namespace ElreTec.Controller.UsbSockets
                                 string idStr = String.Format("{0:X}-{1:X}-{2:X}", v.Id[0], v.Id[1], v.Id[2]);
                                 UsbDevice.SetFwVersion(str, idStr);
                                 DebugLog.Log("Got " + str);
+                                _lastOperation = LastOperation.success;
+                                _waitAck.Set();
                                 break;
 
                             case Properties.ok:
