@@ -203,9 +203,11 @@ namespace ElreTec.Shared
                     }
                     else
                     {
+                        // Spare slots are dropped first, so the search and the insert see only
+                        // stored readings.
+                        Truncate();
                         var bufx = new List<double>(_xValues);
                         var bufy = new List<double>(_yValues);
-                        // The search runs over the full array, including slots beyond _index.
                         int ind = _xValues.FindNearestIndexAboveValue(newpoints._xValues[0]);
                             
                         if (ind < 0)
@@ -285,6 +287,7 @@ namespace ElreTec.Shared
             {
                 lock (datalock)
                 {
+                    Truncate();
                     int from = GetFirstIndexOf(date);
                     int to = GetLastIndexOf(date);
 
@@ -331,6 +334,7 @@ namespace ElreTec.Shared
             {
                 lock (datalock)
                 {
+                    Truncate();
                     int fromm = _xValues.FindNearestIndex(from) - 1;
                     int too = _xValues.FindNearestIndex(to);
 
