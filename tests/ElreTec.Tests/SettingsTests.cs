@@ -173,6 +173,10 @@ namespace ElreTec.Tests
             OpenTab<DisplayConfig>(settings, "Display");
             Assert.Equal(2, entry.SelectedIndex);
             Assert.True(locked.Checked);
+
+            // The meter reports its model again: the entry list is rebuilt and the pick stays.
+            LevelMeter.SetMountingVariant(BitConverter.GetBytes((int)LevelMeter.CurrentVariant), 4);
+            Assert.Equal(new byte[] { 0x82 }, display.GetRawConfig());
         }
 
         /// <summary>

@@ -144,6 +144,7 @@ namespace ElreTec.View
                 this.Invoke(new LevelMeter.dMountingVariant(LevelMeter_OnMountingVariant), variant);
                 return;
             }
+            int selected = cmbDB1.SelectedIndex;
             cmbDB1.Items.Clear();
             cmbDB1.Items.AddRange((new object[] {"LAeq,1s","Alarm level","Clock","Off"}));
             switch(variant)
@@ -166,6 +167,8 @@ namespace ElreTec.View
                     cmbDB1.Items.AddRange((new object[] { "IP", "LAF", "Light", "Dosi", "TASL" }));
                     break;
             }
+            // The entry picked before stays picked; one the new list lacks falls back to the first.
+            cmbDB1.SelectedIndex = selected >= 0 && selected < cmbDB1.Items.Count ? selected : 0;
         }
 
         /// <summary>
