@@ -158,6 +158,10 @@ namespace ElreTec.Model
         /// </summary>
         private static List<int> _onlineDevices = new List<int>();
         /// <summary>
+        /// Guards the check and add of an id, which the message threads run at the same time.
+        /// </summary>
+        private static object _onlineLock = new object();
+        /// <summary>
         /// The getter returns the live list, so a caller that removes an id makes the next message
         /// from that unit count as a new connection. The setter replaces the list without raising
         /// any event.
@@ -186,11 +190,14 @@ namespace ElreTec.Model
         /// </summary>
         public static void DeviceConnected(int id)
         {
-            if (!_onlineDevices.Contains(id))
+            lock (_onlineLock)
             {
-                _onlineDevices.Add(id);
-                if (OnDeviceConnectionChange != null)
-                    OnDeviceConnectionChange(id, true);
+                if (!_onlineDevices.Contains(id))
+                {
+                    _onlineDevices.Add(id);
+                    if (OnDeviceConnectionChange != null)
+                        OnDeviceConnectionChange(id, true);
+                }
             }
         }
 
@@ -207,11 +214,14 @@ namespace ElreTec.Model
             Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
             meas.InitFromBytesV1(raw);
             
-            if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnMeasurementReceived != null)
                     OnMeasurementReceived(id, meas, rssi);
@@ -231,11 +241,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytes(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnMeasurementReceived != null)
                     OnMeasurementReceived(id, meas, rssi);
@@ -256,11 +269,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV3(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnMeasurementReceived != null)
                     OnMeasurementReceived(id, meas, rssi);
@@ -281,11 +297,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV4(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnMeasurementReceived != null)
                     OnMeasurementReceived(id, meas, rssi);
@@ -305,11 +324,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV5(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnMeasurementReceived != null)
                     OnMeasurementReceived(id, meas, rssi);
@@ -329,11 +351,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV1(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnCachedMeasurementReceived != null)
                     OnCachedMeasurementReceived(id, meas, rssi);
@@ -355,11 +380,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytes(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnCachedMeasurementReceived != null)
                     OnCachedMeasurementReceived(id, meas, rssi);
@@ -377,11 +405,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV3(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnCachedMeasurementReceived != null)
                     OnCachedMeasurementReceived(id, meas, rssi);
@@ -402,11 +433,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV4(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnCachedMeasurementReceived != null)
                     OnCachedMeasurementReceived(id, meas, rssi);
@@ -427,11 +461,14 @@ namespace ElreTec.Model
                 Common.MeasurementFromWirelessV2 meas = new Common.MeasurementFromWirelessV2();
                 meas.InitFromBytesV5(raw);
 
-                if (!_onlineDevices.Contains(id))
+                lock (_onlineLock)
                 {
-                    _onlineDevices.Add(id);
-                    if (OnDeviceConnectionChange != null)
-                        OnDeviceConnectionChange(id, true);
+                    if (!_onlineDevices.Contains(id))
+                    {
+                        _onlineDevices.Add(id);
+                        if (OnDeviceConnectionChange != null)
+                            OnDeviceConnectionChange(id, true);
+                    }
                 }
                 if (OnCachedMeasurementReceived != null)
                     OnCachedMeasurementReceived(id, meas, rssi);
