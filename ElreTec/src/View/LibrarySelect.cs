@@ -265,7 +265,7 @@ namespace ElreTec.View {
         /// Runs on a worker thread. On selection, an existing entry is refreshed; otherwise a new
         /// entry is created with its available dates, the current measurement, the current time
         /// window and any dates already picked. On deselection, the entry is removed. In both cases
-        /// the date picker's available dates are rebuilt afterwards.
+        /// the date picker's available dates are rebuilt afterwards, on the UI thread.
         /// </summary>
         private void SelectDevices_OnDeviceSelected(bool selected, KnownLibraryDevice dev) {
             Task.Run(() => {
@@ -321,23 +321,27 @@ namespace ElreTec.View {
                 }
                 _unselectedDevices.Add(dev);
             }
-            if (_selectedMeasurements.Count > 0) {
-                mddDevices.Highlight = false;
-            }
-            // Rebuilds the picker's available dates as the union of every selected device's dates.
-            // Distinct collapses a date shared by two devices into one entry.
-            _selectStartDate.AvailableDates.Clear();
-            foreach (SelectedMeasurements selectedMeasurement in _selectedMeasurements) {
-                _selectStartDate.AvailableDates.AddRange(selectedMeasurement.AvailableDates);
-            }
-            _selectStartDate.AvailableDates = _selectStartDate.AvailableDates.Distinct().ToList();
-            // Falls back to the current time when no selected device has any available date, for
-            // example after the last device is deselected.
-            DateTime max = DateTime.Now;
-            if (_selectStartDate.AvailableDates.Count > 0) {
-                max = _selectStartDate.AvailableDates.Max();
-            }
-            _selectStartDate.ResetSelected(max, false);
+            // The controls and the picker, which paints from its available dates, are updated on
+            // the UI thread.
+            this.Invoke(new Action(() => {
+                if (_selectedMeasurements.Count > 0) {
+                    mddDevices.Highlight = false;
+                }
+                // Rebuilds the picker's available dates as the union of every selected device's
+                // dates. Distinct collapses a date shared by two devices into one entry.
+                _selectStartDate.AvailableDates.Clear();
+                foreach (SelectedMeasurements selectedMeasurement in _selectedMeasurements) {
+                    _selectStartDate.AvailableDates.AddRange(selectedMeasurement.AvailableDates);
+                }
+                _selectStartDate.AvailableDates = _selectStartDate.AvailableDates.Distinct().ToList();
+                // Falls back to the current time when no selected device has any available date,
+                // for example after the last device is deselected.
+                DateTime max = DateTime.Now;
+                if (_selectStartDate.AvailableDates.Count > 0) {
+                    max = _selectStartDate.AvailableDates.Max();
+                }
+                _selectStartDate.ResetSelected(max, false);
+            }));
             });
         }
 
