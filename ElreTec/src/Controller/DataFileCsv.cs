@@ -1164,7 +1164,7 @@ namespace ElreTec.Controller
                     Double time = new DateTime(Convert.ToInt32(m2.Time.Year), Convert.ToInt32(m2.Time.Month), Convert.ToInt32(m2.Time.Day),
                         Convert.ToInt32(m2.Time.Hour), Convert.ToInt32(m2.Time.Minute), 0).ToOADate();
                     fastA.Add(time, m2.LAF);
-                    laeq1s.Add(time, 21);
+                    laeq1s.Add(time, m2.LAeq);
                     slowA.Add(time, m2.LAS);
                     lcpeak.Add(time, m2.LCpeak);
                     leq1.Add(time, m2.LAeq);
