@@ -168,6 +168,11 @@ namespace ElreTec.Tests
                 Assert.Equal(DateTime.Today.AddHours(8), report.StartTime);
                 Assert.Equal(DateTime.Today.AddHours(9), report.EndTime);
 
+                // An edit stores the report again under the id it had.
+                var id = report.Id;
+                ElreTec.Controller.Reporting.Common.UpdateReport(report);
+                Assert.Equal(id, ElreTec.Controller.Reporting.Common.Reports.Single(r => r.Title == "Gate daily").Id);
+
                 if (!_monitorStarted)
                     new ReportMonitor().StartMonitor();
                 _monitorStarted = true;

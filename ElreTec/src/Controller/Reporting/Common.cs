@@ -197,7 +197,9 @@ namespace ElreTec.Controller.Reporting
                 _periodicReports.Remove(temp);
             }
 
-            k.Id = Guid.NewGuid();
+            // A new report gets its id here; an updated one keeps the id it was stored under.
+            if (k.Id == Guid.Empty)
+                k.Id = Guid.NewGuid();
             _periodicReports.Add(k);
 
             if (!TrySaveReports())

@@ -185,7 +185,9 @@ namespace ElreTec.Model.Reporting
                     _periodicReports.Remove(old);
                 }
 
-                k.Id = Guid.NewGuid();
+                // A new report gets its id here; an updated one keeps the id it was stored under.
+                if (k.Id == Guid.Empty)
+                    k.Id = Guid.NewGuid();
                 _periodicReports.Add(k);
 
                 if (_loadFailed)
