@@ -156,6 +156,12 @@ namespace ElreTec.Tests
             Assert.True(Field<SEcheckBox>(modbus, "chkModbus").Checked);
             Assert.Equal(new[] { 7, 1502, 1100, 2100, 3100, 3103 },
                 new[] { "numUnitId", "numIpPort", "numFastReg", "numSlowReg", "numDosiReg", "numDosiEnd" }.Select(n => (int)Field<NumericUpDown>(modbus, n).Value));
+
+            // A unit ID above the field's range shows as its maximum, and the fields after it are
+            // still filled.
+            modbus.Config = new Common.ConnectivityConfig { Modbus_UnitId = 255, Modbus_Port = 502, Modbus_Offset_Fast = 10, Modbus_Offset_Slow = 20, Modbus_Offset_Dosi = 30 };
+            Assert.Equal(new[] { 254, 502, 10, 20, 30 },
+                new[] { "numUnitId", "numIpPort", "numFastReg", "numSlowReg", "numDosiReg" }.Select(n => (int)Field<NumericUpDown>(modbus, n).Value));
         }
 
         [Fact]

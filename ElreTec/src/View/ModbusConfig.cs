@@ -84,17 +84,16 @@ namespace ElreTec.View
                 return;
             }
 
-            // A NumericUpDown throws when given a value outside its Minimum..Maximum. For example,
-            // a unit ID of 255 exceeds the maximum of 254. The exception is only logged, and the
-            // remaining assignments and ShowHide are skipped.
+            // A NumericUpDown throws when given a value outside its Minimum..Maximum, so a value
+            // above the maximum is shown as the maximum. For example, a unit ID of 255 shows 254.
             try
             {
                 chkModbus.Checked = _config.Modbus_Use;
-                numUnitId.Value = _config.Modbus_UnitId;
-                numIpPort.Value = _config.Modbus_Port;
-                numFastReg.Value = _config.Modbus_Offset_Fast;
-                numSlowReg.Value = _config.Modbus_Offset_Slow;
-                numDosiReg.Value = _config.Modbus_Offset_Dosi;
+                numUnitId.Value = Math.Min(_config.Modbus_UnitId, numUnitId.Maximum);
+                numIpPort.Value = Math.Min(_config.Modbus_Port, numIpPort.Maximum);
+                numFastReg.Value = Math.Min(_config.Modbus_Offset_Fast, numFastReg.Maximum);
+                numSlowReg.Value = Math.Min(_config.Modbus_Offset_Slow, numSlowReg.Maximum);
+                numDosiReg.Value = Math.Min(_config.Modbus_Offset_Dosi, numDosiReg.Maximum);
                 ShowHide();
             }
             catch (Exception ex)
