@@ -190,6 +190,21 @@ namespace ElreTec.Tests
             Assert.True(manual.Checked);
             Assert.Equal("America", Field<ComboBox>(Find<TimeConfig>(time), "timezoneMajor").SelectedItem);
             Assert.EndsWith("(EST5EDT,M3.2.0,M11.1.0)", Field<Label>(Find<TimeConfig>(time), "infoManualTz").Text);
+
+            // A PC set to UTC, an id the table lists only under Etc/, starts on the manual page
+            // with the first Etc/ id of that rule picked.
+            Environment.SetEnvironmentVariable("TZ", "UTC");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                using (var pc = new TimeConfig())
+                    Assert.Equal("UTC0", pc.Config.PosixTimeZone);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         private DefineEmailConfiguration OpenEmailSettings()

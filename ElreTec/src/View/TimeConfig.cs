@@ -121,8 +121,15 @@ namespace ElreTec.View
             // Subscribes to a static event. The handler may be raised off the UI thread and
             // marshals itself.
             LevelMeter.OnMountingVariant += LevelMeter_OnMountingVariant;
+            // Populate time zone lists
+            foreach (var major in _ianaMajorMinor.Keys.OrderBy(v => v))
+            {
+                // Regions are listed alphabetically. A config written through Config, the first
+                // one below included, finds these items present when it selects a region.
+                timezoneMajor.Items.Add(major);
+            }
             // Runs the Config setter with the PC's POSIX string, so the page choice is set before
-            // the control is shown. At this point the region combo is still empty.
+            // the control is shown.
             ClearFields();
             // Show local time zone
             try{
@@ -138,13 +145,6 @@ namespace ElreTec.View
                 // manual page is shown because no automatic zone can be derived.
                 localTz.Text = "(Cannot determine current time zone for this PC)";
                 tabs.SelectTab(manualTab);
-            }
-            // Populate time zone lists
-            foreach (var major in _ianaMajorMinor.Keys.OrderBy(v => v))
-            {
-                // Regions are listed alphabetically. A config written later through Config finds
-                // these items present when it selects a region.
-                timezoneMajor.Items.Add(major);
             }
         }
 
