@@ -129,7 +129,27 @@ namespace ElreTec
                 return typeof(Model.FloorplanConfig);
 
             DebugLog.Log("No conversion for: " + typeName);
-            return System.Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+            var type = System.Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+            if (!IsAllowed(type))
+                throw new System.Runtime.Serialization.SerializationException("Type not allowed in a settings file: " + typeName);
+            return type;
+        }
+
+        /// <summary>
+        /// What the saved settings and reports hold: the program's own types, the simple framework
+        /// types, arrays and lists of those, and the bitmap of a report's company image.
+        /// </summary>
+        private static bool IsAllowed(Type type)
+        {
+            if (type == null)
+                return false;
+            if (type.IsArray)
+                return IsAllowed(type.GetElementType());
+            if (type.IsGenericType)
+                return type.GetGenericTypeDefinition() == typeof(List<>) && IsAllowed(type.GetGenericArguments()[0]);
+            return type.Assembly == typeof(NamespaceRemappingBinder).Assembly || type.Assembly == typeof(SharedModel.DeviceMeasurementsShared).Assembly
+                || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                || type == typeof(TimeSpan) || type == typeof(Guid) || type == typeof(System.Drawing.Bitmap);
         }
     }
 }

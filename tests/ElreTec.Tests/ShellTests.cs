@@ -83,6 +83,25 @@ namespace ElreTec.Tests
             }
         }
 
+        /// <summary>
+        /// A saved file is read back only with the program's own types in it: an exported device
+        /// list loads, a file holding any other object is unreadable.
+        /// </summary>
+        [Fact]
+        public void ASavedFileIsReadOnlyWithTheProgramsOwnTypes()
+        {
+            string devices = Path.Combine(Common.CommonProgramDir, "exported.bin");
+            string foreign = Path.Combine(Common.CommonProgramDir, "foreign.bin");
+            var device = new KnownDevice { Name = "Hall", UniqueId = "4711" };
+            device.FwVersions.Add(new Shared.Structures.DeviceVersion { Name = "Main", Major = 2 });
+            Common.SaveDeviceList(devices, new List<KnownDevice> { device });
+            Controller.Helpers.SerializeToFile(foreign, new System.Collections.Hashtable { { "Name", "Hall" } });
+
+            var read = (List<KnownDevice>)Controller.Helpers.DeserializeFromFile(devices);
+            Assert.Equal(2, read.Single().FwVersions.Single().Major);
+            Assert.Throws<Exception>(() => Controller.Helpers.DeserializeFromFile(foreign));
+        }
+
         [Fact]
         public void DebugLogWritesToTheProgramLogFile()
         {
