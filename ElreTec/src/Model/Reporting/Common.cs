@@ -137,6 +137,7 @@ namespace ElreTec.Model.Reporting
                     using (Stream openFileStream = File.Open(_reportsFile, FileMode.Open))
                     {
                         var deserializer = new BinaryFormatter();
+                        deserializer.Binder = new NamespaceRemappingBinder();
                         _periodicReports = (List<PeriodicReport>)deserializer.Deserialize(openFileStream);
                         _periodicReports = _periodicReports
                             .OrderBy(x => x.Title, new SemiNumericComparer())
