@@ -21,6 +21,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -242,6 +243,53 @@ namespace ElreTec.Tests
             {
                 Stop(mqtt, meter);
             }
+        }
+
+        /// <summary>
+        /// Runs the continuations of async void methods started under it and keeps what they
+        /// throw, which in the program ends the process (the test host only drops it).
+        /// </summary>
+        private class ThrownKeeper : SynchronizationContext
+        {
+            public readonly List<Exception> Thrown = new List<Exception>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    try { d(state); }
+                    catch (Exception e) { lock (Thrown) Thrown.Add(e); }
+                });
+            }
+        }
+
+        [Fact]
+        public void ACacheMessageWhoseTablesCannotBeMadeThrowsNothingAndLaterCachesStillLand()
+        {
+            Common.AddKnownDevice(new KnownDevice { Name = "Gate", UniqueId = "531" });
+            byte[] topic = Encoding.ASCII.GetBytes("se3/t5/531/ns_v2");
+            var payload = NsV2(Minute, 55);
+            var cache = new byte[] { (byte)topic.Length }.Concat(topic).Concat(new byte[] { 0, 0, 0, (byte)payload.Length }).Concat(payload).ToArray();
+            var mqtt = new Se3Mqtt();
+            var keeper = new ThrownKeeper();
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(keeper);
+            try
+            {
+                // -1 gives no table name (Device_-1_Fast), so creating the tables throws before
+                // any record is read.
+                mqtt.HandleCachedTopic("se3/t5/-1/cache", cache);
+                mqtt.HandleCachedTopic("se3/t5/531/cache", cache);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+
+            Assert.True(TestEnvironment.WaitFor(() => StoredLAFmax(531).Count == 1));
+            Assert.Equal(55.0, StoredLAFmax(531).Single());
+            TestEnvironment.Pump(300);
+            lock (keeper.Thrown) Assert.Empty(keeper.Thrown);
         }
 
         [Fact]

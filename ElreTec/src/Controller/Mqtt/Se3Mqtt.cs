@@ -490,147 +490,154 @@ namespace ElreTec.Controller.Mqtt
         {
             await Task.Run(() =>
             {
-                if (data != null)
+                try
                 {
-                    int deviceId = GetIdFromTopic(topic);
-                    List<Cache.CachedTopic> cachedTopics = Cache.DecodeCachePayload(data);
-
-
-
-                    lock (transactionLock)
+                    if (data != null)
                     {
+                        int deviceId = GetIdFromTopic(topic);
+                        List<Cache.CachedTopic> cachedTopics = Cache.DecodeCachePayload(data);
+
+
+
+                        lock (transactionLock)
+                        {
                         
 
-                        Common.MeasurementDatabase.CreateTables(deviceId); //creates device tables if they dont already exist
+                            Common.MeasurementDatabase.CreateTables(deviceId); //creates device tables if they dont already exist
 
-                        Common.MeasurementDatabase.StartTransaction();
-                        foreach (Cache.CachedTopic ca in cachedTopics)
-                        {
-                            try
+                            Common.MeasurementDatabase.StartTransaction();
+                            foreach (Cache.CachedTopic ca in cachedTopics)
                             {
-
-                                string subject = GetSubjectFromTopic(ca.Topic);
-                                if (Common.IsDeviceKnown(deviceId.ToString()))
+                                try
                                 {
-                                    if (subject == "device")
+
+                                    string subject = GetSubjectFromTopic(ca.Topic);
+                                    if (Common.IsDeviceKnown(deviceId.ToString()))
                                     {
-                                        //Update the device's firmware info
-                                        KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
-                                        dev.ConnectedOnUsb = false;
-                                        dev.WirelessId = deviceId;
-                                        dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
-                                        GatewayDevice gw = new GatewayDevice(ca.Payload);
-
-                                        dev.FwVersions.Clear();
-                                        dev.FwVersions.Add(gw.DeviceVersion);
-                                        dev.FwVersions.Add(gw.GatewayVersion);
-
-                                        Common.UpdateKnownDevice(dev);
-                                    }
-                                    else if (subject == "ns")
-                                    {
-                                        //Update the device's Id
-                                        KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
-
-                                        if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                        if (subject == "device")
                                         {
+                                            //Update the device's firmware info
+                                            KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
                                             dev.ConnectedOnUsb = false;
                                             dev.WirelessId = deviceId;
                                             dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
+                                            GatewayDevice gw = new GatewayDevice(ca.Payload);
+
+                                            dev.FwVersions.Clear();
+                                            dev.FwVersions.Add(gw.DeviceVersion);
+                                            dev.FwVersions.Add(gw.GatewayVersion);
+
                                             Common.UpdateKnownDevice(dev);
                                         }
-
-                                        WirelessDevices.CachedMeasurement(deviceId, ca.Payload, 0);
-                                    }
-                                    else if (subject == "highres")
-                                    {
-                                        Common.CachedHighResRecord(deviceId, ca.Payload);
-                                    }
-                                    else if (subject == "ns_v2")
-                                    {
-                                        //Update the device's Id
-                                        KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
-
-                                        if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                        else if (subject == "ns")
                                         {
-                                            dev.ConnectedOnUsb = false;
-                                            dev.WirelessId = deviceId;
-                                            dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
-                                            Common.UpdateKnownDevice(dev);
+                                            //Update the device's Id
+                                            KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
+
+                                            if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                            {
+                                                dev.ConnectedOnUsb = false;
+                                                dev.WirelessId = deviceId;
+                                                dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
+                                                Common.UpdateKnownDevice(dev);
+                                            }
+
+                                            WirelessDevices.CachedMeasurement(deviceId, ca.Payload, 0);
                                         }
-
-                                        WirelessDevices.CachedMeasurementV2(deviceId, ca.Payload, 0);
-                                    }
-                                    else if (subject == "ns_v3")
-                                    {
-                                        //Update the device's Id
-                                        KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
-
-                                        if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                        else if (subject == "highres")
                                         {
-                                            dev.ConnectedOnUsb = false;
-                                            dev.WirelessId = deviceId;
-                                            dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
-                                            Common.UpdateKnownDevice(dev);
+                                            Common.CachedHighResRecord(deviceId, ca.Payload);
                                         }
-
-                                        WirelessDevices.CachedMeasurementV3(deviceId, ca.Payload, 0);
-                                    }
-                                    else if (subject == "ns_v4")
-                                    {
-                                        //Update the device's Id
-                                        KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
-
-                                        if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                        else if (subject == "ns_v2")
                                         {
-                                            dev.ConnectedOnUsb = false;
-                                            dev.WirelessId = deviceId;
-                                            dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
-                                            Common.UpdateKnownDevice(dev);
+                                            //Update the device's Id
+                                            KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
+
+                                            if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                            {
+                                                dev.ConnectedOnUsb = false;
+                                                dev.WirelessId = deviceId;
+                                                dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
+                                                Common.UpdateKnownDevice(dev);
+                                            }
+
+                                            WirelessDevices.CachedMeasurementV2(deviceId, ca.Payload, 0);
                                         }
-
-                                        WirelessDevices.CachedMeasurementV4(deviceId, ca.Payload, 0);
-                                    }
-                                    else if (subject == "ns_v5")
-                                    {
-                                        //Update the device's Id
-                                        KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
-
-                                        if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                        else if (subject == "ns_v3")
                                         {
-                                            dev.ConnectedOnUsb = false;
-                                            dev.WirelessId = deviceId;
-                                            dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
-                                            Common.UpdateKnownDevice(dev);
-                                        }
+                                            //Update the device's Id
+                                            KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
 
-                                        WirelessDevices.CachedMeasurementV5(deviceId, ca.Payload, 0);
+                                            if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                            {
+                                                dev.ConnectedOnUsb = false;
+                                                dev.WirelessId = deviceId;
+                                                dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
+                                                Common.UpdateKnownDevice(dev);
+                                            }
+
+                                            WirelessDevices.CachedMeasurementV3(deviceId, ca.Payload, 0);
+                                        }
+                                        else if (subject == "ns_v4")
+                                        {
+                                            //Update the device's Id
+                                            KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
+
+                                            if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                            {
+                                                dev.ConnectedOnUsb = false;
+                                                dev.WirelessId = deviceId;
+                                                dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
+                                                Common.UpdateKnownDevice(dev);
+                                            }
+
+                                            WirelessDevices.CachedMeasurementV4(deviceId, ca.Payload, 0);
+                                        }
+                                        else if (subject == "ns_v5")
+                                        {
+                                            //Update the device's Id
+                                            KnownDevice dev = Common.DeviceFromUniqueId(deviceId.ToString());
+
+                                            if (dev.ConnectedOnUsb || dev.WirelessDeviceType != ElreTec.Shared.Structures.WirelessType.Mqtt)
+                                            {
+                                                dev.ConnectedOnUsb = false;
+                                                dev.WirelessId = deviceId;
+                                                dev.WirelessDeviceType = ElreTec.Shared.Structures.WirelessType.Mqtt;
+                                                Common.UpdateKnownDevice(dev);
+                                            }
+
+                                            WirelessDevices.CachedMeasurementV5(deviceId, ca.Payload, 0);
+                                        }
+                                        else if (subject == "highres_v2")
+                                        {
+                                            Common.CachedHighResRecordV2(deviceId, ca.Payload);
+                                        }
+                                        else if (subject == "highres_v3")
+                                        {
+                                            Common.CachedHighResRecordV3(deviceId, ca.Payload);
+                                        }
+                                        else if (subject == "highres_v4")
+                                        {
+                                            Common.CachedHighResRecordV4(deviceId, ca.Payload);
+                                        }
                                     }
-                                    else if (subject == "highres_v2")
+                                    else
                                     {
-                                        Common.CachedHighResRecordV2(deviceId, ca.Payload);
-                                    }
-                                    else if (subject == "highres_v3")
-                                    {
-                                        Common.CachedHighResRecordV3(deviceId, ca.Payload);
-                                    }
-                                    else if (subject == "highres_v4")
-                                    {
-                                        Common.CachedHighResRecordV4(deviceId, ca.Payload);
+                                        DebugLog.Log("Unknown device ID");
                                     }
                                 }
-                                else
+                                catch (Exception e)
                                 {
-                                    DebugLog.Log("Unknown device ID");
+                                    DebugLog.Log(e.Message);
                                 }
                             }
-                            catch (Exception e)
-                            {
-                                DebugLog.Log(e.Message);
-                            }
+                            Common.MeasurementDatabase.CommitTransaction();
                         }
-                        Common.MeasurementDatabase.CommitTransaction();
                     }
+                }
+                catch (Exception e)
+                {
+                    DebugLog.Log(e.Message);
                 }
             });
         }
