@@ -36,8 +36,10 @@ namespace ElreTec.Tests
         /// any form). Under Mono the Invoke of the first throws, which stops the event before the
         /// later subscribers get it; the Invoke of the others waits for a message loop that may
         /// not run. So do the alarm monitors that earlier tests started, and each would mail the
-        /// same alarm again. In the program the one window and the one alarm monitor live as long
-        /// as the process; here those handlers are dropped before each test.
+        /// same alarm again. So do the MQTT links (Se3Mqtt) of earlier tests, and on a site id
+        /// change each would stop the one broker again. In the program the one window, the one
+        /// alarm monitor and the one MQTT link live as long as the process; here those handlers
+        /// are dropped before each test.
         /// </summary>
         private static void DropClosedWindows(params Type[] types)
         {
@@ -47,7 +49,8 @@ namespace ElreTec.Tests
                     var handlers = (Delegate)field.GetValue(null);
                     foreach (var handler in handlers?.GetInvocationList() ?? new Delegate[0])
                         if (handler.Target is Control control && (control.IsDisposed || control.FindForm() == null)
-                            || handler.Target is Controller.AlarmMonitor || handler.Target?.GetType().DeclaringType == typeof(Controller.AlarmMonitor))
+                            || handler.Target is Controller.AlarmMonitor || handler.Target?.GetType().DeclaringType == typeof(Controller.AlarmMonitor)
+                            || handler.Target is Controller.Mqtt.Se3Mqtt)
                             handlers = Delegate.Remove(handlers, handler);
                     field.SetValue(null, handlers);
                 }

@@ -12,15 +12,17 @@ namespace ElreTec.Controller.Mqtt
     public class Broker
     {
         private static bool _stop;
+        private static Task _server;
 
         public void Start()
         {
             _stop = false;
-            var t = Run_Server();
+            _server = Run_Server();
         }
         public void Stop()
         {
             _stop = true;
+            _server?.Wait(); //the server has let go of its ports, so a Start right after does not find it still running
         }
 
         public static async Task Run_Server()
@@ -44,7 +46,7 @@ namespace ElreTec.Controller.Mqtt
                     await mqttServer.StartAsync();
 
                     while(_stop == false)
-                        await Task.Delay(10);
+                        await Task.Delay(10).ConfigureAwait(false);
 
                     // Stop the MQTT server.
                     await mqttServer.StopAsync();

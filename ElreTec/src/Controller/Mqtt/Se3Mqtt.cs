@@ -52,7 +52,7 @@ namespace ElreTec.Controller.Mqtt
             try
             {
 
-                //During connect - siteId/swId may need to be changed, this will cause a false positive DISCONNECTED callback, we skip this stage of re-connect/subscribe
+                //A site change while connected re-connects/subscribes for the new site once Disconnect has returned (and stopped the broker); the DISCONNECTED callback it causes only marks the link down
 
                 if (_mqttClient != null && _mqttClient.IsConnected)
                 {
@@ -63,6 +63,11 @@ namespace ElreTec.Controller.Mqtt
                 
 
                 Disconnect();
+                if(_reconnecting)
+                {
+                    _reconnecting = false;
+                    this.ReConnect();
+                }
 
             }
             catch(Exception e)
@@ -653,11 +658,6 @@ namespace ElreTec.Controller.Mqtt
         {
             
             SetConnected(false);
-            if(_reconnecting)
-            {
-                _reconnecting = false;
-                this.ReConnect();
-            }
 
             DebugLog.Log("Disconnected");
 
