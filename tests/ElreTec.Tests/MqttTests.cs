@@ -293,6 +293,44 @@ namespace ElreTec.Tests
         }
 
         [Fact]
+        public void AfterEachSiteIdChangeOnlyTheNewSitesReadingsAreHandledOnTheRunningBroker()
+        {
+            string site = Common.SiteId;
+            var mqtt = ConnectToOwnBroker("t6");
+            var meter = ReadyMeter("t6");
+            try
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    string oldSite = "t" + (6 + i), newSite = "t" + (7 + i);
+                    int oldId = 541 + 2 * i, newId = oldId + 1;
+                    Common.AddKnownDevice(new KnownDevice { Name = oldSite, UniqueId = oldId.ToString() });
+                    Common.AddKnownDevice(new KnownDevice { Name = newSite, UniqueId = newId.ToString() });
+                    Common.SiteId = newSite;
+
+                    // The program answers a meter of the new site, so the broker runs and the
+                    // new site's topics are subscribed.
+                    meter.StopAsync(true);
+                    meter = ReadyMeter(newSite);
+                    // Both go out on one link in this order, so a handled old-site reading would
+                    // be stored before the new site's.
+                    Publish(meter, "se3/" + oldSite + "/" + oldId + "/ns_v2", NsV2(Minute, 60));
+                    Publish(meter, "se3/" + newSite + "/" + newId + "/ns_v2", NsV2(Minute, 70));
+
+                    Assert.True(TestEnvironment.WaitFor(() => StoredLAFmax(newId).Count == 1));
+                    TestEnvironment.Pump(300);
+                    Assert.Empty(StoredLAFmax(oldId));
+                    Assert.True(WirelessDevices.MqttConnected);
+                }
+            }
+            finally
+            {
+                Stop(mqtt, meter);
+                Common.SiteId = site;
+            }
+        }
+
+        [Fact]
         public void ADeviceMessageRenamesTheKnownMeterAndSetsItsVersions()
         {
             Common.AddKnownDevice(new KnownDevice { Name = "New meter", UniqueId = "521" });

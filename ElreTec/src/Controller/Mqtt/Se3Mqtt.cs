@@ -230,6 +230,7 @@ namespace ElreTec.Controller.Mqtt
                 {
                     _mqttClient.StopAsync(true);
                     do { } while (_mqttClient.IsConnected == true);
+                    _mqttClient = new MqttFactory().CreateManagedMqttClient(); //the next Connect subscribes its own site's topics only
                 }
                 _onlineDevs.Clear();
 
