@@ -108,13 +108,16 @@ namespace UsbLibrary
                 }
                 if (DateTime.Now < nextLevels)
                     continue;
-                nextLevels = DateTime.Now.AddMilliseconds(125);
+                // Frames keep the meter's own cadence, eight a second, however long the PC takes
+                // to take one: frames it is late for follow at once, and each minute frame
+                // follows the level frames of its interval.
+                nextLevels = nextLevels.AddMilliseconds(125);
                 if (_port.SpecifiedDevice != this)
                     continue;
                 SendLevels();
-                if (DateTime.Now >= nextLeq)
+                if (nextLevels >= nextLeq)
                 {
-                    nextLeq = DateTime.Now + LeqInterval;
+                    nextLeq += LeqInterval;
                     SendLeq();
                 }
             }
